@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace CyroTro.Custom
+{
+    /// <summary>
+    /// Subclass with no behavior of its own, so platform renderers can target it.
+    /// </summary>
+    public class SOLRITRACustomPicker : Picker
+    {
+        public SOLRITRACustomPicker(): base() { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CyroTro.IServices
+{
+    /// <summary>
+    /// Each platform decides where the ID comes from.
+    /// </summary>
+    public interface IDeviceManager
+    {
+        string GetUniqueId();
+    }
+}

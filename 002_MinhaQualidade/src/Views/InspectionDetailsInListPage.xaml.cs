@@ -1,0 +1,137 @@
+using MinhaQualidade.ViewModels;
+using CyroTro.Qualidade.Enums;
+using CyroTro.Qualidade.Models;
+using CyroTro.Qualidade.ViewModel;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MinhaQualidade.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class InspectionDetailsInListPage : ContentPage
+    {
+        /// <summary>
+        /// Slot map built once from the starting list: key is a question's original position, value
+        /// is the question and whether it is currently hidden by the filter.
+        /// </summary>
+        public InspectionDetailsInListViewModel vm;
+        Dictionary<int, Tuple<RMSQBaseQuestViewModel, bool>> ListQuestionsAuxiliar = null;
+        public InspectionDetailsInListPage(FormResposta formResposta, List<FormQuestao> listQuestoes)
+        {
+            InitializeComponent();
+            vm = new InspectionDetailsInListViewModel(formResposta, listQuestoes);
+            BindingContext = vm;
+
+            ListQuestionsAuxiliar = new Dictionary<int, Tuple<RMSQBaseQuestViewModel, bool>>();
+            foreach (var item in vm.ObservableCollectionQuestions)
+            {
+                ListQuestionsAuxiliar.Add(vm.ObservableCollectionQuestions.IndexOf(item), new Tuple<RMSQBaseQuestViewModel, bool>(item, false));
+            }
+        }
+
+        private void switchOnlyNotOK_Toggled(object sender, ToggledEventArgs e)
+        {
+            RefreshInList(e.Value ? TipoFiltroInListEnum.ONLY_NOT_OK : TipoFiltroInListEnum.ONLY_OK);
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Outside requests pass the filter as a boxed TipoFiltroInListEnum and are marshalled
+            // to the UI thread because they touch the collection and the list view.
+            MessagingCenter.Subscribe<object>(this, "RefreshInListDetails", (param) =>
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    RefreshInList((TipoFiltroInListEnum)param);
+                });
+            });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // Unsubscribing here pairs with the subscribe in OnAppearing, so a page that is no
+            // longer shown does not react.
+            MessagingCenter.Unsubscribe<object>(this, "RefreshInListDetails");
+        }
+
+        /// <summary>
+        /// BY_SWITCH reads the switch's current state; ONLY_NOT_OK hides answered questions, and
+        /// any other value restores hidden ones.
+        /// </summary>
+        private void RefreshInList(TipoFiltroInListEnum tipoFiltro)
+        {
+            bool? IsToggled = null;
+            if (tipoFiltro == TipoFiltroInListEnum.BY_SWITCH)
+            {
+                IsToggled = switchOnlyNotOK.IsToggled;
+            }
+            else if (tipoFiltro == TipoFiltroInListEnum.ONLY_NOT_OK)
+            {
+                IsToggled = true;
+            }
+            else
+            {
+                IsToggled = false;
+            }
+
+            // Hiding looks up each answered question's current index before any removal, so
+            // indices still line up with the slot map as long as nothing was hidden before.
+            if (IsToggled.Value)
+            {
+                var LisAux = vm.ObservableCollectionQuestions.Where(s => s.RespostaItem.QuestaoRespondida).ToList();
+
+                foreach (var item in LisAux)
+                {
+                    var index = vm.ObservableCollectionQuestions.IndexOf(item);
+                    if (ListQuestionsAuxiliar.ContainsKey(index))
+                        ListQuestionsAuxiliar[index] = new Tuple<RMSQBaseQuestViewModel, bool>(item, true);
+                }
+
+                // Removal runs as a second pass so the first loop's IndexOf calls see the
+                // unmodified list.
+                foreach (var item in LisAux)
+                {
+                    vm.ObservableCollectionQuestions.Remove(item);
+                }
+            }
+            else if (tipoFiltro != TipoFiltroInListEnum.BY_SWITCH)
+            {
+                foreach (var item in ListQuestionsAuxiliar)
+                {
+                    if (item.Value.Item2)
+                    {
+                        // A hidden question goes back at its original index while it is not the
+                        // last slot and the list is non-empty; otherwise it is appended at the
+                        // end.
+                        if (item.Key + 1 < ListQuestionsAuxiliar.Count && vm.ObservableCollectionQuestions.Count > 0)
+                            vm.ObservableCollectionQuestions.Insert(item.Key, item.Value.Item1);
+                        else
+                            vm.ObservableCollectionQuestions.Add(item.Value.Item1);
+                    }
+                }
+
+                // After restoring, each occupied position is re-marked visible with whatever
+                // question now sits there.
+                foreach (var item in vm.ObservableCollectionQuestions)
+                {
+                    var index = vm.ObservableCollectionQuestions.IndexOf(item);
+                    if (ListQuestionsAuxiliar.ContainsKey(index))
+                        ListQuestionsAuxiliar[index] = new Tuple<RMSQBaseQuestViewModel, bool>(item, false);
+                }
+            }
+
+            // Only explicit filters scroll back to the first item; a BY_SWITCH refresh keeps the
+            // current scroll position.
+            if (tipoFiltro != TipoFiltroInListEnum.BY_SWITCH)
+            {
+                cllQuestions.ScrollTo(0, -1, ScrollToPosition.Start, true);
+            }
+
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using Xamarin.Forms;
+using Xamarin.Forms.PancakeView;
+
+namespace MinhaQualidade.Views.PerguntasPage
+{
+    public class QuestionsCompactClass
+    {
+        /// <summary>
+        /// Builds a list cell: one label, padded by 7, inside a grid wrapped in a gray border 3
+        /// units thick.
+        /// </summary>
+        public Cell GetTemplate()
+        {
+            Grid globalGrid = new Grid
+            {
+                VerticalOptions = LayoutOptions.Center,
+            };
+
+            // The label is created without bindings or text, so the cell shows nothing until
+            // something sets it.
+            var view1 = new Label();
+
+            var view1StackLayout = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.CenterAndExpand,
+                Padding = new Thickness(7),
+                Children = { view1 }
+            };
+
+            globalGrid.Children.Add(view1StackLayout);
+
+            PancakeView pancakeViewBorder = new PancakeView
+            {
+                Border = new Border
+                {
+                    Color = Color.Gray,
+                    Thickness = 3,
+                },
+            };
+
+            // The border view is the cell's root, so the border surrounds the whole row.
+            pancakeViewBorder.Content = globalGrid;
+            return new ViewCell { View = pancakeViewBorder };
+        }
+    }
+}

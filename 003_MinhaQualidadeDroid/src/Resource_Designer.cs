@@ -1,0 +1,20 @@
+#pragma warning disable 1591
+
+namespace MinhaQualidade.Droid {
+	
+	
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.0.93")]
+	public partial class Resource {
+        
+		public partial class Style {
+			
+			static Style() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Style() {
+			}
+		}
+	}
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,32 @@
+using CyroTro.Qualidade.ViewModel;
+using CyroTro.Views;
+using Xamarin.Forms;
+
+namespace CyroTro.Qualidade.Views
+{
+    public partial class RMSQQuestBarCode : SOLRITRAContentPage
+    {        
+        public RMSQQuestBarCode()
+        {
+            InitializeComponent();            
+        }
+       
+        protected override void OnAppearing()
+        {    
+            // BindingContext must already be an RMSQBaseQuestViewModel when the page appears; a
+            // null or other type throws here.
+            var vm = ((RMSQBaseQuestViewModel)BindingContext);
+            vm.LoadAttachFiles();
+
+            base.OnAppearing();    
+        }
+
+        /// <summary>
+        /// Wired to the entry's TextChanged in XAML.
+        /// </summary>
+        private void entry_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            var contextoAtual = ((RMSQBaseQuestViewModel)BindingContext);            
+        }
+    }
+}
