@@ -1,6 +1,5 @@
 using ZallaDor.IServices;
 using CyroTro.Services;
-using ZallaDor.DataModel;
 using Xamarin.Forms;
 using CyroTro.Models;
 using CyroTro.Resx;

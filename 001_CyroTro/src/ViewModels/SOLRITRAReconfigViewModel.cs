@@ -1,13 +1,11 @@
 using System.Net.Http;
 using CyroTro.Services;
-using ZallaDor.DataModel;
 using Xamarin.Forms;
 using CyroTro.Models;
 using Newtonsoft.Json;
 using System.Net.Http.Headers;
 using CyroTro.Resx;
 using CyroTro.Utils;
-using ZallaDor.Localization;
 
 namespace CyroTro.ViewModels
 {

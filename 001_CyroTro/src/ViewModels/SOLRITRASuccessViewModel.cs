@@ -1,5 +1,4 @@
 using CyroTro.Services;
-using ZallaDor.DataModel;
 using Xamarin.Forms;
 
 namespace CyroTro.ViewModels

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CyroTro.Helpers;
 using CyroTro;
 using CyroTro.Resx;
 
@@ -20,7 +19,7 @@ namespace CyroTro.Views
             frameCamera = frameCameraInterna;
 
             // Resource string is a format pattern; its placeholder receives the application name.
-            lblTexto.Text = string.Format(Resources.Paracomecarusarapp, SOLRITRAApplication.GetApplication().GetApplicationName());
+            lblTexto.Text = string.Format(Resx.Resources.Paracomecarusarapp, SOLRITRAApplication.GetApplication().GetApplicationName());
         }
     }
 }

@@ -1,5 +1,4 @@
 using CyroTro.Models;
-using CyroTro.Repositories.Interface;
 using CyroTro.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;

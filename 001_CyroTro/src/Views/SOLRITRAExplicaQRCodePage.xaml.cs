@@ -12,7 +12,7 @@ namespace CyroTro.Views
             InitializeComponent();
             // SobreQRCode is a composite format string; its {0} placeholder receives the
             // inspections screen name.
-            lblSobreQR.Text = string.Format(Resources.SobreQRCode, "Minhas Inspeções");
+            lblSobreQR.Text = string.Format(Resx.Resources.SobreQRCode, "Minhas Inspeções");
             // The page hides the navigation bar.
             NavigationPage.SetHasNavigationBar(this, false);
         }

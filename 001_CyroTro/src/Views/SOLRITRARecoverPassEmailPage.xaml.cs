@@ -16,7 +16,7 @@ namespace CyroTro.Views
             // Each page instance gets its own view model, so the e-mail text, error message and
             // command state start fresh every time the page opens.
             BindingContext = new SOLRITRARecoverPassViewModel();
-            Title = Resources.EsqueciMinhaSenha;
+            Title = Resx.Resources.EsqueciMinhaSenha;
             // Hides the Shell tab bar while this page is shown.
             Shell.SetTabBarIsVisible(this, false);
         }

@@ -1,0 +1,17 @@
+// Stands in for Rg.Plugins.Popup's INavigation extensions: they go to PopupNavigation.Instance.
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Extensions
+{
+    public static class NavigationExtensions
+    {
+        public static Task PushPopupAsync(this INavigation navigation, PopupPage page, bool animate = true)
+            => PopupNavigation.Instance.PushAsync(page, animate);
+
+        public static Task RemovePopupPageAsync(this INavigation navigation, PopupPage page, bool animate = true)
+            => PopupNavigation.Instance.RemovePageAsync(page, animate);
+    }
+}
