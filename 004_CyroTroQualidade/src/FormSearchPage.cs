@@ -2,10 +2,8 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using CyroTro.Models;
 using CyroTro.Qualidade.Models;
-using CyroTro.Qualidade.Resx;
 using CyroTro.Qualidade.Services;
 using CyroTro.Qualidade.Services.ServiceClass;
-using CyroTro.Tools;
 using CyroTro.Views;
 using System;
 using System.Collections.Generic;
@@ -125,7 +123,7 @@ namespace CyroTro.Qualidade
                     // Reached on the first page, or when the API returned null. In that case the
                     // group is created with only its header and no items.
                     ListSearchItem<Form> searchItens = new ListSearchItem<Form>();
-                    searchItens.HeaderField = Resources.LabelResultados;
+                    searchItens.HeaderField = Resx.Resources.LabelResultados;
                     if (newItens != null)
                     {
                         foreach (Form detalhe in newItens.items)
@@ -138,7 +136,7 @@ namespace CyroTro.Qualidade
             catch (Exception ex)
             {
                 // Excessão considerando erros de comunicação com o serviço Api
-                await Shell.Current.DisplayAlert(Resources.Atencao, ex.Message, Resources.OK);
+                await Shell.Current.DisplayAlert(Resx.Resources.Atencao, ex.Message, Resx.Resources.OK);
             }
 
             #endregion

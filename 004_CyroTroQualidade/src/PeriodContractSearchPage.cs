@@ -1,10 +1,8 @@
 using Newtonsoft.Json.Linq;
 using CyroTro.Models;
 using CyroTro.Qualidade.Models;
-using CyroTro.Qualidade.Resx;
 using CyroTro.Qualidade.Services;
 using CyroTro.Qualidade.Services.ServiceClass;
-using CyroTro.Tools;
 using CyroTro.Views;
 using System;
 using System.Collections.Generic;
@@ -55,7 +53,7 @@ namespace CyroTro.Qualidade
             // its own style on the same line.
             lblLabelDescriptionContractPeriod.FormattedText = new FormattedString();
             Span spnLabelDescriptionContractPeriod = new Span();
-            spnLabelDescriptionContractPeriod.Text = Resources.LabelPeriodo + ": ";
+            spnLabelDescriptionContractPeriod.Text = Resx.Resources.LabelPeriodo + ": ";
             spnLabelDescriptionContractPeriod.Style = (Style)Application.Current.Resources["LabelNunitoBoldBlack"];
             lblLabelDescriptionContractPeriod.FormattedText.Spans.Add(spnLabelDescriptionContractPeriod);
 
@@ -68,7 +66,7 @@ namespace CyroTro.Qualidade
             Label lblLabelDescriptionContractPeriodMeasuredTotal = new Label();
             lblLabelDescriptionContractPeriodMeasuredTotal.FormattedText = new FormattedString();
             Span spnLabelDescriptionContractPeriodMeasuredTotal = new Span();
-            spnLabelDescriptionContractPeriodMeasuredTotal.Text = Resources.LabelTotalMedido + ": "; ;
+            spnLabelDescriptionContractPeriodMeasuredTotal.Text = Resx.Resources.LabelTotalMedido + ": "; ;
             spnLabelDescriptionContractPeriodMeasuredTotal.Style = (Style)Application.Current.Resources["LabelNunitoBoldBlack"];
             lblLabelDescriptionContractPeriodMeasuredTotal.FormattedText.Spans.Add(spnLabelDescriptionContractPeriodMeasuredTotal);
 
@@ -165,7 +163,7 @@ namespace CyroTro.Qualidade
                 // Reached on the first page, or when the API returned null. In that case the
                 // header group is added with no items.
                 ListSearchItem<PeriodContract> searchItens = new ListSearchItem<PeriodContract>();
-                searchItens.HeaderField = Resources.LabelResultados;
+                searchItens.HeaderField = Resx.Resources.LabelResultados;
                 if (newItens != null)
                 {
                     foreach (PeriodContract detalhe in newItens.items)

@@ -1,10 +1,8 @@
 using Newtonsoft.Json.Linq;
 using CyroTro.Models;
 using CyroTro.Qualidade.Models;
-using CyroTro.Qualidade.Resx;
 using CyroTro.Qualidade.Services;
 using CyroTro.Qualidade.Services.ServiceClass;
-using CyroTro.Tools;
 using CyroTro.Views;
 using System;
 using System.Collections.Generic;
@@ -102,7 +100,7 @@ namespace CyroTro.Qualidade
                 // Reached on the first page, or when the API returned null. In that case only the
                 // header group, with no items, is added.
                 ListSearchItem<Project> searchItens = new ListSearchItem<Project>();
-                searchItens.HeaderField = Resources.LabelResultados;
+                searchItens.HeaderField = Resx.Resources.LabelResultados;
                 if (newItens != null)
                 {
                     foreach (Project detalhe in newItens.items)

@@ -1,9 +1,7 @@
 using CyroTro.Models;
 using CyroTro.Qualidade.Models;
-using CyroTro.Qualidade.Resx;
 using CyroTro.Qualidade.Services;
 using CyroTro.Qualidade.Services.ServiceClass;
-using CyroTro.Tools;
 using CyroTro.Views;
 using System;
 using System.Collections.Generic;
@@ -105,7 +103,7 @@ namespace CyroTro.Qualidade
                 // Reached on the first page, or when the API returned null. In that case the
                 // header group is added with no items.
                 ListSearchItem<TaskModel> searchItens = new ListSearchItem<TaskModel>();
-                searchItens.HeaderField = Resources.LabelResultados;
+                searchItens.HeaderField = Resx.Resources.LabelResultados;
                 if (newItens != null)
                 {
                     foreach (TaskModel detalhe in newItens.items)

@@ -104,7 +104,8 @@ namespace CyroTro.Qualidade.Enums
         Sucesso = 1,
         NovaInspecao = 2,
         InspecaoRespondida = 3,
-        Alerta = 4
+        Alerta = 4,
+        Enviando = 5
     }
 
     public enum TipoLogSincronismo

@@ -9,11 +9,7 @@ namespace CyroTro.Qualidade.Enums
     /// </summary>
     public static class CategoriaFormEnumExtensions
     {
-        /// <summary>
-        /// This is a plain static method, not an extension method, so it must be called as
-        /// CategoriaFormEnumExtensions.Description(value).
-        /// </summary>
-        public static string Description(CategoriaFormEnum val)
+        public static string Description(this CategoriaFormEnum val)
         {
             switch (val)
             {
@@ -35,7 +31,7 @@ namespace CyroTro.Qualidade.Enums
         /// Maps FormRespostaStatusEnum to a localized label. A value outside the three cases
         /// returns String.Empty.
         /// </summary>
-        public static string Description(FormRespostaStatusEnum val)
+        public static string Description(this FormRespostaStatusEnum val)
         {
             switch (val)
             {
@@ -56,7 +52,7 @@ namespace CyroTro.Qualidade.Enums
         /// <summary>
         /// Maps FormStatusEnum to a localized label. Unknown values return String.Empty.
         /// </summary>
-        public static string Description(FormStatusEnum val)
+        public static string Description(this FormStatusEnum val)
         {
             switch (val)
             {
@@ -78,7 +74,7 @@ namespace CyroTro.Qualidade.Enums
         /// Maps PeriodoEnum to a localized label. PeriodoEnum.Null is a real member with its own
         /// label, so it does not fall through to the empty-string default.
         /// </summary>
-        public static string Description(PeriodoEnum val)
+        public static string Description(this PeriodoEnum val)
         {
             switch (val)
             {
@@ -99,8 +95,8 @@ namespace CyroTro.Qualidade.Enums
     public static class StatusLogSincronismoExtensions
     {
         /// <summary>
-        /// This is the only real extension method in the file. StatusLogSincronismo.Sucesso has no
-        /// case, so Sucesso.ToDescriptionString() returns String.Empty.
+        /// StatusLogSincronismo.Sucesso has no case, so Sucesso.ToDescriptionString() returns
+        /// String.Empty.
         /// </summary>
         public static string ToDescriptionString(this StatusLogSincronismo val)
         {
@@ -127,7 +123,7 @@ namespace CyroTro.Qualidade.Enums
         /// <summary>
         /// Maps TipoDataInspecaoEnum to a localized label. Unknown values return String.Empty.
         /// </summary>
-        public static string Description(TipoDataInspecaoEnum val)
+        public static string Description(this TipoDataInspecaoEnum val)
         {
             switch (val)
             {
@@ -152,7 +148,7 @@ namespace CyroTro.Qualidade.Enums
     /// </summary>
     public static class CamposPesquisaFormLookupExtensions
     {
-        public static string Description(CamposPesquisaFormLookupEnum val)
+        public static string Description(this CamposPesquisaFormLookupEnum val)
         {
             switch (val)
             {
@@ -168,7 +164,7 @@ namespace CyroTro.Qualidade.Enums
 
     public static class CamposPesquisaProjectLookupExtensions
     {
-        public static string Description(CamposPesquisaProjectLookupEnum val)
+        public static string Description(this CamposPesquisaProjectLookupEnum val)
         {
             switch (val)
             {
@@ -187,7 +183,7 @@ namespace CyroTro.Qualidade.Enums
         /// <summary>
         /// Codigo reuses the same LabelCodigo resource as the project lookup.
         /// </summary>
-        public static string Description(CamposPesquisaTaskLookupEnum val)
+        public static string Description(this CamposPesquisaTaskLookupEnum val)
         {
             switch (val)
             {
@@ -203,7 +199,7 @@ namespace CyroTro.Qualidade.Enums
 
     public static class CamposPesquisaPeriodContractLookupExtensions
     {
-        public static string Description(CamposPesquisaPeriodContractLookupEnum val)
+        public static string Description(this CamposPesquisaPeriodContractLookupEnum val)
         {
             switch (val)
             {

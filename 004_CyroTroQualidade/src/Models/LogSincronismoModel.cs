@@ -47,6 +47,7 @@ namespace CyroTro.Qualidade.Models
             }
         }
 
+        private Color _ColorStatusText;
         /// <summary>
         /// Retorna a cor do status
         /// </summary>
@@ -103,6 +104,7 @@ namespace CyroTro.Qualidade.Models
             set => _ElapsedTime = value;
         }
 
+        private Color _BorderColor;
         [Ignore]
         [JsonIgnore]
         public Color BorderColor
@@ -118,6 +120,7 @@ namespace CyroTro.Qualidade.Models
             }
         }
 
+        private Color _StageColor;
         [Ignore]
         [JsonIgnore]
         public Color StageColor

@@ -63,7 +63,7 @@ namespace CyroTro.Qualidade.Models
         { 
             // The total is rounded to two places before currency formatting. Example: 1234.567
             // becomes 1234.57.
-            get => SOLRITRADecimal.GetStringByFormatC(Math.Round(this.measuredTotal, 2));
+            get => SOLRITRADecimal.GetStringByFormatC(Math.Round(this.measuredTotal, 2), 2);
         }
 
     }

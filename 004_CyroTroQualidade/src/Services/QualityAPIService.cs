@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 using CyroTro.Models;
 using CyroTro.Qualidade.Models;
-using CyroTro.Qualidade.Models.Erros;
 using CyroTro.Qualidade.Services.ServiceClass;
 using CyroTro.Services;
 using CyroTro.Utils;
@@ -235,7 +234,7 @@ namespace CyroTro.Qualidade.Services
 
             // The URL already has a query, with statusFormId pinned to Inspection, so the built
             // parameters are joined with "&" instead of "?".
-            string url = $"{_PATH_API_CONSTRUCTION}forms?statusFormId={(int)FormStatus.Inspection}" + (string.IsNullOrEmpty(parametrosPadroes) ? string.Empty : ("&" + parametrosPadroes));
+            string url = $"{_PATH_API_CONSTRUCTION}forms?statusFormId={(int)Enums.FormStatusEnum.Publicado}" + (string.IsNullOrEmpty(parametrosPadroes) ? string.Empty : ("&" + parametrosPadroes));
             return await ResposeRequestAPI.GetResponseByAPI<SOLRITRAApiListagem<Form>>(url);
         }
 

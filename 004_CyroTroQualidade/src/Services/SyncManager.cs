@@ -4,7 +4,6 @@ using CyroTro.Qualidade.Enums;
 using CyroTro.Qualidade.Models;
 using CyroTro.Qualidade.Repository;
 using CyroTro.Qualidade.Services.ServiceClass;
-using CyroTro.Qualidade.Utils;
 using CyroTro.Repository;
 using CyroTro.Utils;
 using System;
@@ -68,7 +67,7 @@ namespace CyroTro.Qualidade.Services
                 imei = deviceInfo.GetUniqueId(),
                 token = tokenFirebase,
                 appId = appId,
-                plataforma = CyroTro.Models.EnumPlataforma.Android,
+                plataforma = (int)PlataformaEnum.Android,
             };
 
             var validateResult = await SyncServiceAPI.ValidateRequirements(item, encryptedPass);
@@ -278,7 +277,7 @@ namespace CyroTro.Qualidade.Services
                                     {
                                         if (respostaItemQuestao.HasImageSign.Value && !string.IsNullOrEmpty(respostaItemQuestao.answerText) && File.Exists(respostaItemQuestao.answerText))
                                         {
-                                            var listIdsImage = await apiUploadService.UploadFiles(respostaItemQuestao.answerText);
+                                            var listIdsImage = await apiUploadService.UploadFiles(new[] { respostaItemQuestao.answerText });
                                             // Only the first returned upload id is kept; an empty
                                             // result list would throw here and fall into the
                                             // failure log.
@@ -308,7 +307,7 @@ namespace CyroTro.Qualidade.Services
                                         {
                                             if (!string.IsNullOrEmpty(attaFile.filePath) && File.Exists(attaFile.filePath))
                                             {
-                                                var listIdsFiles = await apiUploadService.UploadFiles(attaFile.filePath);
+                                                var listIdsFiles = await apiUploadService.UploadFiles(new[] { attaFile.filePath });
 
                                                 var itemFile = new FormRespostaItemAttach();
                                                 itemFile.formId = respostaItemQuestao.formId;

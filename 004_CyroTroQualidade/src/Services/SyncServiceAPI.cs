@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using CyroTro.Helpers;
 using CyroTro.Models;
 using CyroTro.Qualidade.Exceptions;
 using CyroTro.Qualidade.Models;

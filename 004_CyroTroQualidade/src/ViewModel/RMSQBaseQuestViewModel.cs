@@ -374,18 +374,18 @@ namespace CyroTro.Qualidade.ViewModel
                         att.sourceFile = att.filePath;
                         switch ((AttachActionEnum)att.typeId)
                         {
-                            case AttachActionEnum.PHOTO:
-                            case AttachActionEnum.GALERY:
+                            case AttachActionEnum.TakePhoto:
+                            case AttachActionEnum.GalleryImage:
                                 att.sourceFile = "icon_picture_blue";
                                 break;
-                            case AttachActionEnum.VIDEO:
-                            case AttachActionEnum.GALERY_VIDEO:
+                            case AttachActionEnum.TakeVideo:
+                            case AttachActionEnum.GalleryVideo:
                                 att.sourceFile = "icon_video_att_blue";
                                 break;
-                            case AttachActionEnum.DOCUMENT:
+                            case AttachActionEnum.Document:
                                 att.sourceFile = "icon_document_blue";
                                 break;
-                            case AttachActionEnum.AUDIO:
+                            case AttachActionEnum.Audio:
                                 att.sourceFile = "icon_microphone_blue";
                                 break;
                         }
@@ -506,18 +506,18 @@ namespace CyroTro.Qualidade.ViewModel
         {
             switch ((AttachActionEnum)model.typeId)
             {
-                case AttachActionEnum.AUDIO:
+                case AttachActionEnum.Audio:
                     await this.OpenPopUpView(model);
                     break;
-                case AttachActionEnum.DOCUMENT:
+                case AttachActionEnum.Document:
                     await this.OpenPDF(model);
                     break;
-                case AttachActionEnum.PHOTO:
-                case AttachActionEnum.GALERY:
+                case AttachActionEnum.TakePhoto:
+                case AttachActionEnum.GalleryImage:
                     await this.OpenPopUpView(model);
                     break;
-                case AttachActionEnum.VIDEO:
-                case AttachActionEnum.GALERY_VIDEO:
+                case AttachActionEnum.TakeVideo:
+                case AttachActionEnum.GalleryVideo:
                     await this.OpenPopUpView(model);
                     break;
 

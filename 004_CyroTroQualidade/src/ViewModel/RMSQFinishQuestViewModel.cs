@@ -5,7 +5,6 @@ using CyroTro.Models;
 using CyroTro.Repository;
 using CyroTro.ViewModels;
 using CyroTro.Qualidade.Models;
-using CyroTro.Qualidade.View.Content;
 using CyroTro.Views;
 using CyroTro.Qualidade.Views.UserControl.InList;
 using CyroTro.Qualidade.Resx;

@@ -1,4 +1,3 @@
-using CyroTro.Extensions;
 using System;
 using System.ComponentModel;
 using System.Globalization;

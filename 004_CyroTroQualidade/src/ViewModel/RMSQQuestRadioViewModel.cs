@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Plugin.InputKit.Shared.Controls;
 using Xamarin.Forms;
+using RadioButton = Plugin.InputKit.Shared.Controls.RadioButton;
 
 namespace CyroTro.Qualidade.ViewModel
 {

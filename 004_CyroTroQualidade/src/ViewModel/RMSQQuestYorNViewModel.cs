@@ -11,6 +11,7 @@ namespace CyroTro.Qualidade.ViewModel
     public partial class RMSQQuestYorNViewModel : RMSQBaseQuestViewModel
     {
         #region Propriedades
+        private Color _SimColor;
         public Color SimColor
         {
             get => _SimColor;
@@ -21,6 +22,7 @@ namespace CyroTro.Qualidade.ViewModel
             }
         }
 
+        private Color _NaoColor;
         public Color NaoColor
         {
             get => _NaoColor;

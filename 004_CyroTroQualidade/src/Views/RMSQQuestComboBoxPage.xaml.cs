@@ -1,6 +1,3 @@
-using CyroTro.Classes;
-using CyroTro.Managers;
-using CyroTro.Qualidade.Commons;
 using CyroTro.Qualidade.Models;
 using CyroTro.Qualidade.ViewModel;
 using CyroTro.Services;

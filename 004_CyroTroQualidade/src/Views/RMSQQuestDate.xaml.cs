@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CyroTro.Qualidade.ViewModel;
-using CyroTro.Qualidade.Model;
 using CyroTro.Qualidade.Views.UserControl;
 using CyroTro.Views;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using CyroTroServices;
 using CyroTro.Views;
-using CyroTro.Views.Popup;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CyroTro.Qualidade.ViewModel;
@@ -38,7 +36,7 @@ namespace CyroTro.Qualidade.Views
             // up.
             GetOptions();
             base.OnAppearing();
-            ((slContainer).SetDisabledByCondition(((RMSQQuestRadioViewModel)BindingContext).Resposta.isReadOnly));
+            SOLRITRAViewUtilsClass.SetDisabledByCondition(slContainer, ((RMSQQuestRadioViewModel)BindingContext).Resposta.isReadOnly);
         }
 
         #endregion

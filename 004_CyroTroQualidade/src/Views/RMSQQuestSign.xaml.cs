@@ -1,4 +1,3 @@
-using CyroTro.Forms_Classes;
 using CyroTro.Qualidade.ViewModel;
 using CyroTro.Qualidade.Views;
 using CyroTro.Qualidade.Views.UserControl;

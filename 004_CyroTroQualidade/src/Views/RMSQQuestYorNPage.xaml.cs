@@ -1,6 +1,5 @@
 using CyroTro.Qualidade.ViewModel;
 using CyroTro.Qualidade.Views.UserControl;
-using CyroTro.Util;
 using CyroTro.Views;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;

@@ -61,13 +61,13 @@ namespace MinhaQualidade.ViewModels
                 if (LookupObject != null)
                     switch (KeyTypeSearch)
                     {
-                        case (int)Enums.KeyTypeEnum.Project:
+                        case (int)Enums.TipoPesquisaLookupEnum.Projeto:
                             return ((Project)LookupObject).projectId;
-                        case (int)Enums.KeyTypeEnum.Form:
+                        case (int)Enums.TipoPesquisaLookupEnum.Formulario:
                             return ((Form)LookupObject).formId;
-                        case (int)Enums.KeyTypeEnum.Task:
+                        case (int)Enums.TipoPesquisaLookupEnum.Tarefa:
                             return ((TaskModel)LookupObject).taskId;
-                        case (int)Enums.KeyTypeEnum.PeriodContract:
+                        case (int)Enums.TipoPesquisaLookupEnum.Contrato:
                             return ((PeriodContract)LookupObject).contractId;
                         default:
                             return null;
@@ -108,16 +108,16 @@ namespace MinhaQualidade.ViewModels
                 {
                     switch (KeyTypeSearch)
                     {
-                        case (int)Enums.KeyTypeEnum.Project:
+                        case (int)Enums.TipoPesquisaLookupEnum.Projeto:
                             KeyText = ((Project)_lookupObject).descriptionFull;
                             break;
-                        case (int)Enums.KeyTypeEnum.Form:
+                        case (int)Enums.TipoPesquisaLookupEnum.Formulario:
                             KeyText = ((Form)_lookupObject).title;
                             break;
-                        case (int)Enums.KeyTypeEnum.Task:
+                        case (int)Enums.TipoPesquisaLookupEnum.Tarefa:
                             KeyText = ((TaskModel)_lookupObject).descriptionFull;
                             break;
-                        case (int)Enums.KeyTypeEnum.PeriodContract:
+                        case (int)Enums.TipoPesquisaLookupEnum.Contrato:
                             KeyText = ((PeriodContract)_lookupObject).descriptionSearchPeriod;
                             break;
                         default:
@@ -148,16 +148,16 @@ namespace MinhaQualidade.ViewModels
             {
                 switch (KeyTypeSearch)
                 {
-                    case (int)Enums.KeyTypeEnum.Project:
+                    case (int)Enums.TipoPesquisaLookupEnum.Projeto:
                         await FindProject(textFind);
                         break;
-                    case (int)Enums.KeyTypeEnum.Form:
+                    case (int)Enums.TipoPesquisaLookupEnum.Formulario:
                         await FindForm(textFind);
                         break;
-                    case (int)Enums.KeyTypeEnum.Task:
+                    case (int)Enums.TipoPesquisaLookupEnum.Tarefa:
                         await FindTask(textFind);
                         break;
-                    case (int)Enums.KeyTypeEnum.PeriodContract:
+                    case (int)Enums.TipoPesquisaLookupEnum.Contrato:
                         await FindPeriodContract(textFind);
                         break;
                 }
@@ -174,16 +174,16 @@ namespace MinhaQualidade.ViewModels
         {
             switch (KeyTypeSearch)
             {
-                case (int)Enums.KeyTypeEnum.Project:
+                case (int)Enums.TipoPesquisaLookupEnum.Projeto:
                     await ShowSearchProjectPage(resetPage);
                     break;
-                case (int)Enums.KeyTypeEnum.Form:
+                case (int)Enums.TipoPesquisaLookupEnum.Formulario:
                     await ShowSearchFormPage(resetPage);
                     break;
-                case (int)Enums.KeyTypeEnum.Task:
+                case (int)Enums.TipoPesquisaLookupEnum.Tarefa:
                     await ShowSearchTaskPage(resetPage);
                     break;
-                case (int)Enums.KeyTypeEnum.PeriodContract:
+                case (int)Enums.TipoPesquisaLookupEnum.Contrato:
                     await ShowSearchPeriodContractPage(resetPage);
                     break;
             }

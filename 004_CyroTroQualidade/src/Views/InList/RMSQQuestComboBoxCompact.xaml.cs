@@ -1,5 +1,4 @@
 using CyroTro.Qualidade.Models;
-using CyroTro.Qualidade.Resx;
 using CyroTro.Qualidade.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -47,7 +46,7 @@ namespace CyroTro.Qualidade.Views.InList
 
         private void SetComboPlaceholder()
         {
-            ((RMSQQuestComboBoxViewModel)BindingContext).ComboText = Resources.CaptionSelecioneItem;
+            ((RMSQQuestComboBoxViewModel)BindingContext).ComboText = Resx.Resources.CaptionSelecioneItem;
             lblCombo.TextColor = Color.FromHex("#9da7a9");
         }
 

@@ -1,7 +1,6 @@
 using System;
 using CyroTro.Qualidade.Models;
 using CyroTro.Qualidade.ViewModel;
-using CyroTro.Qualidade.Components;
 using Xamarin.Essentials;
 using System.Runtime.CompilerServices;
 using CyroTro.Qualidade.Views.UserControl;
