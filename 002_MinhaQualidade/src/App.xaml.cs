@@ -2,6 +2,7 @@ namespace MinhaQualidade
 {
     using MinhaQualidade.Views;
     using CyroTro.Models;
+    using CyroTro.Qualidade;
     using CyroTro.Qualidade.Enums;
     using CyroTro.Qualidade.Exceptions;
     using CyroTro.Qualidade.Models;
@@ -72,7 +73,7 @@ namespace MinhaQualidade
                 DateTime data30diasAtras = DateTime.Now.AddDays(-30);
                 // The filter and the delete loop share one try block, so if a single delete fails,
                 // the rows after it stay until the next start.
-                var listLog = await repository.GetAllItems(p=> ( p.dataLog < data7diasAtras && ( p.logType != TipoLogSincronismo.Sucesso || p.logType != TipoLogSincronismo.Notificacao ) ) || ( p.dataLog < data30diasAtras && p.logType == TipoLogSincronismo.Notificacao ) ).ToListAsync();
+                var listLog = await repository.GetAllItems(p=> ( p.dataLog < data7diasAtras && ( p.logType != TipoLogSincronismo.AnswerType || p.logType != TipoLogSincronismo.Alert ) ) || ( p.dataLog < data30diasAtras && p.logType == TipoLogSincronismo.Alert ) ).ToListAsync();
 
                 // Rows are deleted one at a time, so a failure part way through leaves the earlier
                 // deletions in place.
@@ -127,7 +128,7 @@ namespace MinhaQualidade
             }
             catch (Exception e)
             {
-                log.status = StatusLogSincronismo.Erro;
+                log.status = StatusLogSincronismo.ErroEnviar;
                 log.mensagemErro = e.Message;
             }
             finally
@@ -307,12 +308,12 @@ namespace MinhaQualidade
             return "Minhas Inspeções";
         }
 
-        public async Task IniciarInspecao(MinhaQualidade.Models.FormResposta formResposta)
+        public async Task IniciarInspecao(FormResposta formResposta)
         {
             await IniciarInspecao(formResposta, null);
         }
 
-        public async Task IniciarInspecao(MinhaQualidade.Models.FormResposta formResposta, TipoExibicaoEnum? showType)
+        public async Task IniciarInspecao(FormResposta formResposta, TipoExibicaoEnum? showType)
         {
             var contexto = GetContexto();
 
@@ -327,7 +328,7 @@ namespace MinhaQualidade
                 // the user goes back to Home instead of opening the form.
                 if (cloudForm.statusId == 2) // finalizado
                 {
-                    await syncManager.DeleteAnswerFinish(contexto.User, cloudForm);
+                    await syncManager.DeleteAnswerFinish(contexto.User, cloudForm, null);
                     await Shell.Current.DisplayAlert(Resx.Resources.MsgAtencao, Resx.Resources.MsgValidInspecaoJaFinalizada, Resx.Resources.OK);
                     AppShell.GetApp().GoToHome();
                     return;
@@ -351,7 +352,7 @@ namespace MinhaQualidade
 
             if (!formResposta.isReadOnly)
             {
-                formResposta.statusId = (int)FormRespostaEnum.InProgress;
+                formResposta.statusId = (int)FormRespostaStatusEnum.EmAndamento;
                 await new Repository.FormRespostaRepository().SaveAsync(formResposta);
             }
 
@@ -373,7 +374,7 @@ namespace MinhaQualidade
             // the list view, and a null value keeps the sequential mode.
             if (showType.HasValue)
             {
-                isSequential = showType == TipoExibicaoEnum.Sequencia;
+                isSequential = showType == TipoExibicaoEnum.Sequence;
             }
             else if (formResposta.form.sequentialScript.HasValue)
             {
@@ -430,7 +431,7 @@ namespace MinhaQualidade
 
             if (showType.HasValue)
             {
-                isSequential = showType == TipoExibicaoEnum.Sequencia;
+                isSequential = showType == TipoExibicaoEnum.Sequence;
             }
             else if (formResposta.form.sequentialScript.HasValue)
             {
@@ -513,11 +514,11 @@ namespace MinhaQualidade
             // question.
             if (!formResposta.isReadOnly)
             {
-                await ContinuarInspecao(formResposta, TipoExibicaoEnum.ListaQuestao);
+                await ContinuarInspecao(formResposta, TipoExibicaoEnum.InList);
             }
             else
             {
-                await IniciarInspecao(formResposta, TipoExibicaoEnum.ListaQuestao);
+                await IniciarInspecao(formResposta, TipoExibicaoEnum.InList);
             }
         }
 
@@ -525,11 +526,11 @@ namespace MinhaQualidade
         {
             if (!formResposta.isReadOnly)
             {
-                await ContinuarInspecao(formResposta, TipoExibicaoEnum.Sequencia);
+                await ContinuarInspecao(formResposta, TipoExibicaoEnum.Sequence);
             }
             else
             {
-                await IniciarInspecao(formResposta, TipoExibicaoEnum.Sequencia);
+                await IniciarInspecao(formResposta, TipoExibicaoEnum.Sequence);
             }
         }
 
@@ -538,20 +539,20 @@ namespace MinhaQualidade
             if (data != null && data.ContainsKey("obj"))
             {
                 var notifyModel = NotifyInspectionModel.Deserialize(data["obj"].ToString());
-                var statusLog = StatusLogSincronismo.Notificacao;
-                var logType = TipoLogSincronismo.Notificacao;
+                var statusLog = StatusLogSincronismo.Alerta;
+                var logType = TipoLogSincronismo.Alert;
 
                 // Type 1 means a new inspection and type 2 an updated one. Any other type is a
                 // plain notice: it is logged as Notificacao and never opens an inspection.
                 if (notifyModel.notificationType == 1)
                 {
-                    statusLog = StatusLogSincronismo.NotificacaoNova;
-                    logType = TipoLogSincronismo.Sucesso;
+                    statusLog = StatusLogSincronismo.NovaInspecao;
+                    logType = TipoLogSincronismo.AnswerType;
                 }
                 else if (notifyModel.notificationType == 2)
                 {
-                    statusLog = StatusLogSincronismo.NotificacaoAtualizada;
-                    logType = TipoLogSincronismo.Sucesso;
+                    statusLog = StatusLogSincronismo.InspecaoRespondida;
+                    logType = TipoLogSincronismo.AnswerType;
                 }
 
                 if (notifyModel != null)
@@ -570,7 +571,7 @@ namespace MinhaQualidade
                     string msgLog = string.Empty;
                     string descriptionLog = string.Empty;
 
-                    if (statusLog != StatusLogSincronismo.Notificacao)
+                    if (statusLog != StatusLogSincronismo.Alerta)
                     {
                         descriptionLog = notifyModel.description;
 
@@ -596,7 +597,7 @@ namespace MinhaQualidade
                     // is updated instead of duplicated. Plain notices are matched only when the
                     // call does not come from Firebase, so every push of a plain notice adds a new
                     // row.
-                    var log = await logSincronismoRepository.GetFirst(x => x.keyReference == keyReference && x.usuario.ToLower() == codUser.ToLower() && (x.status == StatusLogSincronismo.NotificacaoNova || x.status == StatusLogSincronismo.NotificacaoAtualizada || (x.status == StatusLogSincronismo.Notificacao && !callByFireBase)));
+                    var log = await logSincronismoRepository.GetFirst(x => x.keyReference == keyReference && x.usuario.ToLower() == codUser.ToLower() && (x.status == StatusLogSincronismo.NovaInspecao || x.status == StatusLogSincronismo.InspecaoRespondida || (x.status == StatusLogSincronismo.Alerta && !callByFireBase)));
 
                     if (log == null)
                     {
@@ -625,7 +626,7 @@ namespace MinhaQualidade
 
                     FormResposta answerExist = null;
 
-                    if (statusLog != StatusLogSincronismo.Notificacao)
+                    if (statusLog != StatusLogSincronismo.Alerta)
                     {
                         Repository.FormRespostaRepository formRespostaRepository = new Repository.FormRespostaRepository();
                         answerExist = await formRespostaRepository.GetFirst(x => x.formId == notifyModel.formId && x.answerId == notifyModel.answerId && (x.userCode.ToLower() == codUser.ToLower() || x.userCodeGroup.ToLower() == codUser.ToLower()));
@@ -633,9 +634,9 @@ namespace MinhaQualidade
                         isNewAnswer = (answerExist == null);
 
                         // Serviço pode ter finalizado pelo portal
-                        if (!isNewAnswer && answerExist != null && notifyModel.notificationType == 2 && answerExist.statusId == (int)FormRespostaEnum.NotStarted)
+                        if (!isNewAnswer && answerExist != null && notifyModel.notificationType == 2 && answerExist.statusId == (int)FormRespostaStatusEnum.NaoIniciado)
                         {
-                            await new SyncManager().DeleteAnswerFinish(codUser, answerExist);
+                            await new SyncManager().DeleteAnswerFinish(codUser, answerExist, null);
 
                             var lastPage = Shell.Current.Navigation.NavigationStack.LastOrDefault();
 

@@ -2,6 +2,8 @@ using Android.App;
 using Firebase.Messaging;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(MinhaQualidade.Droid.FirebaseIIDService))]
+
 namespace MinhaQualidade.Droid
 {
     [IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]

@@ -9,7 +9,6 @@ using Firebase.Messaging;
 using CyroTro.Android;
 using Rg.Plugins.Popup;
 using CyroTro.Android.Controls;
-using CyroTro.Firebase;
 
 namespace MinhaQualidade.Droid
 {

@@ -15,6 +15,7 @@ namespace Android.App
         public Intent Intent { get; set; }
         public Window Window { get; } = new Window();
         public bool IsFinishing { get; private set; }
+        public ScreenOrientation RequestedOrientation { get; set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }

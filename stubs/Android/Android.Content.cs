@@ -73,7 +73,9 @@ namespace Android.Content.PM
 {
     public enum ScreenOrientation
     {
-        Portrait = 1
+        Landscape = 0,
+        Portrait = 1,
+        Sensor = 4
     }
 
     [Flags]

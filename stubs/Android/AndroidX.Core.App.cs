@@ -30,12 +30,16 @@ namespace AndroidX.Core.App
     {
         public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
 
-        // A notification posted again with the same id replaces the earlier one.
+        // A notification posted again with the same id replaces the earlier one. The status bar
+        // takes it on the main thread, whichever thread posted it.
         public void Notify(int id, Notification notification)
         {
             notification.Id = id;
-            HeadlessPlatform.Notifications.RemoveAll(n => n.Id == id);
-            HeadlessPlatform.Notifications.Add(notification);
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+            {
+                HeadlessPlatform.Notifications.RemoveAll(n => n.Id == id);
+                HeadlessPlatform.Notifications.Add(notification);
+            });
         }
     }
 }

@@ -25,8 +25,10 @@ namespace Xamarin.Forms
 
         public static void SetFlags(params string[] flags) => Device.SetFlags(flags);
 
+        // The thread that starts the activity is its main thread.
         public static void Init(Context activity, Bundle bundle)
         {
+            Platform.Android.HeadlessPlatform.Init();
             if (IsInitialized)
                 return;
             IsInitialized = true;
@@ -34,7 +36,9 @@ namespace Xamarin.Forms
             Device.Info = new Platform.Android.HeadlessDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(new Platform.Android.HeadlessSystemResources());
-            Platform.Android.HeadlessPlatform.Init();
+            // Dialogs open on the main thread, whichever thread asked for them.
+            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Forms), Page.AlertSignalName, (page, args) => Device.BeginInvokeOnMainThread(() => Platform.Android.HeadlessPlatform.Dialogs.Add(new Platform.Android.Dialog(args))));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(Forms), Page.ActionSheetSignalName, (page, args) => Device.BeginInvokeOnMainThread(() => Platform.Android.HeadlessPlatform.Dialogs.Add(new Platform.Android.Dialog(args))));
         }
     }
 }
@@ -50,6 +54,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             Application.SetCurrentApplication(application);
             this.application = application;
+            HeadlessPlatform.Load(application);
         }
 
         protected override void OnStart()
@@ -154,8 +159,6 @@ namespace Xamarin.Forms.Platform.Android
         {
             mainThreadId = Thread.CurrentThread.ManagedThreadId;
             SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
-            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(HeadlessPlatform), Page.AlertSignalName, (page, args) => Dialogs.Add(new Dialog(args)));
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(HeadlessPlatform), Page.ActionSheetSignalName, (page, args) => Dialogs.Add(new Dialog(args)));
         }
 
         internal static bool IsMainThread => Thread.CurrentThread.ManagedThreadId == mainThreadId;
@@ -203,6 +206,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (Activity != activity)
                 return;
+            shownRoot?.SendDisappearing();
             Activity = null;
             CurrentPage = null;
             shownRoot = null;
@@ -210,6 +214,14 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         internal static void Quit() => Activity?.Finish();
+
+        // As the activity's content, MainPage and the pages it shows are made at once; they appear
+        // later, once the activity has started.
+        internal static void Load(Application app)
+        {
+            foreach (var page in app.MainPage == null ? Enumerable.Empty<Page>() : Shown(app.MainPage))
+                page.IsPlatformEnabled = true;
+        }
 
         internal static bool SendBackButtonPressed()
         {

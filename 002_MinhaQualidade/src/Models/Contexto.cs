@@ -30,34 +30,34 @@ namespace MinhaQualidade.Models
             // Each control type maps to one page, and adding a new type needs a case here.
             switch ((TipoControleEnum)quest.typeId)
             {
-                case TipoControleEnum.YorN:
+                case TipoControleEnum.SimOuNao:
                     retorno = new QuestYorNPage();
                     break;
-                case TipoControleEnum.Date:
+                case TipoControleEnum.Data:
                     retorno = new QuestDatePage();
                     break;
-                case TipoControleEnum.Quant:
+                case TipoControleEnum.ValorDecimal:
                     retorno = new QuestQuantPage();
                     break;
                 case TipoControleEnum.ComboBox:
                     retorno = new QuestComboBoxPage();
                     break;
-                case TipoControleEnum.Radio:
+                case TipoControleEnum.RadioButton:
                     retorno = new QuestRadioPage();
                     break;
-                case TipoControleEnum.Options:
+                case TipoControleEnum.MultiplaEscolha:
                     retorno = new QuestOptionsPage();
                     break;
                 case TipoControleEnum.QRCode:
                     retorno = new QuestQRCodePage();
                     break;
-                case TipoControleEnum.BarCode:
+                case TipoControleEnum.CodigoBarras:
                     retorno = new QuestBarCodePage();
                     break;
-                case TipoControleEnum.Sign:
+                case TipoControleEnum.Assinatura:
                     retorno = new QuestSignPage();
                     break;
-                case TipoControleEnum.Text:
+                case TipoControleEnum.Texto:
                     retorno = new QuestTextPage();
                     break;
                 // Unknown type ids throw, so a form with an unsupported question fails instead of

@@ -70,23 +70,23 @@ namespace MinhaQualidade.Services
                 var idQuestao = 1;
 
                 await CriarQuestao(formAlvenaria, idQuestao++, "Data da inspeção", TipoControleEnum.Data);
-                await CriarQuestao(formAlvenaria, idQuestao++, "A altura de janela e peitoril estão de acordo com o estabelecido em projeto?", TipoControleEnum.OkNaoSimples);
-                await CriarQuestao(formAlvenaria, idQuestao++, "As alvenarias encontram-se planas?", TipoControleEnum.OkNaoSimples);
-                await CriarQuestao(formAlvenaria, idQuestao++, "Foram obedecidos os esquadros nos encontros de alvenaria?", TipoControleEnum.OkNaoSimples);
-                await CriarQuestao(formAlvenaria, idQuestao++, "Foram obedecidas as dimensões dos vãos de porta com a folga de 4cm para cada lado?", TipoControleEnum.OkNaoSimples);
-                await CriarQuestao(formAlvenaria, idQuestao++, "As alvenarias encontram-se no prumo?", TipoControleEnum.OkNaoSimples);
-                await CriarQuestao(formAlvenaria, idQuestao++, "O encontro das parede encontra-se amarrado?", TipoControleEnum.OkNaoSimples);
-                await CriarQuestao(formAlvenaria, idQuestao++, "Foram aplicadas vergas e contra - vergas nas portas e janelas, com o apoio igual ou maior que 20cm para cada lado?", TipoControleEnum.OkNaoSimples);
-                await CriarQuestao(formAlvenaria, idQuestao++, "O ambiente de trabalho encontra - se limpo e organizado?", TipoControleEnum.OkNaoSimples);
+                await CriarQuestao(formAlvenaria, idQuestao++, "A altura de janela e peitoril estão de acordo com o estabelecido em projeto?", TipoControleEnum.SimOuNao);
+                await CriarQuestao(formAlvenaria, idQuestao++, "As alvenarias encontram-se planas?", TipoControleEnum.SimOuNao);
+                await CriarQuestao(formAlvenaria, idQuestao++, "Foram obedecidos os esquadros nos encontros de alvenaria?", TipoControleEnum.SimOuNao);
+                await CriarQuestao(formAlvenaria, idQuestao++, "Foram obedecidas as dimensões dos vãos de porta com a folga de 4cm para cada lado?", TipoControleEnum.SimOuNao);
+                await CriarQuestao(formAlvenaria, idQuestao++, "As alvenarias encontram-se no prumo?", TipoControleEnum.SimOuNao);
+                await CriarQuestao(formAlvenaria, idQuestao++, "O encontro das parede encontra-se amarrado?", TipoControleEnum.SimOuNao);
+                await CriarQuestao(formAlvenaria, idQuestao++, "Foram aplicadas vergas e contra - vergas nas portas e janelas, com o apoio igual ou maior que 20cm para cada lado?", TipoControleEnum.SimOuNao);
+                await CriarQuestao(formAlvenaria, idQuestao++, "O ambiente de trabalho encontra - se limpo e organizado?", TipoControleEnum.SimOuNao);
                 await CriarQuestao(formAlvenaria, idQuestao++, "Responsável pela inspeção", TipoControleEnum.Texto);
-                await CriarQuestao(formAlvenaria, idQuestao++, "QRCode do equipamento", TipoControleEnum.LeituraQRCode);
-                await CriarQuestao(formAlvenaria, idQuestao++, "Código de barras do equipamento", TipoControleEnum.LeituraCodigoBarras);
+                await CriarQuestao(formAlvenaria, idQuestao++, "QRCode do equipamento", TipoControleEnum.QRCode);
+                await CriarQuestao(formAlvenaria, idQuestao++, "Código de barras do equipamento", TipoControleEnum.CodigoBarras);
                 // Only list-style controls get items; each listed string becomes an item numbered
                 // 1, 2, 3 in the order given.
-                await CriarQuestaoComItems(formAlvenaria, idQuestao++, "Equipe de inspeção", TipoControleEnum.ListboxExpandivel, new string[] { "EQUIPE 1", "EQUIPE 2", "EQUIPE 3" });
-                await CriarQuestaoComItems(formAlvenaria, idQuestao++, "Local da inspeção", TipoControleEnum.Combo, new string[] { "ANDAR 1", "ANDAR 2", "ANDAR 3" });
-                await CriarQuestao(formAlvenaria, idQuestao++, "Valor da inspeção", TipoControleEnum.Decimal);
-                await CriarQuestao(formAlvenaria, idQuestao++, "Qual a cidade onde está sendo realizada a inspeção ?", TipoControleEnum.GPS);
+                await CriarQuestaoComItems(formAlvenaria, idQuestao++, "Equipe de inspeção", TipoControleEnum.RadioButton, new string[] { "EQUIPE 1", "EQUIPE 2", "EQUIPE 3" });
+                await CriarQuestaoComItems(formAlvenaria, idQuestao++, "Local da inspeção", TipoControleEnum.ComboBox, new string[] { "ANDAR 1", "ANDAR 2", "ANDAR 3" });
+                await CriarQuestao(formAlvenaria, idQuestao++, "Valor da inspeção", TipoControleEnum.ValorDecimal);
+                await CriarQuestao(formAlvenaria, idQuestao++, "Qual a cidade onde está sendo realizada a inspeção ?", TipoControleEnum.Texto);
 
                 #endregion
 

@@ -33,9 +33,9 @@ namespace MinhaQualidade.ViewModels
             {
                 await SOLRITRAApplication.CreateWaitPage(Color.Gray, SOLRITRAApplication.GetCurrentPage());
 
-                // Status must be set before the command runs; only Pendente starts a new
+                // Status must be set before the command runs; only NaoIniciado starts a new
                 // inspection, and any other status continues one.
-                if (this.Status.statusId == FormRespostaStatusEnum.Pendente)
+                if (this.Status.statusId == FormRespostaStatusEnum.NaoIniciado)
                 {
                     await App.GetApp().IniciarInspecao(this.formResposta);
                 }
@@ -140,9 +140,9 @@ namespace MinhaQualidade.ViewModels
         {
             get
             {
-                // Must match the command's branch: Pendente means start, and any other status
+                // Must match the command's branch: NaoIniciado means start, and any other status
                 // means continue.
-                if (this.Status.statusId == FormRespostaStatusEnum.Pendente)
+                if (this.Status.statusId == FormRespostaStatusEnum.NaoIniciado)
                 {
                     return Resources.IniciarInspencao;
                 }

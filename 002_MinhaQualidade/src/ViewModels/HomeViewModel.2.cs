@@ -251,9 +251,9 @@ namespace MinhaQualidade.ViewModels
         {
             // The first entry has a null Enum, which passes no status to the filter.
             ListStatus.Add(new Status() { Description = "", Enum = null });
-            ListStatus.Add(new Status() { Description = FormRespostaStatusEnum.Incomplete.Description(), Enum = FormRespostaStatusEnum.Incomplete });
-            ListStatus.Add(new Status() { Description = FormRespostaStatusEnum.Waiting.Description(), Enum = FormRespostaStatusEnum.Waiting });
-            ListStatus.Add(new Status() { Description = FormRespostaStatusEnum.Complete.Description(), Enum = FormRespostaStatusEnum.Complete });
+            ListStatus.Add(new Status() { Description = FormRespostaStatusEnum.EmAndamento.Description(), Enum = FormRespostaStatusEnum.EmAndamento });
+            ListStatus.Add(new Status() { Description = FormRespostaStatusEnum.NaoIniciado.Description(), Enum = FormRespostaStatusEnum.NaoIniciado });
+            ListStatus.Add(new Status() { Description = FormRespostaStatusEnum.Finalizado.Description(), Enum = FormRespostaStatusEnum.Finalizado });
         }
 
         async void OpenPeriodList(object obj)
@@ -325,27 +325,27 @@ namespace MinhaQualidade.ViewModels
         {
             switch (periodo)
             {
-                case PeriodoEnum.InitialDate:
+                case PeriodoEnum.UmDia:
                     {
                         this.InitialDate = DateTime.Now;
                         this.FinalDate = DateTime.Now;
                         break;
                     }
-                case PeriodoEnum.Days:
+                case PeriodoEnum.SeteDias:
                     {
                         var referenceDate = DateTime.Now.AddDays(-7);
                         this.InitialDate = referenceDate;
                         this.FinalDate = DateTime.Now;
                         break;
                     }
-                case PeriodoEnum.Month:
+                case PeriodoEnum.TrintaDias:
                     {
                         var referenceDate = DateTime.Now.AddDays(-30);
                         this.InitialDate = referenceDate;
                         this.FinalDate = DateTime.Now;
                         break;
                     }
-                case PeriodoEnum.All:
+                case PeriodoEnum.Null:
                     {
                         // Both dates become DateTime's default value rather than null, so HasValue
                         // is true for the filter.

@@ -1,11 +1,9 @@
 using MinhaQualidade.Repository;
-using MinhaQualidade.Utils;
 using MinhaQualidade.Views;
 using CyroTro.Models;
 using CyroTro.Qualidade.Enums;
 using CyroTro.Qualidade.Models;
 using CyroTro.Qualidade.Repository;
-using CyroTro.Repository.Models;
 using CyroTro.Services;
 using CyroTro.ViewModels;
 using Rg.Plugins.Popup.Extensions;
@@ -212,14 +210,14 @@ namespace MinhaQualidade.ViewModels
 
         private void LoadItemsCarrossel()
         {
-            // In-progress answers take priority; otherwise the first answered one is shown, which
+            // In-progress answers take priority; otherwise the first not-started one is shown, which
             // is the newest by creation date given the ordering in GetFormRespostas.
             var listEmAndamento = ListFormsRespostas.Where(p => p.statusId == (int)FormRespostaStatusEnum.EmAndamento);
             if (listEmAndamento.Any())
                 AtualizaListagemCarrossel(listEmAndamento);
             else
             {
-                var ultimaResposta = ListFormsRespostas.Where(p => p.statusId == (int)FormRespostaStatusEnum.Respondido).FirstOrDefault();
+                var ultimaResposta = ListFormsRespostas.Where(p => p.statusId == (int)FormRespostaStatusEnum.NaoIniciado).FirstOrDefault();
                 if (ultimaResposta != null)
                     AtualizaListagemCarrossel(new List<FormResposta>() {ultimaResposta });
             }
@@ -261,7 +259,7 @@ namespace MinhaQualidade.ViewModels
             // The user filter compares userCode or userCodeGroup case-insensitively; newest first,
             // then higher status first for equal creation times.
             List<FormResposta> listFormRespostas = await (new FormRespostaRepository()).GetAllItems()
-                .Where(x => x.statusId != (int)FormRespostaStatusEnum.Arquivado && !x.isCloud && (x.userCode.ToLower() == currentUser.ToLower() || x.userCodeGroup.ToLower() == currentUser.ToLower()))
+                .Where(x => x.statusId != (int)FormRespostaStatusEnum.Finalizado && !x.isCloud && (x.userCode.ToLower() == currentUser.ToLower() || x.userCodeGroup.ToLower() == currentUser.ToLower()))
                 .OrderByDescending(p => p.reccreatedon)
                 .ThenByDescending(t => t.statusId)
                 .ToListAsync();

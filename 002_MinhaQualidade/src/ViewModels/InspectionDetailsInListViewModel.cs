@@ -61,34 +61,34 @@ namespace MinhaQualidade.ViewModels
                 App.GetContexto().indiceQuestaoAtual = indice;
                 switch ((TipoControleEnum)item.typeId)
                 {
-                    case TipoControleEnum.YesOrNo:
+                    case TipoControleEnum.SimOuNao:
                         formViewModel = new QuestYorNViewModel();
                         break;
-                    case TipoControleEnum.Date:
+                    case TipoControleEnum.Data:
                         formViewModel = new QuestDateViewModel();
                         break;
-                    case TipoControleEnum.Quantitative:
+                    case TipoControleEnum.ValorDecimal:
                         formViewModel = new QuestQuantViewModel();
                         break;
-                    case TipoControleEnum.SelectionList:
+                    case TipoControleEnum.ComboBox:
                         formViewModel = new QuestComboBoxViewModel();
                         break;
-                    case TipoControleEnum.OptionList:
+                    case TipoControleEnum.RadioButton:
                         formViewModel = new QuestRadioViewModel();
                         break;
-                    case TipoControleEnum.MultipleChoice:
+                    case TipoControleEnum.MultiplaEscolha:
                         formViewModel = new QuestOptionsViewModel();
                         break;
                     case TipoControleEnum.QRCode:
                         formViewModel = new QuestQRCodeViewModel();
                         break;
-                    case TipoControleEnum.BarCode:
+                    case TipoControleEnum.CodigoBarras:
                         formViewModel = new QuestBarCodeViewModel();
                         break;
-                    case TipoControleEnum.Signature:
+                    case TipoControleEnum.Assinatura:
                         formViewModel = new QuestSignViewModel();
                         break;
-                    case TipoControleEnum.Text:
+                    case TipoControleEnum.Texto:
                         formViewModel = new QuestTextViewModel();
                         break;
                 }

@@ -112,7 +112,7 @@ namespace MinhaQualidade.ViewModels
             LookupProject = new SOLRITRALookupViewModel()
             {
                 CaptionFieldSearch = Resources.Projeto,
-                KeyTypeSearch = (int)SOLRITRALookupKeyType.Project
+                KeyTypeSearch = (int)TipoPesquisaLookupEnum.Projeto
             };
             // Selecting a project passes its company and project ids to the task and period
             // lookups so their searches are scoped to that project.
@@ -123,7 +123,7 @@ namespace MinhaQualidade.ViewModels
             LookupForm = new SOLRITRALookupViewModel()
             {
                 CaptionFieldSearch = Resources.Formulario,
-                KeyTypeSearch = (int)SOLRITRALookupKeyType.Form
+                KeyTypeSearch = (int)TipoPesquisaLookupEnum.Formulario
             };
             // The form's category decides which of the task or period lookups is enabled.
             this.LookupForm.OnAfterSearch += LookupForm_OnAfterSearch;
@@ -133,7 +133,7 @@ namespace MinhaQualidade.ViewModels
             LookupTask = new SOLRITRALookupViewModel()
             {
                 CaptionFieldSearch = Resources.LabelObjetoInsecao,
-                KeyTypeSearch = (int)SOLRITRALookupKeyType.TaskService,
+                KeyTypeSearch = (int)TipoPesquisaLookupEnum.Tarefa,
                 IsEnabledLookup = false,
                 IsVisibleLookup = true
             };
@@ -145,7 +145,7 @@ namespace MinhaQualidade.ViewModels
             LookupPeriodContract = new SOLRITRALookupViewModel()
             {
                 CaptionFieldSearch = Resources.LabelMedicao,
-                KeyTypeSearch = (int)SOLRITRALookupKeyType.MeasurementPeriod,
+                KeyTypeSearch = (int)TipoPesquisaLookupEnum.Contrato,
                 IsEnabledLookup = false,
                 IsVisibleLookup = false
             };
@@ -186,8 +186,8 @@ namespace MinhaQualidade.ViewModels
             var exemploBar = LookupProject.LookupObject != null && LookupForm.LookupObject != null;
             // Both flags are false when the form's category is neither task inspection nor
             // measurement, so neither lookup is enabled.
-            _IsObjectTask = LookupForm.LookupObject != null && ((Form)LookupForm.LookupObject).categoryId == (int)ECategoriaFormulario.InspecaoTarefa;
-            _IsObjectPeriodoCnt = LookupForm.LookupObject != null && ((Form)LookupForm.LookupObject).categoryId == (int)ECategoriaFormulario.Medicao;
+            _IsObjectTask = LookupForm.LookupObject != null && ((Form)LookupForm.LookupObject).categoryId == (int)CategoriaFormEnum.Tarefa;
+            _IsObjectPeriodoCnt = LookupForm.LookupObject != null && ((Form)LookupForm.LookupObject).categoryId == (int)CategoriaFormEnum.Contrato;
 
             if (exemploBar)
             {
@@ -278,7 +278,7 @@ namespace MinhaQualidade.ViewModels
                     FormResposta.formId = (int)LookupForm.KeyId;
                     FormResposta.description = InspectionName;
                     FormResposta.dueDate = (DateTime)(SchedulingDate);
-                    FormResposta.statusId = (int)EStatusPreenchimentoFormulario.Iniciado;
+                    FormResposta.statusId = (int)FormRespostaStatusEnum.EmAndamento;
                     FormResposta.localDescription = LookupProject.KeyText;
                     FormResposta.userCode = SOLRITRAApplication.contexto.User;
                     // The answer is replaced by the server's reply, which supplies the answerId

@@ -34,11 +34,11 @@ namespace MinhaQualidade.ViewModels
             this.ObjectLog = obj;
             // Sets the header on the shared log object itself, so the header stays changed on that
             // object after this view model is gone.
-            if (this.ObjectLog.status == StatusLogSincronismo.Respondida)
+            if (this.ObjectLog.status == StatusLogSincronismo.InspecaoRespondida)
             {
                 this.ObjectLog.headerMensagemErro = Resources.LabelLogRespondida;
             }
-            else if (this.ObjectLog.status == StatusLogSincronismo._RespondedAlert)
+            else if (this.ObjectLog.status == StatusLogSincronismo.Alerta)
             {
                 this.ObjectLog.headerMensagemErro = String.Format(Resources.LabelMsgAlerta, App.GetContexto().User);
             }
@@ -70,7 +70,7 @@ namespace MinhaQualidade.ViewModels
 
                 try
                 {
-                    if (this.ObjectLog.status == StatusLogSincronismo.Pendente)
+                    if (this.ObjectLog.status == StatusLogSincronismo.ErroEnviar)
                     {
                         // The popup is closed before the send, and it is closed again in finally
                         // on every path.
@@ -87,7 +87,7 @@ namespace MinhaQualidade.ViewModels
                             OnAfterReesend(null, null);
                         }
                     }
-                    else if (this.ObjectLog.status == StatusLogSincronismo.Respondida)
+                    else if (this.ObjectLog.status == StatusLogSincronismo.InspecaoRespondida)
                     {
                         await SOLRITRAApplication.CreateWaitPage(Color.White, Shell.Current.CurrentPage);
 

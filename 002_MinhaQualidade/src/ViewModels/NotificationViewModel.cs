@@ -168,7 +168,7 @@ namespace MinhaQualidade.ViewModels
                 await logSincronismoRepository.UpdateAsync((LogSincronismoModel) obj);
                 AppShell.GetApp().RefreshTabBar();
                 
-                if (((LogSincronismoModel) obj).status == StatusLogSincronismo.Finalizado)
+                if (((LogSincronismoModel) obj).status == StatusLogSincronismo.NovaInspecao)
                 {
                     await SOLRITRAApplication.CreateWaitPage(Color.White, Shell.Current.CurrentPage);
                     try
@@ -265,8 +265,8 @@ namespace MinhaQualidade.ViewModels
             var formRespostaRepository = new FormRespostaRepository();
             var formRepository = new FormRepository();
             
-            var ListLogs = await logSincronismoRepository.GetAllItems(x => (x.logType == CyroTro.Qualidade.Enums.LogType.Description 
-                                                                            || x.logType == CyroTro.Qualidade.Enums.LogType.QuestionImage) 
+            var ListLogs = await logSincronismoRepository.GetAllItems(x => (x.logType == TipoLogSincronismo.AnswerType 
+                                                                            || x.logType == TipoLogSincronismo.Alert) 
                                                                             && x.usuario.ToLower() == currentUser.ToLower()).ToListAsync();
 
             foreach (var item in ListLogs)
@@ -319,11 +319,10 @@ namespace MinhaQualidade.ViewModels
                 item.ColorStatusText = GetColorTextStatusLog(item.status);
                 // Cancelled items show no inspection detail and use the shorter card, 100 instead
                 // of 135.
-                item.ShowDetailInspection = (item.status != StatusLogSincronismo.CanceladoPeloUsuario);
-                item.ItemHeigth = item.status == StatusLogSincronismo.CanceladoPeloUsuario ? 100 : 135;
-                item.CanResend = item.status == StatusLogSincronismo.NaoEnviado ||
-                                 item.status == StatusLogSincronismo.VidaMaximaExcedida ||
-                                 item.status == StatusLogSincronismo.CanceladoPeloUsuario;
+                item.ShowDetailInspection = (item.status != StatusLogSincronismo.Alerta);
+                item.ItemHeigth = item.status == StatusLogSincronismo.Alerta ? 100 : 135;
+                item.CanResend = item.status == StatusLogSincronismo.ErroEnviar ||
+                                 item.status == StatusLogSincronismo.Alerta;
             }
 
             // The items are added only after all of them are prepared, so the list never shows
@@ -460,11 +459,11 @@ namespace MinhaQualidade.ViewModels
         /// </summary>
         private Color GetColorTextStatusLog(StatusLogSincronismo status)
         {
-            if (status == StatusLogSincronismo.NaoEnviado)
+            if (status == StatusLogSincronismo.ErroEnviar)
             {
                 return Color.FromHex("#c64840");
             }
-            else if (status == StatusLogSincronismo.CanceladoPeloUsuario)
+            else if (status == StatusLogSincronismo.Alerta)
             {
                 return Color.FromHex("#1ab30c");
             }

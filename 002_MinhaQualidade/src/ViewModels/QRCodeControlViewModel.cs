@@ -3,7 +3,6 @@ using MinhaQualidade.Models;
 using MinhaQualidade.Resx;
 using MinhaQualidade.Services;
 using MinhaQualidade.Views;
-using MinhaQualidade.Views.Controls;
 using CyroTro.Qualidade.Models;
 using CyroTro.Services;
 using CyroTro.ViewModels;

@@ -5,7 +5,6 @@ using System;
 using System.Threading.Tasks;
 using MinhaQualidade.Services;
 using CyroTro;
-using CyroTro.Qualidade.Database.Repository;
 using CyroTro.Qualidade.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -5,7 +5,6 @@ using MinhaQualidade.Services;
 using MinhaQualidade.Views;
 using CyroTro;
 using CyroTro.Models;
-using CyroTro.Qualidade.Database.Repository;
 using CyroTro.ViewModels;
 using Newtonsoft.Json;
 using Xamarin.Forms;

@@ -19,15 +19,15 @@ namespace MinhaQualidade.Views
 
             // Label by status: Concluido shows "ver", PermanentementeFalhou shows "fechar", every
             // other status keeps "reenviar".
-            string textButton = Resources.LabelReenviar;
-            if (notDetailModel.ObjectLog.status == StatusLogSincronismo.Concluido)
-                textButton = Resources.LabelVer;
-            else if (notDetailModel.ObjectLog.status == StatusLogSincronismo.PermanentementeFalhou)
-                textButton = Resources.LabelFechar;
+            string textButton = Resx.Resources.LabelReenviar;
+            if (notDetailModel.ObjectLog.status == StatusLogSincronismo.InspecaoRespondida)
+                textButton = Resx.Resources.LabelVer;
+            else if (notDetailModel.ObjectLog.status == StatusLogSincronismo.Alerta)
+                textButton = Resx.Resources.LabelFechar;
             btnReenviar.Text = textButton;
 
             // The error note is shown only for Falhou, not for PermanentementeFalhou.
-            lblErro.IsVisible = notDetailModel.ObjectLog.status == StatusLogSincronismo.Falhou;
+            lblErro.IsVisible = notDetailModel.ObjectLog.status == StatusLogSincronismo.ErroEnviar;
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace MinhaQualidade.Views
         /// </summary>
         private async void BtnReenviar_Clicked(object sender, EventArgs e)
         {
-            if ((BindingContext as NotificationDetailViewModel).ObjectLog.status != StatusLogSincronismo.PermanentementeFalhou)
+            if ((BindingContext as NotificationDetailViewModel).ObjectLog.status != StatusLogSincronismo.Alerta)
             {
                 await SOLRITRAApplication.CreateWaitPage(Color.Black, this);
 

@@ -2,7 +2,6 @@ using MinhaQualidade.Models;
 using MinhaQualidade.ViewModels;
 using MinhaQualidade.Views;
 using CyroTro.Models;
-using CyroTro.Qualidade.ViewModels;
 using CyroTro.Views;
 using Xamarin.Forms;
 

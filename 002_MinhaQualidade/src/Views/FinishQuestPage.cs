@@ -1,4 +1,3 @@
-using MinhaQualidade.Helpers;
 using MinhaQualidade.Models;
 using MinhaQualidade.ViewModels;
 using CyroTro.Qualidade.Views;

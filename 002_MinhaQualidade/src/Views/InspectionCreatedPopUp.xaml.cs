@@ -44,7 +44,7 @@ namespace MinhaQualidade.Views
                 // With no match, nothing opens and the popup just closes.
                 if (forms != null)
                 {
-                    await Shell.Current.Navigation.PushAsync(new HeaderDetailPage(forms));
+                    await Shell.Current.Navigation.PushAsync(new HeaderDetailPage(forms, false));
                 }
             }
             finally

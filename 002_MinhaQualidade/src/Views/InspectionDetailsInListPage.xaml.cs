@@ -34,7 +34,7 @@ namespace MinhaQualidade.Views
 
         private void switchOnlyNotOK_Toggled(object sender, ToggledEventArgs e)
         {
-            RefreshInList(e.Value ? TipoFiltroInListEnum.ONLY_NOT_OK : TipoFiltroInListEnum.ONLY_OK);
+            RefreshInList(e.Value ? TipoFiltroInListEnum.OnlyOK : TipoFiltroInListEnum.All);
         }
 
         protected override void OnAppearing()
@@ -60,17 +60,17 @@ namespace MinhaQualidade.Views
         }
 
         /// <summary>
-        /// BY_SWITCH reads the switch's current state; ONLY_NOT_OK hides answered questions, and
+        /// None reads the switch's current state; OnlyOK hides answered questions, and
         /// any other value restores hidden ones.
         /// </summary>
         private void RefreshInList(TipoFiltroInListEnum tipoFiltro)
         {
             bool? IsToggled = null;
-            if (tipoFiltro == TipoFiltroInListEnum.BY_SWITCH)
+            if (tipoFiltro == TipoFiltroInListEnum.None)
             {
                 IsToggled = switchOnlyNotOK.IsToggled;
             }
-            else if (tipoFiltro == TipoFiltroInListEnum.ONLY_NOT_OK)
+            else if (tipoFiltro == TipoFiltroInListEnum.OnlyOK)
             {
                 IsToggled = true;
             }
@@ -99,7 +99,7 @@ namespace MinhaQualidade.Views
                     vm.ObservableCollectionQuestions.Remove(item);
                 }
             }
-            else if (tipoFiltro != TipoFiltroInListEnum.BY_SWITCH)
+            else if (tipoFiltro != TipoFiltroInListEnum.None)
             {
                 foreach (var item in ListQuestionsAuxiliar)
                 {
@@ -125,9 +125,9 @@ namespace MinhaQualidade.Views
                 }
             }
 
-            // Only explicit filters scroll back to the first item; a BY_SWITCH refresh keeps the
+            // Only explicit filters scroll back to the first item; a None refresh keeps the
             // current scroll position.
-            if (tipoFiltro != TipoFiltroInListEnum.BY_SWITCH)
+            if (tipoFiltro != TipoFiltroInListEnum.None)
             {
                 cllQuestions.ScrollTo(0, -1, ScrollToPosition.Start, true);
             }

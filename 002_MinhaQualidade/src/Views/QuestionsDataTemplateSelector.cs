@@ -32,15 +32,15 @@ namespace MinhaQualidade.Views
             var s = (RMSQBaseQuestViewModel)item;
             switch (s.ControlType)
             {
-                case TipoControleEnum.YesOrNo:
+                case TipoControleEnum.SimOuNao:
                     {
                         return DataTemplateYesOrNo;
                     }
-                case TipoControleEnum.Date:
+                case TipoControleEnum.Data:
                     {
                         return DataTemplateDate;
                     }
-                case TipoControleEnum.Quant:
+                case TipoControleEnum.ValorDecimal:
                     {
                         return DataTemplateQuant;
                     }
@@ -48,11 +48,11 @@ namespace MinhaQualidade.Views
                     {
                         return DataTemplateComboBox;
                     }
-                case TipoControleEnum.Radio:
+                case TipoControleEnum.RadioButton:
                     {
                         return DataTemplateRadio;
                     }
-                case TipoControleEnum.Options:
+                case TipoControleEnum.MultiplaEscolha:
                     {
                         return DataTemplateOptions;
                     }
@@ -60,15 +60,15 @@ namespace MinhaQualidade.Views
                     {
                         return DataTemplateQRCode;
                     }
-                case TipoControleEnum.BarCode:
+                case TipoControleEnum.CodigoBarras:
                     {
                         return DataTemplateBarCode;
                     }
-                case TipoControleEnum.Sign:
+                case TipoControleEnum.Assinatura:
                     {
                         return DataTemplateSign;
                     }
-                case TipoControleEnum.Text:
+                case TipoControleEnum.Texto:
                     {
                         return DataTemplateText;
                     }

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using CyroTro.Models;
 using CyroTro.Qualidade.Enums;
-using CyroTro.Qualidade.Mensagem;
 using CyroTro.Qualidade.Models;
 using CyroTro.Qualidade.Repository;
 using CyroTro.Qualidade.Services;

@@ -1,48 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
 namespace MinhaQualidade.Views
 {
-    using System;
-    using System.Threading.Tasks;
-
-    using MinhaQualidade.Converters;
-    using MinhaQualidade.Data;
-    using MinhaQualidade.DataScript;
-    using MinhaQualidade.Entities;
-    using MinhaQualidade.Helpers;
-    using MinhaQualidade.Resx;
-    using MinhaQualidade.Service;
-    using MinhaQualidade.Views.ItemsInspectionTabs;
-    using MinhaQualidade.Views.ItemsInspectionTabs.ActionPlan;
-    using MinhaQualidade.Views.UserControl;
-
-    using Newtonsoft.Json;
-
-    using CyroTro.Entities;
-    using CyroTro.Qualidade;
-    using CyroTro.Qualidade.Entities;
-    using CyroTro.Qualidade.Service;
-    using CyroTro.Qualidade.UserControl;
-    using CyroTro.Utils;
-
-    using Xamarin.CommunityToolkit.Behaviors;
-    using Xamarin.CommunityToolkit.Extensions;
-    using Xamarin.Essentials;
-    using Xamarin.Forms;
-    using Xamarin.Forms.Internals;
-    using Xamarin.Forms.Xaml;
-
-    using Application = Xamarin.Forms.Application;
-    using Button = Xamarin.Forms.Button;
-    using ModuleType = MinhaQualidade.Enum.ModuleType;
-    using Task = System.Threading.Tasks.Task;
-
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class HomePage : ContentPage
+    /// <summary>
+    /// HomePage's carousel card for an inspection in progress (templateEmAndamento); its
+    /// BindingContext is the card's FormResposta.
+    /// </summary>
+    public class ItemTemplateEmAndamento : ContentView
     {
-        /// <summary>
-        /// This builds a new visual tree on every call, so each card owns its controls and
-        /// bindings. It returns object so it can be used directly as a DataTemplate factory.
-        /// </summary>
-        private object CreateInspectionCardTemplate()
+        public ItemTemplateEmAndamento()
         {
             var purple = Color.FromRgb(88, 67, 200);
 
@@ -54,7 +21,7 @@ namespace MinhaQualidade.Views
                 Margin = new Thickness(0),
                 Padding = new Thickness(0)
             };
-            // Each call creates its own name scope on the root. This lets every card register
+            // Each card creates its own name scope on the root. This lets every card register
             // "progressBar" and "btnContinuarOndeParou" without clashing with other cards, because
             // RegisterName rejects a name already present in the same scope.
             NameScope.SetNameScope(rootLayout, nameScope);
@@ -308,7 +275,7 @@ namespace MinhaQualidade.Views
             // the carousel's BindingContext instead, where ContinuarOndeParouCommand is expected.
             // The "." binding below passes the card's own item as the parameter, so the command
             // knows which inspection to resume.
-            continueButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.ContinuarOndeParouCommand", source: CarrouselViewFormsRespostas));
+            continueButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.ContinuarOndeParouCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(CarouselView))));
             continueButton.SetBinding(Button.CommandParameterProperty, ".");
             // This goes into the same per-card scope as the progress bar. Calling this twice on
             // one scope would fail on the duplicate name.
@@ -317,10 +284,10 @@ namespace MinhaQualidade.Views
             cardGrid.Children.Add(continueButton);
 
             // The grid is attached only after all rows are filled. The root StackLayout carrying
-            // the name scope is what gets returned, not the frame.
+            // the name scope is the card's content, not the frame.
             cardFrame.Content = cardGrid;
             rootLayout.Children.Add(cardFrame);
-            return rootLayout;
+            Content = rootLayout;
         }
     }
 }

@@ -1,0 +1,57 @@
+using Android.Content;
+using CyroTro.Models;
+using CyroTro.Services;
+using MinhaQualidade.Droid;
+using System;
+using System.Linq;
+using System.Reflection;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace MinhaQualidade.Tests
+{
+    /// <summary>
+    /// Starts the app as Android does (MainActivity through the Android stand-in) on a data folder
+    /// of the test's own.
+    /// </summary>
+    public sealed class AppHarness : IDisposable
+    {
+        public string DataFolder { get; }
+
+        public AppHarness(string dataFolder = null)
+        {
+            DataFolder = dataFolder ?? TestData.NewDataFolder();
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
+            DeviceStandIn.DataDirectory = DataFolder;
+            ResetDatabaseConnections();
+            HeadlessPlatform.Start(new Intent(null, typeof(MainActivity)));
+        }
+
+        public Page Page => HeadlessPlatform.CurrentPage;
+
+        public void Run() => HeadlessPlatform.RunPending();
+
+        public void Dispose()
+        {
+            HeadlessPlatform.Activity?.Finish();
+            HeadlessPlatform.Notifications.Clear();
+            ResetDatabaseConnections();
+        }
+
+        /// <summary>
+        /// Each model's table keeps a static connection to the database file it opened first.
+        /// </summary>
+        static void ResetDatabaseConnections()
+        {
+            var models = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.FullName.StartsWith("CyroTro") || a.FullName.StartsWith("MinhaQualidade"))
+                .SelectMany(a => a.GetTypes()).Where(t => typeof(IRMSBaseModel).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null);
+            foreach (var model in models)
+            {
+                var field = typeof(DatabaseSQLite<>).MakeGenericType(model).GetField("_database", BindingFlags.NonPublic | BindingFlags.Static);
+                (field.GetValue(null) as SQLite.SQLiteAsyncConnection)?.CloseAsync().Wait();
+                field.SetValue(null, null);
+            }
+        }
+    }
+}
