@@ -20,7 +20,7 @@ using Xamarin.Forms.Platform.Android;
 using ZXing;
 using ZXing.Net.Mobile.Forms;
 
-static class Program
+public static class DeviceProgram
 {
     // One thing on the screen: its printed line (null: not printed), the texts it answers to,
     // what tapping it does, and for fields what typing/picking does.
@@ -55,7 +55,7 @@ static class Program
         try
         {
             HeadlessPlatform.Start(intent);
-            Print();
+            Console.Write(ScreenText());
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -67,14 +67,13 @@ static class Program
                     break;
                 try
                 {
-                    Run(line);
+                    Command(line);
                 }
                 catch (UserError e)
                 {
                     Console.WriteLine("! " + e.Message);
                 }
-                HeadlessPlatform.RunPending();
-                Print();
+                Console.Write(ScreenText());
             }
             return 0;
         }
@@ -85,8 +84,15 @@ static class Program
         }
     }
 
+    // One command as the user gives it, and what the app does with it.
+    public static void Command(string line)
+    {
+        Run(line);
+        HeadlessPlatform.RunPending();
+    }
+
     // A command that does not fit the screen; the device tells the user and carries on.
-    class UserError : Exception
+    public class UserError : Exception
     {
         public UserError(string message) : base(message) { }
     }
@@ -116,7 +122,8 @@ static class Program
                 break;
             case "scan":
                 var scanner = Visible<ZXingScannerView>() ?? throw Fail("no camera scanner on the screen");
-                scanner.RaiseScanResult(new Result(rest, null, null, BarcodeFormat.QR_CODE));
+                // The camera saw the code in the middle of its 640x480 frame.
+                scanner.RaiseScanResult(new Result(rest, null, new[] { new ResultPoint(220, 140), new ResultPoint(420, 140), new ResultPoint(220, 340) }, BarcodeFormat.QR_CODE));
                 break;
             case "file":
                 if (!DeviceStandIn.AnswerPicker(Path.GetFullPath(rest)))
@@ -176,19 +183,21 @@ static class Program
         throw Fail("no field named in \"" + rest + "\"");
     }
 
-    static void Print()
+    // The screen as the user sees it, then what the device did since the last look.
+    public static string ScreenText()
     {
         Collect();
+        var text = new System.Text.StringBuilder();
         foreach (var item in items.Where(i => i.Line != null))
-            Console.WriteLine(item.Line);
+            text.AppendLine(item.Line);
         lock (DeviceStandIn.Events)
         {
             foreach (var e in DeviceStandIn.Events.Concat(HeadlessPlatform.Events))
-                Console.WriteLine("* " + e);
+                text.AppendLine("* " + e);
             DeviceStandIn.Events.Clear();
             HeadlessPlatform.Events.Clear();
         }
-        Console.WriteLine();
+        return text.AppendLine().ToString();
     }
 
     static void Add(string line, Action tap, Element view, params string[] keys)

@@ -13,24 +13,52 @@ namespace MinhaQualidade.Tests
 {
     /// <summary>
     /// Starts the app as Android does (MainActivity through the Android stand-in) on a data folder
-    /// of the test's own.
+    /// of the test's own, and drives it with the device program's commands.
     /// </summary>
     public sealed class AppHarness : IDisposable
     {
         public string DataFolder { get; }
 
-        public AppHarness(string dataFolder = null)
+        /// <summary>
+        /// With a server, the app is configured to it first, as the QR code would.
+        /// </summary>
+        public AppHarness(ApiServer server = null, string dataFolder = null)
         {
             DataFolder = dataFolder ?? TestData.NewDataFolder();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
             DeviceStandIn.DataDirectory = DataFolder;
+            DeviceStandIn.NetworkAvailable = true;
             ResetDatabaseConnections();
-            HeadlessPlatform.Start(new Intent(null, typeof(MainActivity)));
+            server?.ConfigureApp();
+            Start();
         }
 
         public Page Page => HeadlessPlatform.CurrentPage;
 
-        public void Run() => HeadlessPlatform.RunPending();
+        public string Screen => DeviceProgram.ScreenText();
+
+        /// <summary>
+        /// Runs device commands (tap, type, pick, back, scan, wait ...) one after another and
+        /// returns the screen after the last.
+        /// </summary>
+        public string Do(params string[] commands)
+        {
+            foreach (var command in commands)
+                DeviceProgram.Command(command);
+            return Screen;
+        }
+
+        /// <summary>
+        /// Quits the app and starts it again on the same data folder.
+        /// </summary>
+        public void Restart()
+        {
+            HeadlessPlatform.Activity?.Finish();
+            ResetDatabaseConnections();
+            Start();
+        }
+
+        static void Start() => HeadlessPlatform.Start(new Intent(null, typeof(MainActivity)));
 
         public void Dispose()
         {

@@ -11,6 +11,7 @@ namespace MinhaQualidade.Tests.App
             using (var app = new AppHarness())
             {
                 Assert.IsType<QRCodePage>(app.Page);
+                Assert.Contains("(camera scanner)", app.Screen);
             }
         }
     }
