@@ -313,6 +313,8 @@ namespace CyroTro.ViewModels
             var tokenResponse = await OnLoginClicked(currentUser, false);
             if (tokenResponse.RequestSuccess)
             {
+                // A first login's requirements check stores this user meanwhile: save over that row.
+                currentUser.IdSqlite = (await userRepo.GetFirst(x => x.login.ToLower() == Login.ToLower()))?.IdSqlite ?? 0;
                 SalvarDadosLogin(currentUser, tokenResponse);
             }
             else

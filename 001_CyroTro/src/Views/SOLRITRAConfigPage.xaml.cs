@@ -31,7 +31,7 @@ namespace CyroTro.Views
         }
 
         /// <summary>
-        /// Also assigns IsEnabled directly, so it can override the TwoWay-bound HabilitaBotaoPronto
+        /// Also assigns IsEnabled directly, so it can override the TwoWay-bound HabilitaBotaoConcluir
         /// value; the view model's GetHabilitaBotaoPronto decides, and the cast requires
         /// BindingContext to stay an SOLRITRAConfigViewModel.
         /// </summary>

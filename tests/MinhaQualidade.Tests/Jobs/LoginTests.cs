@@ -1,9 +1,18 @@
+using CyroTro.Models;
+using CyroTro.Repository;
+using CyroTro.Services;
+using MinhaQualidade.Repository;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace MinhaQualidade.Tests.Jobs
 {
     public class LoginTests
     {
+        const string LoginPage = "Esqueci minha senha";
+
+        static int Local<T>(DatabaseSQLite<T> repo) where T : class, IRMSBaseModel, new() => repo.GetAllItems().CountAsync().Result;
+
         [Fact]
         public void LogInOnlineOpensHomeWithTheUsersInspections()
         {
@@ -11,7 +20,95 @@ namespace MinhaQualidade.Tests.Jobs
             using (var app = new AppHarness(server))
             {
                 var screen = app.Do("type Usuário joao", "type Senha 1234", "tap Entrar");
-                Assert.Contains("joao", screen);
+                Assert.Contains("Olá, joao", screen);
+                Assert.Contains("Inspeção de segurança - Bloco A", screen);
+                // The first sync had the token and downloaded the answers; the user is stored once.
+                Assert.Equal(5, Local(new FormRespostaRepository()));
+                Assert.Equal(1, Local(new UserLoginRepository()));
+            }
+        }
+
+        [Fact]
+        public void RememberPasswordLogsInByItselfOnTheNextStart()
+        {
+            using (var server = new ApiServer())
+            {
+                using (var app = new AppHarness(server))
+                {
+                    app.Do("type Usuário joao", "type Senha 1234", "tap Lembrar senha", "tap Entrar");
+                    app.Restart();
+                    Assert.Contains("Olá, joao", app.Screen);
+                    Assert.Contains("Inspeção de segurança - Bloco A", app.Screen);
+                }
+                using (var app = new AppHarness(server))
+                {
+                    app.Do("type Usuário joao", "type Senha 1234", "tap Entrar");
+                    app.Restart();
+                    Assert.Contains(LoginPage, app.Screen);
+                }
+            }
+        }
+
+        [Fact]
+        public void LogInOfflineWithTheStoredPassword()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do("type Usuário joao", "type Senha 1234", "tap Lembrar senha", "tap Entrar", "network off");
+                app.Restart();
+                var screen = app.Do("tap Example Item", "tap Desconectar", "tap Sim", "type Senha 9999", "tap Entrar");
+                Assert.Contains("Dados de acesso inválidos.", screen);
+                screen = app.Do("type Senha 1234", "tap Entrar");
+                Assert.Contains("Olá, joao", screen);
+                Assert.Contains("Inspeção de segurança - Bloco A", screen);
+            }
+        }
+
+        [Fact]
+        public void LogOutAsksAndReturnsToTheLoginWhoseBackClosesTheApp()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do("type Usuário joao", "type Senha 1234", "tap Entrar");
+                Assert.Contains("Deseja realmente deslogar da aplicação?", app.Do("tap Example Item", "tap Desconectar"));
+                Assert.Contains("Olá, joao", app.Do("tap Não"));
+                Assert.Contains(LoginPage, app.Do("tap Example Item", "tap Desconectar", "tap Sim"));
+                app.Do("back");
+                Assert.True(HeadlessPlatform.IsClosed);
+            }
+        }
+
+        [Fact]
+        public void RecoverThePasswordWithTheMailedToken()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do("tap Esqueci minha senha", "type E-mail joao@example.com", "tap Trocar senha");
+                var token = server.Store.RecoveryTokens["joao@example.com"];
+                Assert.Contains("[Alterar senha] (disabled)", app.Do("type Token " + token, "type Sua nova senha abcd", "type Repita a nova senha abce"));
+                Assert.Contains("Senha alterada", app.Do("type Repita a nova senha abcd", "tap Alterar senha"));
+                app.Do("tap Ir para o login");
+                Assert.Contains("Usuário ou senha inválidos.", app.Do("type Usuário joao", "type Senha 1234", "tap Entrar"));
+                Assert.Contains("Olá, joao", app.Do("type Senha abcd", "tap Entrar"));
+            }
+        }
+
+        [Fact]
+        public void LoginErrorsKeepTheUserOnTheLoginPage()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                Assert.Contains("[Entrar] (disabled)", app.Do("type Usuário joao"));
+                var screen = app.Do("type Senha 9999", "tap Entrar");
+                Assert.Contains("Usuário ou senha inválidos.", screen);
+                Assert.Contains(LoginPage, screen);
+                Assert.Contains("Usuário sem permissão para usar o aplicativo Minhas Inspeções.", app.Do("type Usuário carlos", "type Senha 5555", "tap Entrar"));
+                Assert.Contains(LoginPage, app.Do("tap OK"));
+                Assert.Contains("Formato de e-mail inválido.", app.Do("tap Esqueci minha senha", "type E-mail joao@x"));
             }
         }
     }
