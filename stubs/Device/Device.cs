@@ -288,6 +288,18 @@ public static class DeviceProgram
     {
         if (element is VisualElement visual && !visual.IsVisible || element == titleView)
             return;
+        // Android keeps touches from the views inside a disabled layout.
+        if (element is Layout box && !box.IsEnabled)
+        {
+            var count = items.Count;
+            WalkChildren(element, null);
+            foreach (var inside in items.Skip(count))
+            {
+                inside.Tap = null;
+                inside.Set = null;
+            }
+            return;
+        }
         var own = element is View v ? Tapper(v) : null;
         tap = own ?? tap;
         switch (element)
@@ -333,7 +345,12 @@ public static class DeviceProgram
                     t => picker.SelectedIndex = picker.Items.IndexOf(picker.Items.FirstOrDefault(i => Norm(i) == Norm(t)) ?? throw Fail("no item " + t)), picker.Title);
                 return;
             case DatePicker date:
-                Field(date, "Date (" + (lastLabel ?? date.StyleId) + "): " + date.Date.ToString("yyyy-MM-dd"), t => date.Date = DateTime.ParseExact(t, "yyyy-MM-dd", CultureInfo.InvariantCulture), null);
+                Field(date, "Date (" + (lastLabel ?? date.StyleId) + "): " + date.Date.ToString("yyyy-MM-dd"), t =>
+                {
+                    date.Date = DateTime.ParseExact(t, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    // A picker with a nullable date (CyroTro's) gets the chosen date there too, as its renderer does.
+                    date.GetType().GetProperty("NullableDate")?.SetValue(date, (DateTime?)date.Date);
+                }, null);
                 return;
             case Switch toggle:
                 Add("<" + (toggle.IsToggled ? "on" : "off") + "> " + lastLabel, () => { if (toggle.IsEnabled) toggle.IsToggled = !toggle.IsToggled; }, toggle, lastLabel, toggle.StyleId, toggle.AutomationId);
@@ -390,10 +407,15 @@ public static class DeviceProgram
     static void Row(Cell cell, Action tap)
     {
         bullet = "• ";
+        var first = items.Count;
         if (cell is ViewCell viewCell)
             Walk(viewCell.View, tap);
         else if (cell is TextCell textCell)
             Add(textCell.Text + (string.IsNullOrEmpty(textCell.Detail) ? "" : " / " + textCell.Detail), tap, cell, textCell.Text, textCell.Detail);
+        // The row's context actions (Android shows them on a long press): "tap ACTION ROWTEXT" picks the row.
+        var texts = items.Skip(first).SelectMany(i => i.Keys).Where(k => !string.IsNullOrEmpty(k)).ToList();
+        foreach (var action in cell.ContextActions)
+            Add("[" + action.Text + "]", () => ((IMenuItemController)action).Activate(), action, texts.Select(t => action.Text + " " + t).Prepend(action.Text).ToArray());
         bullet = null;
     }
 

@@ -322,6 +322,7 @@ namespace MinhaQualidade.ViewModels
                 item.ShowDetailInspection = (item.status != StatusLogSincronismo.Alerta);
                 item.ItemHeigth = item.status == StatusLogSincronismo.Alerta ? 100 : 135;
                 item.CanResend = item.status == StatusLogSincronismo.ErroEnviar ||
+                                 item.status == StatusLogSincronismo.InspecaoRespondida ||
                                  item.status == StatusLogSincronismo.Alerta;
             }
 

@@ -44,14 +44,14 @@ namespace MinhaQualidade.Views
                 // With no match, nothing opens and the popup just closes.
                 if (forms != null)
                 {
-                    await Shell.Current.Navigation.PushAsync(new HeaderDetailPage(forms, false));
+                    await Shell.Current.Navigation.PushAsync(new HeaderDetailPage(forms, true));
                 }
             }
             finally
             {
                 // Runs even when the sync or lookup throws, so the wait page from the start never
                 // stays open.
-                await CyroTro.SOLRITRAApplication.DestroyPopupPage(this);
+                CyroTro.SOLRITRAApplication.DestroiWaitPage(this);
             }
 
             await Shell.Current.Navigation.RemovePopupPageAsync(this, true);

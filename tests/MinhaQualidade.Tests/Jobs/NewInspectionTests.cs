@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace MinhaQualidade.Tests.Jobs
+{
+    public class NewInspectionTests
+    {
+        static readonly string DueDate = DateTime.Today.AddDays(7).ToString("yyyy-MM-dd");
+
+        static string[] Lines(string screen) => screen.Split('\n').Select(l => l.Trim()).ToArray();
+
+        [Fact]
+        public void CreatingATaskInspectionSendsTheAnswerAndItsTaskAndHomeListsIt()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do("type Usuário joao", "type Senha 1234", "tap Entrar", "tap icon_plus_circle", "type Título Vistoria nova",
+                    "type Projeto Aurora", "type Formulário Segurança", "type Tarefa Fundação", "date Data " + DueDate);
+                var screen = app.Do("tap Criar");
+
+                Assert.Contains("Inspeção criada com sucesso!", screen);
+                var answer = server.Store["formanswers"].Single(a => (string)a["description"] == "Vistoria nova");
+                Assert.Equal((1, "joao", 1), ((int)answer["formId"], (string)answer["userCode"], (int)answer["statusId"]));
+                var task = server.Store["categorytasks"].Single(t => (int)t["answerId"] == (int)answer["answerId"]);
+                Assert.Equal((10, 100), ((int)task["projectId"], (int)task["taskId"]));
+
+                screen = app.Do("tap Leve-me à tela inicial");
+                Assert.Contains("Olá, joao", screen);
+                Assert.Contains("Vistoria nova", screen);
+            }
+        }
+
+        [Fact]
+        public void TheFormsCategoryAsksForATaskOrAPeriodAndALookupTakesOneHitOrOpensItsSearch()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do("type Usuário joao", "type Senha 1234", "tap Entrar", "tap icon_plus_circle");
+
+                // Many hits: the search popup opens with them and a tap takes one.
+                var screen = app.Do("type Projeto Residencial");
+                Assert.Contains("== popup ==", screen);
+                Assert.Contains("Residencial Bosque", screen);
+                Assert.Contains("OBR-001 - Residencial Aurora", app.Do("tap Residencial Aurora"));
+
+                // A task form asks for a task, and one hit that is not a service task is refused.
+                screen = app.Do("type Formulário Segurança");
+                Assert.Contains("Tarefa", Lines(screen));
+                Assert.DoesNotContain("Medição", Lines(screen));
+                Assert.Contains("Selecione apenas tarefas de serviço.", app.Do("type Tarefa Administração"));
+                Assert.DoesNotContain("Administração", app.Do("tap OK"));
+
+                // A measurement form asks for a contract period instead.
+                screen = app.Do("type Formulário 2");
+                Assert.Contains("Medição", Lines(screen));
+                Assert.DoesNotContain("Tarefa", Lines(screen));
+                app.Do("type Medição Construtora", "tap 2026/02", "type Título Medição nova", "date Data " + DueDate, "tap Criar");
+                var answer = server.Store["formanswers"].Single(a => (string)a["description"] == "Medição nova");
+                var period = server.Store["categorymeasurements"].Single(m => (int)m["answerId"] == (int)answer["answerId"]);
+                Assert.Equal((500, "2026/02"), ((int)period["contractId"], (string)period["measurePeriod"]));
+                Assert.Empty(server.Store["categorytasks"].Where(t => (int)t["answerId"] == (int)answer["answerId"]));
+
+                // Starting it syncs and opens its header, from which it can be answered.
+                screen = app.Do("tap Iniciar inspeção");
+                Assert.Contains("Detalhes da inspeção", screen);
+                Assert.Contains("Medição nova", screen);
+                Assert.Contains("O serviço foi executado conforme o projeto?", app.Do("tap Continuar inspeção"));
+            }
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace MinhaQualidade.Tests.Jobs
+{
+    public class NotificationTests
+    {
+        const string Login = "type Usuário joao|type Senha 1234|tap Entrar";
+
+        static string Push(string nick, int type, int answerId, string description) =>
+            $"push obj={{\"formId\":1,\"answerId\":{answerId},\"notificationType\":{type},\"description\":\"{description}\",\"localDescription\":\"OBR-001 - Residencial Aurora\",\"categoryId\":1,\"dueDate\":\"2026-12-30T00:00:00\"}} Nick={nick} Room=Aviso para {nick} body={description}";
+
+        [Fact]
+        public void ASendFailureIsListedWithTheBadgeMarkingItReadClearsTheBadgeAndItCanBeSentAgain()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do(Login.Split('|'));
+                app.Do("tap Limpeza do canteiro - Semana 10", "tap Iniciar inspeção", "tap Sim", "tap Próximo", "tap Próximo", "tap Próximo");
+                var answers = server.Store["formanswers"];
+                JsonNode row;
+                lock (server.Store)
+                {
+                    row = answers.Single(a => (int)a["answerId"] == 103);
+                    answers.Remove(row);
+                }
+                app.Do("tap Finalizar", "tap OK", "wait 60");
+
+                var screen = app.Do("tap icon_notification");
+                Assert.Contains("Erro ao enviar", screen);
+                Assert.Contains("1 notificações não lidas", screen);
+                Assert.Contains("[icon_notification* (1)]", screen);
+
+                screen = app.Do("tap Selecione Limpeza do canteiro - Semana 10", "tap Marcar como lida");
+                Assert.Contains("0 notificações não lidas", screen);
+                Assert.Contains("[icon_notification*]", screen);
+
+                lock (server.Store)
+                    answers.Add(row);
+                screen = app.Do("tap Limpeza do canteiro - Semana 10");
+                Assert.Contains("Inspeção não encontrada.", screen);
+                screen = app.Do("tap Reenviar");
+                Assert.DoesNotContain("Erro ao enviar", screen);
+                Assert.Equal(2, (int)row["statusId"]);
+            }
+        }
+
+        [Fact]
+        public void APushForANewInspectionIsLoggedAndPostedAndOpeningItAfterLoginShowsTheInspection()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do(Login.Split('|'));
+                app.Restart();
+                lock (server.Store)
+                    server.Store["formanswers"].Add(JsonNode.Parse("{\"formId\":1,\"answerId\":300,\"userCode\":\"joao\",\"userCodeGroup\":\"\",\"statusId\":0,\"description\":\"Inspeção do telhado\","
+                        + "\"localDescription\":\"OBR-001 - Residencial Aurora\",\"categoryObject\":\"T-01 - Fundação\",\"dueDate\":\"2026-12-30T00:00:00\",\"reccreatedby\":\"admin\","
+                        + $"\"reccreatedon\":\"{DateTime.Now:s}\",\"recmodifiedby\":\"admin\",\"recmodifiedon\":\"{DateTime.Now:s}\"}}", QualityApi.Store.Ci));
+
+                var screen = app.Do(Push("joao", 1, 300, "Inspeção do telhado"));
+                Assert.Contains("notification: Aviso para joao - Inspeção do telhado", screen);
+
+                screen = app.Do(new[] { "tap Aviso para joao" }.Concat(Login.Split('|')).ToArray());
+                Assert.Contains("Detalhes da inspeção", screen);
+                Assert.Contains("Inspeção do telhado", screen);
+                Assert.DoesNotContain("notification:", screen);
+
+                screen = app.Do("back", "tap icon_notification");
+                Assert.Contains("Nova inspeção", screen);
+                Assert.Contains("Inspeção do telhado", screen);
+            }
+        }
+
+        [Fact]
+        public void APushIsShownOnlyToItsUserAndOpeningAnotherUsersLogsOut()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                // Logged in: the user's own pushes only (any case), and only with obj and Nick.
+                app.Do(Login.Split('|'));
+                Assert.DoesNotContain("notification:", app.Do(Push("maria", 3, 0, "Para maria")));
+                Assert.DoesNotContain("notification:", app.Do("push Nick=joao Room=Sem objeto body=Nada"));
+                Assert.Contains("notification: Aviso para JOAO", app.Do(Push("JOAO", 3, 0, "Para joao")));
+                HeadlessPlatform.Notifications.Clear();
+                app.Restart();
+
+                // Nobody logged in: the last login stands in; opening it as another user logs out.
+                app.Do("type Usuário maria", "type Senha 4321", "tap Entrar");
+                app.Restart();
+                Assert.DoesNotContain("notification:", app.Do(Push("joao", 3, 0, "Para joao")));
+                Assert.Contains("notification: Aviso para maria", app.Do(Push("maria", 1, 201, "Para maria")));
+                var screen = app.Do(new[] { "tap Aviso para maria" }.Concat(Login.Split('|')).ToArray());
+                Assert.Contains("[Entrar]", screen);
+                Assert.DoesNotContain("Olá, joao", screen);
+            }
+        }
+    }
+}
