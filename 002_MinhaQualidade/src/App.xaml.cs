@@ -708,6 +708,10 @@ namespace MinhaQualidade
 
             var formResposta = await new Repository.FormRespostaRepository().GetFirst(x => x.formId == formId && x.answerId == answerId && (x.userCode.ToLower() == user.ToLower() || x.userCodeGroup.ToLower() == user.ToLower()));
 
+            // An answer no longer held here (the portal finished it) comes from the server.
+            if (formResposta == null)
+                formResposta = await new SyncManager().GetInspectionsDetailCloudByFilter(user, App.CodSistema, APP_ID_MINHAQUALIDADE, true, new FormResposta() { formId = formId, answerId = answerId, isCloud = true });
+
             if (formResposta.isReadOnly)
             {
                 await IniciarInspecao(formResposta);

@@ -10,8 +10,8 @@ namespace MinhaQualidade.Tests.Jobs
     {
         const string Login = "type Usuário joao|type Senha 1234|tap Entrar";
 
-        static string Push(string nick, int type, int answerId, string description) =>
-            $"push obj={{\"formId\":1,\"answerId\":{answerId},\"notificationType\":{type},\"description\":\"{description}\",\"localDescription\":\"OBR-001 - Residencial Aurora\",\"categoryId\":1,\"dueDate\":\"2026-12-30T00:00:00\"}} Nick={nick} Room=Aviso para {nick} body={description}";
+        static string Push(string nick, int type, int formId, int answerId, string description) =>
+            $"push obj={{\"formId\":{formId},\"answerId\":{answerId},\"notificationType\":{type},\"description\":\"{description}\",\"localDescription\":\"OBR-001 - Residencial Aurora\",\"categoryId\":1,\"dueDate\":\"2026-12-30T00:00:00\"}} Nick={nick} Room=Aviso para {nick} body={description}";
 
         [Fact]
         public void ASendFailureIsListedWithTheBadgeMarkingItReadClearsTheBadgeAndItCanBeSentAgain()
@@ -62,7 +62,7 @@ namespace MinhaQualidade.Tests.Jobs
                         + "\"localDescription\":\"OBR-001 - Residencial Aurora\",\"categoryObject\":\"T-01 - Fundação\",\"dueDate\":\"2026-12-30T00:00:00\",\"reccreatedby\":\"admin\","
                         + $"\"reccreatedon\":\"{DateTime.Now:s}\",\"recmodifiedby\":\"admin\",\"recmodifiedon\":\"{DateTime.Now:s}\"}}", QualityApi.Store.Ci));
 
-                var screen = app.Do(Push("joao", 1, 300, "Inspeção do telhado"));
+                var screen = app.Do(Push("joao", 1, 1, 300, "Inspeção do telhado"));
                 Assert.Contains("notification: Aviso para joao - Inspeção do telhado", screen);
 
                 screen = app.Do(new[] { "tap Aviso para joao" }.Concat(Login.Split('|')).ToArray());
@@ -73,6 +73,11 @@ namespace MinhaQualidade.Tests.Jobs
                 screen = app.Do("back", "tap icon_notification");
                 Assert.Contains("Nova inspeção", screen);
                 Assert.Contains("Inspeção do telhado", screen);
+
+                // An answered one that the portal finished opens read-only from the server.
+                app.Do(Push("joao", 2, 3, 105, "Limpeza respondida"));
+                screen = app.Do(new[] { "tap Aviso para joao" }.Concat(Login.Split('|')).ToArray());
+                Assert.Contains("O local está limpo e organizado?", screen);
             }
         }
 
@@ -84,17 +89,17 @@ namespace MinhaQualidade.Tests.Jobs
             {
                 // Logged in: the user's own pushes only (any case), and only with obj and Nick.
                 app.Do(Login.Split('|'));
-                Assert.DoesNotContain("notification:", app.Do(Push("maria", 3, 0, "Para maria")));
+                Assert.DoesNotContain("notification:", app.Do(Push("maria", 3, 0, 0, "Para maria")));
                 Assert.DoesNotContain("notification:", app.Do("push Nick=joao Room=Sem objeto body=Nada"));
-                Assert.Contains("notification: Aviso para JOAO", app.Do(Push("JOAO", 3, 0, "Para joao")));
+                Assert.Contains("notification: Aviso para JOAO", app.Do(Push("JOAO", 3, 0, 0, "Para joao")));
                 HeadlessPlatform.Notifications.Clear();
                 app.Restart();
 
                 // Nobody logged in: the last login stands in; opening it as another user logs out.
                 app.Do("type Usuário maria", "type Senha 4321", "tap Entrar");
                 app.Restart();
-                Assert.DoesNotContain("notification:", app.Do(Push("joao", 3, 0, "Para joao")));
-                Assert.Contains("notification: Aviso para maria", app.Do(Push("maria", 1, 201, "Para maria")));
+                Assert.DoesNotContain("notification:", app.Do(Push("joao", 3, 0, 0, "Para joao")));
+                Assert.Contains("notification: Aviso para maria", app.Do(Push("maria", 1, 1, 201, "Para maria")));
                 var screen = app.Do(new[] { "tap Aviso para maria" }.Concat(Login.Split('|')).ToArray());
                 Assert.Contains("[Entrar]", screen);
                 Assert.DoesNotContain("Olá, joao", screen);
