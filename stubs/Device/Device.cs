@@ -333,7 +333,13 @@ public static class DeviceProgram
                     t => picker.SelectedIndex = picker.Items.IndexOf(picker.Items.FirstOrDefault(i => Norm(i) == Norm(t)) ?? throw Fail("no item " + t)), picker.Title);
                 return;
             case DatePicker date:
-                Field(date, "Date (" + (lastLabel ?? date.StyleId) + "): " + date.Date.ToString("yyyy-MM-dd"), t => date.Date = DateTime.ParseExact(t, "yyyy-MM-dd", CultureInfo.InvariantCulture), null);
+                Field(date, "Date (" + (lastLabel ?? date.StyleId) + "): " + date.Date.ToString("yyyy-MM-dd"), t =>
+                {
+                    // A nullable picker's renderer (CyroTro's SOLRITRACustomDatePicker) sets NullableDate, which sets Date.
+                    var picked = DateTime.ParseExact(t, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    var nullable = date.GetType().GetProperty("NullableDate");
+                    if (nullable != null) nullable.SetValue(date, (DateTime?)picked); else date.Date = picked;
+                }, null);
                 return;
             case Switch toggle:
                 Add("<" + (toggle.IsToggled ? "on" : "off") + "> " + lastLabel, () => { if (toggle.IsEnabled) toggle.IsToggled = !toggle.IsToggled; }, toggle, lastLabel, toggle.StyleId, toggle.AutomationId);

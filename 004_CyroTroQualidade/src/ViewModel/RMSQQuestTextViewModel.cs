@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 using CyroTro.Qualidade.Resx;
 
@@ -18,18 +17,8 @@ namespace CyroTro.Qualidade.ViewModel
             {
                 _textoResposta = value;
                 if (RespostaItem != null) {
-
-                    if (Decimal.TryParse(value.Replace(",", ".")
-                        , NumberStyles.Float
-                        , CultureInfo.InvariantCulture
-                        , out decimal number))
-                    {
-                        RespostaItem.answerDecimal = number;
-                        SaveRespostaItemCompact();
-                    }
-
-
-                    else RespostaItem.answerDecimal = null;
+                    RespostaItem.answerText = value;
+                    SaveRespostaItemCompact();
                 }
 
                 OnPropertyChanged("TextoResposta");

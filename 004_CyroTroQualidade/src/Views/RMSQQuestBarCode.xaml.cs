@@ -1,9 +1,11 @@
 using CyroTro.Qualidade.ViewModel;
 using CyroTro.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace CyroTro.Qualidade.Views
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RMSQQuestBarCode : SOLRITRAContentPage
     {        
         public RMSQQuestBarCode()
