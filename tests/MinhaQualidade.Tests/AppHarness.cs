@@ -2,6 +2,7 @@ using Android.Content;
 using CyroTro.Models;
 using CyroTro.Services;
 using MinhaQualidade.Droid;
+using Rg.Plugins.Popup.Services;
 using System;
 using System.Linq;
 using System.Reflection;
@@ -62,6 +63,9 @@ namespace MinhaQualidade.Tests
 
         public void Dispose()
         {
+            // Popups live on a process-wide stack: a test that ends with one open must not leave it to the next.
+            foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
+                PopupNavigation.Instance.RemovePageAsync(popup);
             HeadlessPlatform.Activity?.Finish();
             HeadlessPlatform.Notifications.Clear();
             ResetDatabaseConnections();
