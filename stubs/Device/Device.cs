@@ -333,7 +333,12 @@ public static class DeviceProgram
                     t => picker.SelectedIndex = picker.Items.IndexOf(picker.Items.FirstOrDefault(i => Norm(i) == Norm(t)) ?? throw Fail("no item " + t)), picker.Title);
                 return;
             case DatePicker date:
-                Field(date, "Date (" + (lastLabel ?? date.StyleId) + "): " + date.Date.ToString("yyyy-MM-dd"), t => date.Date = DateTime.ParseExact(t, "yyyy-MM-dd", CultureInfo.InvariantCulture), null);
+                Field(date, "Date (" + (lastLabel ?? date.StyleId) + "): " + date.Date.ToString("yyyy-MM-dd"), t =>
+                {
+                    date.Date = DateTime.ParseExact(t, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    // A picker with a nullable date (CyroTro's) gets the chosen date there too, as its renderer does.
+                    date.GetType().GetProperty("NullableDate")?.SetValue(date, (DateTime?)date.Date);
+                }, null);
                 return;
             case Switch toggle:
                 Add("<" + (toggle.IsToggled ? "on" : "off") + "> " + lastLabel, () => { if (toggle.IsEnabled) toggle.IsToggled = !toggle.IsToggled; }, toggle, lastLabel, toggle.StyleId, toggle.AutomationId);

@@ -16,6 +16,8 @@ namespace MinhaQualidade.Views
             ParentModel = parentModel;
 
             var Vm = new ViewModels.QRCodeControlViewModel();
+            // The question that opened the scanner, also in the list where it is not the context's current one.
+            Vm.RespostaItem = parentModel.RespostaItem;
 
             Vm.OnAfterSetCode += Vm_OnAfterSetCode;
 

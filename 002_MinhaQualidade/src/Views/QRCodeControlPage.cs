@@ -15,6 +15,8 @@ namespace MinhaQualidade.Views
             ParentModel = parentModel;
 
             var vm = new QRCodeControlViewModel();
+            // The question that opened the scanner, also in the list where it is not the context's current one.
+            vm.RespostaItem = parentModel.RespostaItem;
             vm.OnAfterSetCode += Vm_OnAfterSetCode;
 
             BindingContext = vm;
