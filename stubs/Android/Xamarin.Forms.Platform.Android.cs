@@ -211,6 +211,9 @@ namespace Xamarin.Forms.Platform.Android
             CurrentPage = null;
             shownRoot = null;
             Dialogs.Clear();
+            // The closed app's process ends, and its timers with it.
+            lock (timers)
+                timers.Clear();
         }
 
         internal static void Quit() => Activity?.Finish();
