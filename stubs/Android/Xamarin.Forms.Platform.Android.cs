@@ -298,6 +298,8 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     page.IsPlatformEnabled = true;
                     changed = true;
+                    foreach (IScrollViewController scroll in page.Descendants().OfType<ScrollView>())
+                        scroll.ScrollToRequested += ScrollTo;
                 }
                 if (page.Bounds.Width <= 0)
                     page.Layout(Screen);
@@ -311,6 +313,15 @@ namespace Xamarin.Forms.Platform.Android
             }
             CurrentPage = Shown(root).Last();
             return changed;
+        }
+
+        // As a scroll view's renderer does: the requested scroll lands at once and ScrollToAsync ends.
+        static void ScrollTo(object sender, ScrollToRequestedEventArgs e)
+        {
+            var scroll = (IScrollViewController)sender;
+            var to = e.Mode == ScrollToMode.Element ? scroll.GetScrollPositionForElement((VisualElement)e.Element, e.Position) : new Point(e.ScrollX, e.ScrollY);
+            scroll.SetScrolledPosition(to.X, to.Y);
+            scroll.SendScrollFinished();
         }
 
         // A page and the pages it shows, down to the one on screen.

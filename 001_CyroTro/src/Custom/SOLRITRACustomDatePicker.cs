@@ -148,7 +148,8 @@ namespace CyroTro.Custom
         }
 
         /// <summary>
-        /// Keeps Date in sync for every NullableDate change, including ones made by a binding.
+        /// Keeps Date in sync for every NullableDate change, including ones made by a binding, and
+        /// NullableDate for a picked Date.
         /// </summary>
         protected override void OnPropertyChanged(string propertyName = null)
         {
@@ -165,6 +166,11 @@ namespace CyroTro.Custom
                     // Same 1900-01-01 value as in OnBindingContextChanged; both must match.
                     Date = new DateTime(1900, 1, 1);
                 }
+            }
+            else if (propertyName == DateProperty.PropertyName && Date != new DateTime(1900, 1, 1) && NullableDate?.Date != Date)
+            {
+                // A date the user picks becomes the nullable date.
+                NullableDate = Date;
             }
         }
 
