@@ -372,6 +372,9 @@ public static class DeviceProgram
                 Add(pad.IsBlank ? "(signature pad: blank)" : "(signature pad: signed)", null, pad);
                 break;
             case ListView list:
+                // The pull-down gesture of a list that refreshes: `tap pull to refresh`.
+                if (list.IsPullToRefreshEnabled)
+                    Add("(pull to refresh)", list.BeginRefresh, list, "pull to refresh");
                 Rows(list);
                 return;
             case ItemsView itemsView:
