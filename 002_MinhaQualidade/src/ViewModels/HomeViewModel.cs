@@ -80,6 +80,11 @@ namespace MinhaQualidade.ViewModels
             }
         }
 
+        /// <summary>
+        /// Hides the "Próximas verificações" caption while a load indicator shows.
+        /// </summary>
+        public bool IsIndicatorLoadVisible { get; set; }
+
         public ObservableCollection<FormResposta> ListFormsRespostasCarrossel 
         { 
             get => _listFormsRespostasCarrossel;
