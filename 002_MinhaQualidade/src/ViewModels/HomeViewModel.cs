@@ -140,11 +140,14 @@ namespace MinhaQualidade.ViewModels
 
         /// <summary>
         /// Merges fresh rows into the bound collections in place, so the views keep their items and
-        /// only changed fields move. Rows no longer returned are not removed.
+        /// only changed fields move. Rows no longer returned (finished, or deleted when the portal
+        /// finished them) leave the list.
         /// </summary>
         private async void RecarregaListagem(object obj)
         {
             var listFormsRespostas = await GetFormRespostas();
+            foreach (var item in ListFormsRespostas.Where(p => !listFormsRespostas.Any(n => n.formId == p.formId && n.answerId == p.answerId)).ToList())
+                ListFormsRespostas.Remove(item);
             // Read before the merge, so it reflects the list as it stood; the CollectionChanged
             // handler corrects it as items are added.
             PossuiVerificacoes = ListFormsRespostas.Any();
@@ -215,6 +218,8 @@ namespace MinhaQualidade.ViewModels
 
         private void LoadItemsCarrossel()
         {
+            foreach (var item in ListFormsRespostasCarrossel.Where(p => !ListFormsRespostas.Contains(p)).ToList())
+                ListFormsRespostasCarrossel.Remove(item);
             // In-progress answers take priority; otherwise the first not-started one is shown, which
             // is the newest by creation date given the ordering in GetFormRespostas.
             var listEmAndamento = ListFormsRespostas.Where(p => p.statusId == (int)FormRespostaStatusEnum.EmAndamento);
@@ -229,8 +234,8 @@ namespace MinhaQualidade.ViewModels
         }
 
         /// <summary>
-        /// Same in-place merge by formId and answerId as the main list; carousel items are never
-        /// removed here.
+        /// Same in-place merge by formId and answerId as the main list; LoadItemsCarrossel has
+        /// already dropped the items that left it.
         /// </summary>
         private void AtualizaListagemCarrossel(IEnumerable<FormResposta> listFormsCarrossel)
         {

@@ -48,7 +48,7 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
-        public void HomeShowsTheFirstNotStartedCardWhenNoneIsInProgressAndNoInspectionsTextWhenThereIsNone()
+        public void HomeShowsTheFirstNotStartedCardWhenNoneIsInProgressOneFinishedOnThePortalLeavesAndNoneShowsNoInspectionsText()
         {
             using (var server = new ApiServer())
             {
@@ -58,6 +58,14 @@ namespace MinhaQualidade.Tests.Jobs
                     var screen = app.Do(LogIn);
                     Assert.Contains("[Iniciar inspeção]", screen);
                     Assert.DoesNotContain("[Continuar inspeção]", screen);
+                    Assert.Equal("• Inspeção de segurança - Bloco A", Lines(screen)[3]);
+
+                    // Finished on the portal: the server's push of type 2 takes it off the list and
+                    // the carousel, which shows the next not-started one.
+                    Answer(server, 101)["statusId"] = 2;
+                    screen = app.Do(NotificationTests.Push("joao", 2, 1, 101, "Bloco A finalizada"));
+                    Assert.DoesNotContain("• Inspeção de segurança - Bloco A", screen);
+                    Assert.Equal("• Medição de janeiro - Contrato C-100", Lines(screen)[3]);
                 }
                 foreach (var row in server.Store["formanswers"].Where(r => (string)r["userCode"] == "joao" || (string)r["userCodeGroup"] == "joao").ToList())
                     server.Store["formanswers"].Remove(row);

@@ -10,7 +10,7 @@ namespace MinhaQualidade.Tests.Jobs
     {
         const string Login = "type Usuário joao|type Senha 1234|tap Entrar";
 
-        static string Push(string nick, int type, int formId, int answerId, string description) =>
+        internal static string Push(string nick, int type, int formId, int answerId, string description) =>
             $"push obj={{\"formId\":{formId},\"answerId\":{answerId},\"notificationType\":{type},\"description\":\"{description}\",\"localDescription\":\"OBR-001 - Residencial Aurora\",\"categoryId\":1,\"dueDate\":\"2026-12-30T00:00:00\"}} Nick={nick} Room=Aviso para {nick} body={description}";
 
         [Fact]
