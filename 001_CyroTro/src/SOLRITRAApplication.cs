@@ -143,7 +143,8 @@ namespace CyroTro
             await Share.RequestAsync(new ShareFileRequest() { Title = titleShareFile, File = new ShareFile(backup) });
         }
 
-        public void Close() => Quit();
+        // Xamarin.Forms does not quit an Android app: the platform's activity ends it on this message.
+        public void Close() => MessagingCenter.Send(this, "Close");
 
         public virtual string GetApplicationName() => string.Empty;
 

@@ -27,6 +27,9 @@ namespace Android.App
         // The root activity's default: back closes it.
         public virtual void OnBackPressed() => Finish();
 
+        // Finishes this activity and those below it in the task: here the activity is the app's only one.
+        public void FinishAffinity() => Finish();
+
         public virtual void Finish()
         {
             if (IsFinishing)

@@ -216,8 +216,6 @@ namespace Xamarin.Forms.Platform.Android
                 timers.Clear();
         }
 
-        internal static void Quit() => Activity?.Finish();
-
         // As the activity's content, MainPage and the pages it shows are made at once; they appear
         // later, once the activity has started.
         internal static void Load(Application app)
@@ -406,7 +404,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public void StartTimer(TimeSpan interval, Func<bool> callback) => HeadlessPlatform.StartTimer(interval, callback);
 
-        public void QuitApplication() => HeadlessPlatform.Quit();
+        // As Xamarin.Forms' Android platform: Application.Quit does not close the app.
+        public void QuitApplication() { }
 
         // Views have no native controls to measure; text takes 8 by 20 units a character.
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)

@@ -1,7 +1,7 @@
 // The device program: stands in for the Android device that runs MinhaQualidade.Droid. It starts
 // MainActivity with an Intent (extras from key=value arguments) on the Android stand-in's headless
 // platform, prints the screen as text after each command and takes the user's commands from
-// standard input (see DESIGN.md, "The start: the device program").
+// standard input (see README.md, "Run").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -345,12 +345,8 @@ public static class DeviceProgram
                     t => picker.SelectedIndex = picker.Items.IndexOf(picker.Items.FirstOrDefault(i => Norm(i) == Norm(t)) ?? throw Fail("no item " + t)), picker.Title);
                 return;
             case DatePicker date:
-                Field(date, "Date (" + (lastLabel ?? date.StyleId) + "): " + date.Date.ToString("yyyy-MM-dd"), t =>
-                {
-                    date.Date = DateTime.ParseExact(t, "yyyy-MM-dd", CultureInfo.InvariantCulture);
-                    // A picker with a nullable date (CyroTro's) gets the chosen date there too, as its renderer does.
-                    date.GetType().GetProperty("NullableDate")?.SetValue(date, (DateTime?)date.Date);
-                }, null);
+                Field(date, "Date (" + (lastLabel ?? date.StyleId) + "): " + date.Date.ToString("yyyy-MM-dd"),
+                    t => date.Date = DateTime.ParseExact(t, "yyyy-MM-dd", CultureInfo.InvariantCulture), null);
                 return;
             case Switch toggle:
                 Add("<" + (toggle.IsToggled ? "on" : "off") + "> " + lastLabel, () => { if (toggle.IsEnabled) toggle.IsToggled = !toggle.IsToggled; }, toggle, lastLabel, toggle.StyleId, toggle.AutomationId);

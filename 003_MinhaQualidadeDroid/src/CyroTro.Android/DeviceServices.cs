@@ -3,7 +3,6 @@ using Android.Media;
 using CyroTro.IServices;
 using Plugin.DeviceInfo;
 using Xamarin.Forms;
-using Xamarin.Forms.Platform.Android;
 
 [assembly: Dependency(typeof(CyroTro.Android.ScreenOrientationService))]
 [assembly: Dependency(typeof(CyroTro.Android.DeviceManager))]
@@ -15,7 +14,7 @@ namespace CyroTro.Android
     {
         public void SetOrientation(SOLRITRAScreenOrientation orientation)
         {
-            HeadlessPlatform.Activity.RequestedOrientation = orientation == SOLRITRAScreenOrientation.Landscape ? ScreenOrientation.Landscape
+            SOLRITRAMainActivity.Current.RequestedOrientation = orientation == SOLRITRAScreenOrientation.Landscape ? ScreenOrientation.Landscape
                 : orientation == SOLRITRAScreenOrientation.Portrait ? ScreenOrientation.Portrait : ScreenOrientation.Sensor;
         }
     }

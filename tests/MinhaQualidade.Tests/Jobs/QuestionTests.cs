@@ -1,3 +1,5 @@
+using Android.Content.PM;
+using CyroTro.Android;
 using CyroTro.Models;
 using CyroTro.Qualidade;
 using CyroTro.Qualidade.Models;
@@ -154,7 +156,10 @@ namespace MinhaQualidade.Tests.Jobs
             using var app = new AppHarness(server);
             OpenAt(app, 8);
             Assert.Contains("Escaneando código de barras", app.Do("tap Ler código de barras"));
-            app.Do("scan 7891234567895", "tap Próximo");
+            Assert.Equal(ScreenOrientation.Landscape, SOLRITRAMainActivity.Current.RequestedOrientation);
+            app.Do("scan 7891234567895");
+            Assert.Equal(ScreenOrientation.Portrait, SOLRITRAMainActivity.Current.RequestedOrientation);
+            app.Do("tap Próximo");
             Assert.Equal("7891234567895", Saved(app, 8).answerText);
         }
 
