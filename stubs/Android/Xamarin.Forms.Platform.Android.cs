@@ -233,7 +233,9 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         // Runs what the app queued for the main thread until the queue stays empty.
-        public static void RunPending()
+        public static void RunPending() => RunPending(true);
+
+        static void RunPending(bool waitForBusy)
         {
             while (true)
             {
@@ -248,19 +250,20 @@ namespace Xamarin.Forms.Platform.Android
                 }
                 if (ShowPages())
                     continue;
-                var quiet = running > 0 && Dialogs.Count == 0 ? BusyTime : QuietTime;
+                var quiet = waitForBusy && running > 0 && Dialogs.Count == 0 ? BusyTime : QuietTime;
                 if (!posted.WaitOne(quiet))
                     return;
             }
         }
 
-        // Lets time pass: the timers that fall due run in order.
+        // Lets time pass: the timers that fall due run in order, each after what the last one queued
+        // (without waiting on the async handlers still running: the next command's RunPending does).
         public static void Advance(TimeSpan time)
         {
             var end = Now + time;
             while (true)
             {
-                RunPending();
+                RunPending(false);
                 Timer timer;
                 lock (timers)
                 {

@@ -4,6 +4,7 @@
 // standard input (see README.md, "Run").
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -34,7 +35,14 @@ public static class DeviceProgram
     }
 
     static readonly List<Item> items = new List<Item>();
-    static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> itemViews = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+    // The item views that an ItemsView keeps, made from the items of its Source.
+    class Kept
+    {
+        public object Source;
+        public readonly Dictionary<object, View> Views = new Dictionary<object, View>(ReferenceEqualityComparer.Instance);
+    }
+
+    static readonly ConditionalWeakTable<ItemsView, Kept> itemViews = new ConditionalWeakTable<ItemsView, Kept>();
     static string lastLabel;
     static string bullet;
     static View titleView;
@@ -49,6 +57,10 @@ public static class DeviceProgram
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
             DeviceStandIn.DataDirectory = folder;
         }
+        // "--network off": the device starts without a connection.
+        var network = Array.IndexOf(args, "--network");
+        if (network >= 0)
+            DeviceStandIn.NetworkAvailable = args[network + 1] == "on";
         var intent = new Intent(null, typeof(MainActivity));
         foreach (var extra in args.Where((a, i) => a.Contains('=') && i != data + 1))
             intent.PutExtra(extra.Substring(0, extra.IndexOf('=')), extra.Substring(extra.IndexOf('=') + 1));
@@ -108,7 +120,10 @@ public static class DeviceProgram
         switch (command)
         {
             case "tap":
-                var item = Find(rest, items) ?? throw Fail("nothing called \"" + rest + "\" on the screen");
+                // "tap TEXT #N" takes the Nth of the things called TEXT.
+                var nth = Regex.Match(rest, @"^(.+?)\s+#(\d+)$");
+                var text = nth.Success ? nth.Groups[1].Value : rest;
+                var item = Find(text, items, false, nth.Success ? int.Parse(nth.Groups[2].Value) : 1) ?? throw Fail("nothing called \"" + rest + "\" on the screen");
                 (item.Tap ?? throw Fail("\"" + rest + "\" cannot be tapped"))();
                 break;
             case "type":
@@ -154,13 +169,13 @@ public static class DeviceProgram
 
     static string Norm(string text) => text?.Trim().TrimEnd(':', '*').Trim().ToLowerInvariant();
 
-    // The first thing whose text is TEXT (else contains it), preferring what can be tapped.
-    static Item Find(string text, IEnumerable<Item> candidates, bool exactOnly = false)
+    // The first (or Nth) thing whose text is TEXT (else contains it), preferring what can be tapped.
+    static Item Find(string text, IEnumerable<Item> candidates, bool exactOnly = false, int nth = 1)
     {
         var t = Norm(text);
         var list = candidates.ToList();
-        return list.Where(i => i.Keys.Any(k => Norm(k) == t)).OrderBy(i => i.Tap == null).FirstOrDefault()
-            ?? (exactOnly ? null : list.Where(i => i.Keys.Any(k => !string.IsNullOrEmpty(k) && Norm(k).Contains(t))).OrderBy(i => i.Tap == null).FirstOrDefault());
+        return list.Where(i => i.Keys.Any(k => Norm(k) == t)).OrderBy(i => i.Tap == null).Skip(nth - 1).FirstOrDefault()
+            ?? (exactOnly ? null : list.Where(i => i.Keys.Any(k => !string.IsNullOrEmpty(k) && Norm(k).Contains(t))).OrderBy(i => i.Tap == null).Skip(nth - 1).FirstOrDefault());
     }
 
     // FIELD may have spaces: the longest leading words that name a field, or "quoted".
@@ -321,9 +336,16 @@ public static class DeviceProgram
                 Add("[" + (imageButton.StyleId ?? imageButton.AutomationId ?? image) + "]", () => { if (imageButton.IsEnabled) ((IButtonController)imageButton).SendClicked(); },
                     imageButton, imageButton.StyleId, imageButton.AutomationId, image, Path.GetFileNameWithoutExtension(image ?? ""));
                 return;
+            case ZXingBarcodeImageView barcode:
+                if (!string.IsNullOrEmpty(barcode.BarcodeValue))
+                    Add("(barcode: " + barcode.BarcodeValue + ")", tap, barcode, barcode.BarcodeValue);
+                return;
             case Image picture:
                 if (own != null)
                     Add("[" + (picture.StyleId ?? ImageFile(picture.Source)) + "]", own, picture, picture.StyleId, picture.AutomationId, ImageFile(picture.Source), Path.GetFileNameWithoutExtension(ImageFile(picture.Source) ?? ""));
+                // An image that is not tapped itself shows as (image FILE).
+                else if (ImageFile(picture.Source) != null)
+                    Add("(image " + ImageFile(picture.Source) + ")", tap, picture, ImageFile(picture.Source));
                 return;
             case Entry _:
             case Editor _:
@@ -371,7 +393,12 @@ public static class DeviceProgram
                 // The pull-down gesture of a list that refreshes: `tap pull to refresh`.
                 if (list.IsPullToRefreshEnabled)
                     Add("(pull to refresh)", list.BeginRefresh, list, "pull to refresh");
+                var ends = (IListViewController)list;
+                if (ends.HeaderElement != null)
+                    Walk(ends.HeaderElement, null);
                 Rows(list);
+                if (ends.FooterElement != null)
+                    Walk(ends.FooterElement, null);
                 return;
             case ItemsView itemsView:
                 Items(itemsView);
@@ -443,9 +470,22 @@ public static class DeviceProgram
         }
     }
 
-    // CollectionView and CarouselView items: each item's template filled from it (made once).
+    // CollectionView and CarouselView items: each item's template filled from it, made again when
+    // the item comes back after leaving its collection.
     static void Items(ItemsView itemsView)
     {
+        var kept = itemViews.GetValue(itemsView, _ => new Kept());
+        var views = kept.Views;
+        if (kept.Source != itemsView.ItemsSource && (kept.Source = itemsView.ItemsSource) is INotifyCollectionChanged changing)
+            changing.CollectionChanged += (s, e) =>
+            {
+                if (s != kept.Source)
+                    return;
+                if (e.Action == NotifyCollectionChangedAction.Reset)
+                    views.Clear();
+                foreach (var left in e.OldItems ?? new object[0])
+                    views.Remove(left);
+            };
         var source = itemsView.ItemsSource?.Cast<object>().Where(o => o != null).ToList() ?? new List<object>();
         if (source.Count == 0)
         {
@@ -455,7 +495,6 @@ public static class DeviceProgram
                 Add(itemsView.EmptyView.ToString(), null, itemsView);
             return;
         }
-        var views = itemViews.GetValue(itemsView, _ => new Dictionary<object, View>(ReferenceEqualityComparer.Instance));
         foreach (var item in source)
         {
             if (!views.TryGetValue(item, out var view))

@@ -1,11 +1,11 @@
 // Stands in for Plugin.AudioRecorder's AudioRecorderService: the microphone here hears a quiet 440 Hz
-// tone, delivered in 100 ms buffers, and the recording is written as a WAV file (PCM 16-bit mono) as
-// long as it lasted. A recording stopped before the first buffer has captured nothing: no file.
+// tone, delivered in 100 ms buffers on the device's clock (Device.StartTimer), and the recording is
+// written as a WAV file (PCM 16-bit mono) as long as it lasted. A recording stopped before the first
+// buffer has captured nothing: no file.
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using System.Threading.Tasks;
+using Xamarin.Forms;
 
 namespace Plugin.AudioRecorder
 {
@@ -15,9 +15,9 @@ namespace Plugin.AudioRecorder
         static readonly TimeSpan bufferLength = TimeSpan.FromMilliseconds(100);
 
         readonly string filePath = Path.Combine(Path.GetTempPath(), "ARS_" + Guid.NewGuid().ToString("N") + ".wav");
-        readonly Stopwatch clock = new Stopwatch();
+        readonly object gate = new object();
         TaskCompletionSource<string> recording;
-        CancellationTokenSource timeout;
+        int buffers;
         string audioFile;
 
         public bool StopRecordingOnSilence { get; set; }
@@ -36,28 +36,27 @@ namespace Plugin.AudioRecorder
         /// <summary>Starts recording; the inner task completes with the file path when the recording ends.</summary>
         public Task<Task<string>> StartRecording()
         {
-            lock (clock)
+            lock (gate)
             {
                 if (recording == null)
                 {
                     audioFile = null;
                     File.Delete(filePath);
-                    recording = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
-                    timeout = new CancellationTokenSource();
-                    clock.Restart();
-                    if (StopRecordingAfterTimeout)
+                    var started = recording = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
+                    buffers = 0;
+                    Device.StartTimer(bufferLength, () =>
                     {
-                        var context = SynchronizationContext.Current;
-                        Task.Delay(TotalAudioTimeout, timeout.Token).ContinueWith(t =>
+                        lock (gate)
                         {
-                            if (t.IsCanceled)
-                                return;
-                            if (context != null)
-                                context.Post(_ => End(true), null);
-                            else
-                                End(true);
-                        });
-                    }
+                            if (recording != started)
+                                return false;
+                            buffers++;
+                        }
+                        if (!StopRecordingAfterTimeout || buffers * bufferLength.Ticks < TotalAudioTimeout.Ticks)
+                            return true;
+                        End(true);
+                        return false;
+                    });
                 }
                 return Task.FromResult(recording.Task);
             }
@@ -74,18 +73,13 @@ namespace Plugin.AudioRecorder
         void End(bool raise)
         {
             TaskCompletionSource<string> ended;
-            lock (clock)
+            lock (gate)
             {
                 if (recording == null)
                     return;
-                clock.Stop();
-                timeout.Cancel();
-                var length = clock.Elapsed;
-                if (StopRecordingAfterTimeout && length > TotalAudioTimeout)
-                    length = TotalAudioTimeout;
-                if (length >= bufferLength)
+                if (buffers > 0)
                 {
-                    WriteWav(length);
+                    WriteWav(TimeSpan.FromTicks(buffers * bufferLength.Ticks));
                     audioFile = filePath;
                 }
                 ended = recording;

@@ -58,14 +58,16 @@ namespace MinhaQualidade.Tests.Jobs
                     var screen = app.Do(LogIn);
                     Assert.Contains("[Iniciar inspeção]", screen);
                     Assert.DoesNotContain("[Continuar inspeção]", screen);
-                    Assert.Equal("• Inspeção de segurança - Bloco A", Lines(screen)[3]);
+                    Assert.Equal("  Inspeção de segurança - Bloco A", Lines(screen)[4]);
 
                     // Finished on the portal: the server's push of type 2 takes it off the list and
                     // the carousel, which shows the next not-started one.
                     Answer(server, 101)["statusId"] = 2;
                     screen = app.Do(NotificationTests.Push("joao", 2, 1, 101, "Bloco A finalizada"));
                     Assert.DoesNotContain("• Inspeção de segurança - Bloco A", screen);
-                    Assert.Equal("• Medição de janeiro - Contrato C-100", Lines(screen)[3]);
+                    Assert.Equal("  Medição de janeiro - Contrato C-100", Lines(screen)[4]);
+                    // Started from the card, it comes back as in progress.
+                    Assert.Contains("[Continuar inspeção]", app.Do("tap Iniciar inspeção", "back"));
                 }
                 foreach (var row in server.Store["formanswers"].Where(r => (string)r["userCode"] == "joao" || (string)r["userCodeGroup"] == "joao").ToList())
                     server.Store["formanswers"].Remove(row);
@@ -127,7 +129,7 @@ namespace MinhaQualidade.Tests.Jobs
             {
                 app.Do(LogIn);
                 var screen = Lines(app.Do("tap Inspeção de segurança - Bloco A"));
-                Assert.Equal(new[] { "Detalhes da inspeção", "Inspeção de segurança - Bloco A", "Não iniciado", "30 Jun, 00:00", "10 PERGUNTAS", "Empreendimento", "OBR-001 - Residencial Aurora", "Criador", "João Silva", "[Iniciar inspeção]" }, screen.Skip(1).Take(10));
+                Assert.Equal(new[] { "Detalhes da inspeção", "Inspeção de segurança - Bloco A", "Não iniciado", "30 Jun, 00:00", "10 PERGUNTAS", "Empreendimento", "OBR-001 - Residencial Aurora", "Criador", "João Silva", "[Iniciar inspeção]" }, screen.Skip(1).Where(l => !l.StartsWith("(image")).Take(10));
                 Assert.Contains("Checklist 1 de 10", app.Do("tap Iniciar inspeção"));
                 Assert.Equal((int)FormRespostaStatusEnum.EmAndamento, Stored(101).statusId);
 

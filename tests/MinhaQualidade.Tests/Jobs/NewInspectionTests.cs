@@ -70,5 +70,26 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains("O serviço foi executado conforme o projeto?", app.Do("tap Continuar inspeção"));
             }
         }
+
+        [Fact]
+        public void ALookupsIconOpensItsSearchWhoseVerMaisBringsTheNextPage()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                for (var id = 4; id <= 15; id++)
+                {
+                    var form = server.Store["forms"].First().DeepClone().AsObject();
+                    form["formId"] = id;
+                    form["title"] = "Formulário extra " + id;
+                    server.Store["forms"].Add(form);
+                }
+                app.Do("type Usuário joao", "type Senha 1234", "tap Entrar", "tap icon_plus_circle", "type Projeto Aurora");
+                var screen = app.Do("tap iconSearch.png #2", "tap Pesquisar");
+                Assert.Equal(10, Lines(screen).Count(l => l.StartsWith("• ")));
+                Assert.Equal(15, Lines(app.Do("tap Ver mais")).Count(l => l.StartsWith("• ")));
+                Assert.Contains("Pesquisar Tarefa por:", app.Do("tap Inspeção de Segurança da Obra", "tap iconSearch.png #3"));
+            }
+        }
     }
 }

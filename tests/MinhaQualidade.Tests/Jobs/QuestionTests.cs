@@ -209,8 +209,9 @@ namespace MinhaQualidade.Tests.Jobs
             Assert.False(File.Exists(file));
             Assert.Empty(Vm(app).RespostaItem.listAnexos);
 
-            // Audio: the tile shows as soon as the recorder closes.
-            screen = app.Do("tap Anexar", "tap icon_microphone_blue", "tap imageRecord", "wait 2", "tap imageStop", "tap OK");
+            // Audio: stopped at once it has recorded nothing; the tile shows as soon as the recorder closes.
+            Assert.Contains("Nenhum som foi detectado. Grave novamente.", app.Do("tap Anexar", "tap icon_microphone_blue", "tap imageRecord", "tap imageStop"));
+            screen = app.Do("tap OK", "tap imageRecord", "wait 2", "tap imageStop", "tap OK");
             Assert.Contains("[icon_microphone_blue]", screen);
             Assert.Single(Directory.GetFiles(app.DataFolder, "AUD_*.wav"));
 

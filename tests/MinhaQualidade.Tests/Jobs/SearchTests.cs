@@ -37,7 +37,9 @@ namespace MinhaQualidade.Tests.Jobs
                 var screen = Lines(app.Do("tap icon_search", "tap Agendamento", "date Data inicial 2026-07-01", "date Data final 2026-09-30",
                     "tap icon_arrow_down.png", "tap Não iniciado", "tap Buscar", "wait 2"));
                 var found = screen.Where(l => l.StartsWith("• ")).ToArray();
-                Assert.Equal(new[] { "• Medição de janeiro - Contrato C-100", "• Limpeza do canteiro - Semana 10", "• Vistoria da fachada" }.OrderBy(d => d), found.OrderBy(d => d));
+                // The server's one carries the cloud mark.
+                Assert.Equal(new[] { "• Medição de janeiro - Contrato C-100", "• Limpeza do canteiro - Semana 10", "• (image icon_cloud)" }.OrderBy(d => d), found.OrderBy(d => d));
+                Assert.Equal("  Vistoria da fachada", screen[Array.IndexOf(screen, "• (image icon_cloud)") + 1]);
                 // The server's one is fetched and stored on opening.
                 Assert.Contains("Detalhes da inspeção", app.Do("tap Vistoria da fachada"));
                 Assert.Contains("Checklist 1 de 10", app.Do("tap Iniciar inspeção"));
