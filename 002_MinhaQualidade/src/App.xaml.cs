@@ -543,7 +543,7 @@ namespace MinhaQualidade
                 var logType = TipoLogSincronismo.Alert;
 
                 // Type 1 means a new inspection and type 2 an updated one. Any other type is a
-                // plain notice: it is logged as Notificacao and never opens an inspection.
+                // plain notice: it is logged as Alerta and never opens an inspection.
                 if (notifyModel.notificationType == 1)
                 {
                     statusLog = StatusLogSincronismo.NovaInspecao;

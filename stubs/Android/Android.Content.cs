@@ -51,8 +51,6 @@ namespace Android.Content
             return this;
         }
 
-        public string GetStringExtra(string name) => extras.TryGetValue(name, out var value) ? value : null;
-
         // A copy of the extras, or null when there are none.
         public Bundle Extras
         {

@@ -137,8 +137,8 @@ namespace Xamarin.Forms.Platform.Android
 
         // How long the queue must stay empty before RunPending returns, and how long when an async
         // event handler is still running (it may be waiting on the server) and no dialog is open.
-        public static TimeSpan QuietTime { get; set; } = TimeSpan.FromMilliseconds(100);
-        public static TimeSpan BusyTime { get; set; } = TimeSpan.FromSeconds(1);
+        static readonly TimeSpan QuietTime = TimeSpan.FromMilliseconds(100);
+        static readonly TimeSpan BusyTime = TimeSpan.FromSeconds(1);
 
         // The virtual clock that Device.StartTimer runs on.
         public static TimeSpan Now { get; private set; }

@@ -1,6 +1,6 @@
 // Part of the Quality API stand-in (see Program.cs): the OData $filter subset the client sends, evaluated on
-// the JSON rows. contains(field,'text') (case-insensitive, '' for a quote), eq, ne, gt, ge, lt, le, eq null,
-// field in (a,b,...), and, or, not, parentheses; values: 'strings', numbers, true/false, null, bare words and
+// the JSON rows. contains(field,'text') (case-insensitive, '' for a quote), eq, ne, gt, ge, le, eq null,
+// field in (a,b,...), and, or, parentheses; values: 'strings', numbers, true/false, null, bare words and
 // dates (2026-05-18T00:00:00.0000000-03:00).
 using System;
 using System.Collections.Generic;
@@ -70,7 +70,6 @@ namespace QualityApi
             Func<JsonNode, bool> Unary()
             {
                 if (Is("(")) { p++; var e = Or(); Expect(")"); return e; }
-                if (Is("not")) { p++; var e = Unary(); return n => !e(n); }
                 if (Is("contains"))
                 {
                     p++; Expect("("); var f = Next(); Expect(","); var v = Value() ?? ""; Expect(")");
@@ -93,7 +92,6 @@ namespace QualityApi
                     "ne" => n => Compare(n[field], value) != 0,
                     "gt" => n => Compare(n[field], value) > 0,
                     "ge" => n => Compare(n[field], value) >= 0,
-                    "lt" => n => Compare(n[field], value) < 0,
                     "le" => n => Compare(n[field], value) <= 0,
                     _ => throw new FormatException($"Operador '{op}' desconhecido no $filter: {text}"),
                 };

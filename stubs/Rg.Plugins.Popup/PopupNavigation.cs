@@ -31,12 +31,6 @@ namespace Rg.Plugins.Popup.Services
             return stack.Count > 0 ? RemovePageAsync(stack[stack.Count - 1], animate) : Task.CompletedTask;
         }
 
-        public async Task PopAllAsync(bool animate = true)
-        {
-            while (stack.Count > 0)
-                await PopAsync(animate);
-        }
-
         public Task RemovePageAsync(PopupPage page, bool animate = true)
         {
             if (stack.Remove(page))

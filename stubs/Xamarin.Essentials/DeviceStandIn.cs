@@ -6,19 +6,9 @@ namespace Xamarin.Essentials
 {
     public static class DeviceStandIn
     {
-        static bool networkAvailable = true;
-
         public static string DataDirectory { get; set; }
 
-        public static bool NetworkAvailable
-        {
-            get => networkAvailable;
-            set
-            {
-                networkAvailable = value;
-                Connectivity.OnChanged();
-            }
-        }
+        public static bool NetworkAvailable { get; set; } = true;
 
         /// <summary>What the device shows the user, one line each; lock it while reading and clearing.</summary>
         public static List<string> Events { get; } = new List<string>();

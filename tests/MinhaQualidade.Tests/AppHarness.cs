@@ -18,6 +18,13 @@ namespace MinhaQualidade.Tests
     /// </summary>
     public sealed class AppHarness : IDisposable
     {
+        /// <summary>
+        /// joao's login, on the login page.
+        /// </summary>
+        public static readonly string[] LogIn = { "type Usuário joao", "type Senha 1234", "tap Entrar" };
+
+        public static string[] Lines(string screen) => screen.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+
         public string DataFolder { get; }
 
         /// <summary>

@@ -134,13 +134,13 @@ namespace MinhaQualidade.ViewModels
             // at 0.99 or above it passes.
             if (Resposta.percentualConcluido < 0.99)
             {
-                // Takes the last unanswered mandatory item, and its zero-based index goes into the
-                // message.
+                // Takes the last unanswered mandatory item; the message numbers it from 1, as the
+                // question pages do.
                 var fpendente = Resposta.listQuestoesRespostas.LastOrDefault(x => !x.IsRespondido() && x.formQuestao.mandatory == true);
 
                 if (fpendente != null)
                 {
-                    await Shell.Current.CurrentPage.DisplayAlert(Resources.Informacao, string.Format(Resources.MsgQuestoesPendentes, Resposta.listQuestoesRespostas.IndexOf(fpendente)), Resources.OK);
+                    await Shell.Current.CurrentPage.DisplayAlert(Resources.Informacao, string.Format(Resources.MsgQuestoesPendentes, Resposta.listQuestoesRespostas.IndexOf(fpendente) + 1), Resources.OK);
                     return false;
                 }
             }

@@ -81,7 +81,8 @@ namespace MinhaQualidade.ViewModels
         }
 
         /// <summary>
-        /// Hides the "Próximas verificações" caption while a load indicator shows.
+        /// HomePage.xaml shows the "Próximas verificações" caption while this is false; nothing
+        /// sets it.
         /// </summary>
         public bool IsIndicatorLoadVisible { get; set; }
 

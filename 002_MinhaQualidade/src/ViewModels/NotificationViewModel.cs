@@ -147,7 +147,7 @@ namespace MinhaQualidade.ViewModels
 
         /// <summary>
         /// With nothing selected, a tap marks the item read, saves it and opens either the
-        /// inspection (finished sends) or the detail popup; with a selection active it only toggles
+        /// inspection (new inspections) or the detail popup; with a selection active it only toggles
         /// selection.
         /// </summary>
         public async void ShortPressCommand_SelectionChanged(object obj)
@@ -317,8 +317,7 @@ namespace MinhaQualidade.ViewModels
 
                 item.DescriptionStatus = GetTextStatusLog(item.status);
                 item.ColorStatusText = GetColorTextStatusLog(item.status);
-                // Cancelled items show no inspection detail and use the shorter card, 100 instead
-                // of 135.
+                // Alerts show no inspection detail and use the shorter card, 100 instead of 135.
                 item.ShowDetailInspection = (item.status != StatusLogSincronismo.Alerta);
                 item.ItemHeigth = item.status == StatusLogSincronismo.Alerta ? 100 : 135;
                 item.CanResend = item.status == StatusLogSincronismo.ErroEnviar ||

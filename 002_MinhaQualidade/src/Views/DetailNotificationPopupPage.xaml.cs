@@ -17,7 +17,7 @@ namespace MinhaQualidade.Views
 
             BindingContext = notDetailModel;
 
-            // Label by status: Concluido shows "ver", PermanentementeFalhou shows "fechar", every
+            // Label by status: InspecaoRespondida shows "ver", Alerta shows "fechar", every
             // other status keeps "reenviar".
             string textButton = Resx.Resources.LabelReenviar;
             if (notDetailModel.ObjectLog.status == StatusLogSincronismo.InspecaoRespondida)
@@ -26,13 +26,13 @@ namespace MinhaQualidade.Views
                 textButton = Resx.Resources.LabelFechar;
             btnReenviar.Text = textButton;
 
-            // The error note is shown only for Falhou, not for PermanentementeFalhou.
+            // The error note is shown only for ErroEnviar.
             lblErro.IsVisible = notDetailModel.ObjectLog.status == StatusLogSincronismo.ErroEnviar;
         }
 
         /// <summary>
-        /// The same button does three jobs keyed on status: PermanentementeFalhou only closes the
-        /// popup, any other status runs ReesendDetailCommand behind a wait page.
+        /// The same button does three jobs keyed on status: Alerta only closes the popup, any other
+        /// status runs ReesendDetailCommand behind a wait page.
         /// </summary>
         private async void BtnReenviar_Clicked(object sender, EventArgs e)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using CyroTro.Qualidade.Resx;
 
@@ -17,8 +18,18 @@ namespace CyroTro.Qualidade.ViewModel
             {
                 _textoResposta = value;
                 if (RespostaItem != null) {
-                    RespostaItem.answerText = value;
-                    SaveRespostaItemCompact();
+
+                    if (Decimal.TryParse(value.Replace(",", ".")
+                        , NumberStyles.Float
+                        , CultureInfo.InvariantCulture
+                        , out decimal number))
+                    {
+                        RespostaItem.answerDecimal = number;
+                        SaveRespostaItemCompact();
+                    }
+
+
+                    else RespostaItem.answerDecimal = null;
                 }
 
                 OnPropertyChanged("TextoResposta");

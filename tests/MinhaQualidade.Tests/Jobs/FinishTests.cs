@@ -11,8 +11,6 @@ namespace MinhaQualidade.Tests.Jobs
 {
     public class FinishTests
     {
-        static readonly string[] Login = { "type Usuário joao", "type Senha 1234", "tap Entrar" };
-
         // Off the app's main thread, whose queue is not pumped while the test waits.
         static T Read<T>(System.Func<System.Threading.Tasks.Task<T>> query) => System.Threading.Tasks.Task.Run(query).Result;
 
@@ -36,7 +34,7 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do(Login);
+                app.Do(AppHarness.LogIn);
                 var screen = app.Do("tap Medição de janeiro - Contrato C-100", "tap Iniciar inspeção", "tap icon_qr_code_white", "scan CONTRATO-C100-2026", "wait 3",
                                     "tap Não normal", "date datePicker 2026-03-10", "type Digite o valor aqui... 12,5");
                 Assert.Contains("Entry (Código aqui): CONTRATO-C100-2026", screen);
@@ -69,7 +67,7 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do(Login);
+                app.Do(AppHarness.LogIn);
                 app.Do("network off");
                 Assert.Contains("Inspeção finalizada com sucesso.", FinishCleaning(app));
                 var screen = app.Do("tap OK");
@@ -84,6 +82,23 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
+        public void FinishingWithAMandatoryQuestionUnansweredNamesItByThePagesNumber()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do(AppHarness.LogIn);
+                app.Do("tap Limpeza do canteiro - Semana 10", "tap Iniciar inspeção", "tap Sim", "tap Próximo", "tap Próximo", "tap Próximo");
+                // Question 1 ("Checklist 1 de 3") has lost its answer by the time the user finishes.
+                var answer = MinhaQualidade.App.GetContexto().RespostaAtual;
+                answer.listQuestoesRespostas.Single(i => i.questionId == 1).answerInteger = null;
+                answer.percentualConcluido = 0.5;
+                Assert.Contains("Verifique a pergunta 1.", app.Do("tap Finalizar"));
+                Assert.Contains("[Finalizar]", app.Do("tap OK"));
+            }
+        }
+
+        [Fact]
         public void ASyncSendsAFinishedAnswerAndTheServerHoldsItsItemsAndFiles()
         {
             using (var server = new ApiServer())
@@ -92,7 +107,7 @@ namespace MinhaQualidade.Tests.Jobs
                 var photo = Path.Combine(Path.GetTempPath(), "mq-tests", System.Guid.NewGuid().ToString("N") + ".png");
                 lock (server.Store)
                     File.WriteAllBytes(photo, server.Store.Files.Values.First());
-                app.Do(Login);
+                app.Do(AppHarness.LogIn);
                 app.Do("tap Medição de janeiro - Contrato C-100", "tap Iniciar inspeção", "tap icon_attach_blue", "tap Anexar", "tap icon_picture_blue", "file " + photo, "tap OK",
                        "tap Sim normal", "date datePicker 2026-03-10", "type Digite o valor aqui... 12,5", "tap Aprovada com ressalvas",
                        "tap switchOnlyNotOK", "tap icon_message_blue", "tap Adicionar observação", "type editorObs Com ressalvas", "tap OK",
@@ -124,7 +139,7 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do(Login);
+                app.Do(AppHarness.LogIn);
                 app.Do("network off");
                 FinishCleaning(app);
                 app.Do("tap OK");

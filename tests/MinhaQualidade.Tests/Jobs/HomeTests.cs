@@ -8,14 +8,13 @@ using CyroTro.Qualidade.Repository;
 using MinhaQualidade.Repository;
 using Xamarin.Forms;
 using Xunit;
+using static MinhaQualidade.Tests.AppHarness;
 
 namespace MinhaQualidade.Tests.Jobs
 {
     public class HomeTests
     {
-        static readonly string[] LogIn = { "type Usuário joao", "type Senha 1234", "tap Entrar" };
 
-        static string[] Lines(string screen) => screen.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
 
         // A row of the server's formanswers, changed as another device or the web would: stamped now.
         static JsonObject Answer(ApiServer server, int answerId) =>

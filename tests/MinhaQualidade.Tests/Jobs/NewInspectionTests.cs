@@ -1,14 +1,13 @@
 using System;
 using System.Linq;
 using Xunit;
+using static MinhaQualidade.Tests.AppHarness;
 
 namespace MinhaQualidade.Tests.Jobs
 {
     public class NewInspectionTests
     {
         static readonly string DueDate = DateTime.Today.AddDays(7).ToString("yyyy-MM-dd");
-
-        static string[] Lines(string screen) => screen.Split('\n').Select(l => l.Trim()).ToArray();
 
         [Fact]
         public void CreatingATaskInspectionSendsTheAnswerAndItsTaskAndHomeListsIt()

@@ -8,8 +8,6 @@ namespace MinhaQualidade.Tests.Jobs
 {
     public class NotificationTests
     {
-        const string Login = "type Usuário joao|type Senha 1234|tap Entrar";
-
         internal static string Push(string nick, int type, int formId, int answerId, string description) =>
             $"push obj={{\"formId\":{formId},\"answerId\":{answerId},\"notificationType\":{type},\"description\":\"{description}\",\"localDescription\":\"OBR-001 - Residencial Aurora\",\"categoryId\":1,\"dueDate\":\"2026-12-30T00:00:00\"}} Nick={nick} Room=Aviso para {nick} body={description}";
 
@@ -19,7 +17,7 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do(Login.Split('|'));
+                app.Do(AppHarness.LogIn);
                 app.Do("tap Limpeza do canteiro - Semana 10", "tap Iniciar inspeção", "tap Sim", "tap Próximo", "tap Próximo", "tap Próximo");
                 var answers = server.Store["formanswers"];
                 JsonNode row;
@@ -55,7 +53,7 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do(Login.Split('|'));
+                app.Do(AppHarness.LogIn);
                 app.Restart();
                 lock (server.Store)
                     server.Store["formanswers"].Add(JsonNode.Parse("{\"formId\":1,\"answerId\":300,\"userCode\":\"joao\",\"userCodeGroup\":\"\",\"statusId\":0,\"description\":\"Inspeção do telhado\","
@@ -65,7 +63,7 @@ namespace MinhaQualidade.Tests.Jobs
                 var screen = app.Do(Push("joao", 1, 1, 300, "Inspeção do telhado"));
                 Assert.Contains("notification: Aviso para joao - Inspeção do telhado", screen);
 
-                screen = app.Do(new[] { "tap Aviso para joao" }.Concat(Login.Split('|')).ToArray());
+                screen = app.Do(new[] { "tap Aviso para joao" }.Concat(AppHarness.LogIn).ToArray());
                 Assert.Contains("Detalhes da inspeção", screen);
                 Assert.Contains("Inspeção do telhado", screen);
                 Assert.DoesNotContain("notification:", screen);
@@ -76,7 +74,7 @@ namespace MinhaQualidade.Tests.Jobs
 
                 // An answered one that the portal finished opens read-only from the server.
                 app.Do(Push("joao", 2, 3, 105, "Limpeza respondida"));
-                screen = app.Do(new[] { "tap Aviso para joao" }.Concat(Login.Split('|')).ToArray());
+                screen = app.Do(new[] { "tap Aviso para joao" }.Concat(AppHarness.LogIn).ToArray());
                 Assert.Contains("O local está limpo e organizado?", screen);
             }
         }
@@ -88,7 +86,7 @@ namespace MinhaQualidade.Tests.Jobs
             using (var app = new AppHarness(server))
             {
                 // Logged in: the user's own pushes only (any case), and only with obj and Nick.
-                app.Do(Login.Split('|'));
+                app.Do(AppHarness.LogIn);
                 Assert.DoesNotContain("notification:", app.Do(Push("maria", 3, 0, 0, "Para maria")));
                 Assert.DoesNotContain("notification:", app.Do("push Nick=joao Room=Sem objeto body=Nada"));
                 Assert.Contains("notification: Aviso para JOAO", app.Do(Push("JOAO", 3, 0, 0, "Para joao")));
@@ -100,7 +98,7 @@ namespace MinhaQualidade.Tests.Jobs
                 app.Restart();
                 Assert.DoesNotContain("notification:", app.Do(Push("joao", 3, 0, 0, "Para joao")));
                 Assert.Contains("notification: Aviso para maria", app.Do(Push("maria", 1, 1, 201, "Para maria")));
-                var screen = app.Do(new[] { "tap Aviso para maria" }.Concat(Login.Split('|')).ToArray());
+                var screen = app.Do(new[] { "tap Aviso para maria" }.Concat(AppHarness.LogIn).ToArray());
                 Assert.Contains("[Entrar]", screen);
                 Assert.DoesNotContain("Olá, joao", screen);
             }

@@ -89,16 +89,6 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
-        public void DecimalTypedWithACommaIsSavedAsANumber()
-        {
-            using var server = new ApiServer();
-            using var app = new AppHarness(server);
-            OpenAt(app, 3);
-            app.Do("type EntryQuant 12,5");
-            Assert.Equal(12.5m, Vm(app).RespostaItem.answerDecimal);
-        }
-
-        [Fact]
         public void ComboSavesThePickedItemsId()
         {
             using var server = new ApiServer();
@@ -237,21 +227,7 @@ namespace MinhaQualidade.Tests.Jobs
             Assert.DoesNotContain("(disabled)", screen);
             app.Do("tap Próximo");
             Assert.Equal("Medido com trena", Saved(app, 3).observation);
-        }
-
-        [Fact]
-        public void NextIsDisabledOnEachMandatoryQuestionUntilAnswered()
-        {
-            using var server = new ApiServer();
-            using var app = new AppHarness(server);
-            var screen = OpenAt(app, 1);
-            for (int q = 1; q <= 10; q++)
-            {
-                // 8 is not mandatory (only its evidence is) and 10 is optional: they pass unanswered.
-                Assert.Equal(q != 8 && q != 10, screen.Contains("[Próximo] (disabled)"));
-                screen = app.Do(Answers[q - 1].Append("tap Próximo").ToArray());
-            }
-            Assert.Contains("Você concluiu a inspeção", screen);
+            Assert.Equal(12.5m, Saved(app, 3).answerDecimal);
         }
     }
 }

@@ -2,15 +2,12 @@ using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
+using static MinhaQualidade.Tests.AppHarness;
 
 namespace MinhaQualidade.Tests.Jobs
 {
     public class SearchTests
     {
-        static readonly string[] LogIn = { "type Usuário joao", "type Senha 1234", "tap Entrar" };
-
-        static string[] Lines(string screen) => screen.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-
         // An answer for joao made on the server now (after the app's last sync): only the server has it.
         static void AddOnServer(ApiServer server, int answerId, string description, string dueDate)
         {
