@@ -341,11 +341,12 @@ public static class DeviceProgram
                     Add("(barcode: " + barcode.BarcodeValue + ")", tap, barcode, barcode.BarcodeValue);
                 return;
             case Image picture:
+                var file = ImageFile(picture.Source);
                 if (own != null)
-                    Add("[" + (picture.StyleId ?? ImageFile(picture.Source)) + "]", own, picture, picture.StyleId, picture.AutomationId, ImageFile(picture.Source), Path.GetFileNameWithoutExtension(ImageFile(picture.Source) ?? ""));
+                    Add("[" + (picture.StyleId ?? file) + "]", own, picture, picture.StyleId, picture.AutomationId, file, Path.GetFileNameWithoutExtension(file ?? ""));
                 // An image that is not tapped itself shows as (image FILE).
-                else if (ImageFile(picture.Source) != null)
-                    Add("(image " + ImageFile(picture.Source) + ")", tap, picture, ImageFile(picture.Source));
+                else if (file != null)
+                    Add("(image " + file + ")", tap, picture, file);
                 return;
             case Entry _:
             case Editor _:

@@ -88,7 +88,8 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                var screen = app.Do("type Usuário joao", "type Senha 1234", "tap Entrar", "tap Example Item", "tap Configurações");
+                app.Do(AppHarness.LogIn);
+                var screen = app.Do("tap Example Item", "tap Configurações");
                 Assert.Contains(server.Url, screen);
                 Assert.Contains("ID do app: ", screen);
                 Assert.Equal("{\"UrlServidor\":\"" + server.Url + "\"}", ((SOLRITRAReconfigPage)app.Page).FindByName<ZXingBarcodeImageView>("QRCodeView").BarcodeValue);

@@ -14,8 +14,6 @@ namespace MinhaQualidade.Tests.Jobs
 {
     public class HomeTests
     {
-
-
         // A row of the server's formanswers, changed as another device or the web would: stamped now.
         static JsonObject Answer(ApiServer server, int answerId) =>
             server.Store["formanswers"].First(r => (int)r["answerId"] == answerId).AsObject();

@@ -19,7 +19,7 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                var screen = app.Do("type Usuário joao", "type Senha 1234", "tap Entrar");
+                var screen = app.Do(AppHarness.LogIn);
                 Assert.Contains("Olá, joao", screen);
                 Assert.Contains("Inspeção de segurança - Bloco A", screen);
                 // The first sync had the token and downloaded the answers; the user is stored once.
@@ -42,7 +42,7 @@ namespace MinhaQualidade.Tests.Jobs
                 }
                 using (var app = new AppHarness(server))
                 {
-                    app.Do("type Usuário joao", "type Senha 1234", "tap Entrar");
+                    app.Do(AppHarness.LogIn);
                     app.Restart();
                     Assert.Contains(LoginPage, app.Screen);
                 }
@@ -71,7 +71,7 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do("type Usuário joao", "type Senha 1234", "tap Entrar");
+                app.Do(AppHarness.LogIn);
                 Assert.Contains("Deseja realmente deslogar da aplicação?", app.Do("tap Example Item", "tap Desconectar"));
                 Assert.Contains("Olá, joao", app.Do("tap Não"));
                 Assert.Contains(LoginPage, app.Do("tap Example Item", "tap Desconectar", "tap Sim"));
@@ -91,7 +91,7 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains("[Alterar senha] (disabled)", app.Do("type Token " + token, "type Sua nova senha abcd", "type Repita a nova senha abce"));
                 Assert.Contains("Senha alterada", app.Do("type Repita a nova senha abcd", "tap Alterar senha"));
                 app.Do("tap Ir para o login");
-                Assert.Contains("Usuário ou senha inválidos.", app.Do("type Usuário joao", "type Senha 1234", "tap Entrar"));
+                Assert.Contains("Usuário ou senha inválidos.", app.Do(AppHarness.LogIn));
                 Assert.Contains("Olá, joao", app.Do("type Senha abcd", "tap Entrar"));
             }
         }

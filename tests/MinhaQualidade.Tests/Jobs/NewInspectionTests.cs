@@ -15,7 +15,8 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do("type Usuário joao", "type Senha 1234", "tap Entrar", "tap icon_plus_circle", "type Título Vistoria nova",
+                app.Do(LogIn);
+                app.Do("tap icon_plus_circle", "type Título Vistoria nova",
                     "type Projeto Aurora", "type Formulário Segurança", "type Tarefa Fundação", "date Data " + DueDate);
                 var screen = app.Do("tap Criar");
 
@@ -37,7 +38,8 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do("type Usuário joao", "type Senha 1234", "tap Entrar", "tap icon_plus_circle");
+                app.Do(LogIn);
+                app.Do("tap icon_plus_circle");
 
                 // Many hits: the search popup opens with them and a tap takes one.
                 var screen = app.Do("type Projeto Residencial");
@@ -83,7 +85,8 @@ namespace MinhaQualidade.Tests.Jobs
                     form["title"] = "Formulário extra " + id;
                     server.Store["forms"].Add(form);
                 }
-                app.Do("type Usuário joao", "type Senha 1234", "tap Entrar", "tap icon_plus_circle", "type Projeto Aurora");
+                app.Do(LogIn);
+                app.Do("tap icon_plus_circle", "type Projeto Aurora");
                 var screen = app.Do("tap iconSearch.png #2", "tap Pesquisar");
                 Assert.Equal(10, Lines(screen).Count(l => l.StartsWith("• ")));
                 Assert.Equal(15, Lines(app.Do("tap Ver mais")).Count(l => l.StartsWith("• ")));

@@ -37,7 +37,7 @@ namespace MinhaQualidade.Tests.Jobs
         /// </summary>
         static string OpenAt(AppHarness app, int question)
         {
-            var screen = app.Do("type Usuário joao", "type Senha 1234", "tap Entrar");
+            var screen = app.Do(AppHarness.LogIn);
             // The login's synchronisation may outlast the device's quiet time on a busy machine.
             for (int i = 0; i < 30 && !screen.Contains("Bloco A"); i++)
                 screen = app.Do("wait 0");
