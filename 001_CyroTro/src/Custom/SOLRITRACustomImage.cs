@@ -26,9 +26,10 @@ namespace CyroTro.Custom
             remove
             {
                 _clicked -= value;
-                // Removes every recognizer, including ones added for handlers still subscribed and
-                // any added from outside.
-                RemoveEventTapped();
+                // Only once no handler is left are the recognizers removed, every one of them,
+                // including any added from outside.
+                if (_clicked == null)
+                    RemoveEventTapped();
             }
         }
         #endregion

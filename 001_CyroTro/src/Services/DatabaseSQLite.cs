@@ -23,12 +23,14 @@ namespace CyroTro.Services
             CreateTable();
         }
 
-        public async void CloseConnection()
+        public async Task CloseConnection()
         {
             if (_database != null)
             {
-                await _database.CloseAsync();
+                // Cleared before closing, so an instance made meanwhile opens its own connection.
+                var database = _database;
                 _database = null;
+                await database.CloseAsync();
             }
         }
 

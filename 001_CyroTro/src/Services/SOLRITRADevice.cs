@@ -49,18 +49,24 @@ namespace CyroTro.Services
         }
 
         /// <summary>
-        /// The returned task completes with true after the action finishes. The main thread only
-        /// starts it, and the action itself runs on a thread-pool thread. If the action throws,
-        /// SetResult is never reached and the task never completes.
+        /// The returned task completes with true after the action finishes on the main thread. If
+        /// the action throws, the task fails with its exception.
         /// </summary>
         public static Task<bool> BeginInvokeOnMainThreadAsync(Action atualizaControleVisual)
         {
             var tcs = new TaskCompletionSource<bool>();
 
-            Device.BeginInvokeOnMainThread(async () =>
+            Device.BeginInvokeOnMainThread(() =>
             {
-                await Task.Run(atualizaControleVisual);
-                tcs.SetResult(true);
+                try
+                {
+                    atualizaControleVisual();
+                    tcs.SetResult(true);
+                }
+                catch (Exception ex)
+                {
+                    tcs.SetException(ex);
+                }
             });
 
             return tcs.Task;

@@ -10,7 +10,7 @@ namespace CyroTro.Utils
             text = text.Replace(',', '.');
 
             bool bSuccess;
-            NumberStyles numberStyle = NumberStyles.AllowDecimalPoint;
+            NumberStyles numberStyle = NumberStyles.Integer | NumberStyles.AllowDecimalPoint;
             bSuccess = decimal.TryParse(
                 text,
                 numberStyle,
@@ -48,7 +48,7 @@ namespace CyroTro.Utils
 
         public static string GetStringByFormatC(decimal value, int digits)
         {
-            return value.ToString("C");
+            return value.ToString("C" + digits);
         }
     }
 }

@@ -239,7 +239,9 @@ namespace CyroTro.ViewModels
                 {
                     await LoginOffLine();
 
-                    SalvarUltimoLogin();
+                    // Only a login that got in is kept as the last one; CheckUser fills its password.
+                    if (!MensagemErroVisivel)
+                        SalvarUltimoLogin();
                 }
             }
             finally

@@ -244,7 +244,7 @@ namespace CyroTro.ViewModels
             if (!string.IsNullOrEmpty(Email))
             {
 
-                Regex regex = new Regex(@"^([0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9})$");
+                Regex regex = new Regex(@"^([0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])?@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9})$");
                 if (regex.IsMatch(Email))
                 {
                     IsVisibleErrorMessage = false;

@@ -104,8 +104,8 @@ namespace CyroTro.Views
                         // Reads shorter than 10 characters are ignored and scanning continues.
                         if (result.Text.Length < 10) { return; }
                         // Checking and clearing IsScanning lets only the first of several queued
-                        // results draw and get passed on.
-                        if (zxing.IsScanning)
+                        // results draw and get passed on; none once the page has gone.
+                        if (zxing?.IsScanning == true)
                         {
                             screenConverter = GetScreenConverter();
                             zxing.IsAnalyzing = false;
@@ -188,11 +188,12 @@ namespace CyroTro.Views
             zxing.IsEnabled = true;//habilita ao aparecer a pagina
             zxing.AutoFocus();
             // Starts only one timer. After the page disappears, the old timer stops on its next
-            // tick because zxing is null, and the next appearance starts a new one.
+            // tick because zxing is no longer its view, and the next appearance starts a new one.
             if (timerAutoFocus == TimeSpan.MinValue)
             {
                 timerAutoFocus = new TimeSpan(0, 0, 0, 3, 0);
-                Device.StartTimer(timerAutoFocus, ScannerView_AutoFocus);
+                var scanner = zxing;
+                Device.StartTimer(timerAutoFocus, () => scanner == zxing && ScannerView_AutoFocus());
             }
 
         }

@@ -53,6 +53,7 @@ namespace CyroTro.Views
             // path.
             stream = await Pad.GetImageStreamAsync(SignatureImageFormat.Png);
             SaveSignature();
+            stream?.Dispose();
 
             await Shell.Current.Navigation.RemovePopupPageAsync(this);
         }

@@ -3,7 +3,9 @@ using CyroTro.Views;
 using System.IO;
 using System.Linq;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
+using ZXing;
 using ZXing.Net.Mobile.Forms;
 
 namespace MinhaQualidade.Tests.Jobs
@@ -29,6 +31,17 @@ namespace MinhaQualidade.Tests.Jobs
                 app.Restart();
                 Assert.Contains(Login, app.Screen);
                 Assert.Equal(server.Url, SOLRITRAApplication.GetConfigLib().UrlServidor);
+            }
+        }
+
+        [Fact]
+        public void AReadStillQueuedWhenTheScannerPageGoesIsDropped()
+        {
+            using (var app = new AppHarness())
+            {
+                ((SOLRITRABaseQRCodePage)app.Page).zxing.RaiseScanResult(new Result("{\"UrlServidor\":\"http://127.0.0.1:1\"}", null, new ResultPoint[0], BarcodeFormat.QR_CODE));
+                app.Do("back");
+                Assert.True(HeadlessPlatform.IsClosed);
             }
         }
 

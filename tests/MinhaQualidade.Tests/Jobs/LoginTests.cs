@@ -55,11 +55,15 @@ namespace MinhaQualidade.Tests.Jobs
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
-                app.Do("type Usuário joao", "type Senha 1234", "tap Lembrar senha", "tap Entrar", "network off");
+                app.Do("type Usuário joao", "type Senha 1234", "tap Lembrar senha", "tap Entrar", "tap Example Item", "tap Desconectar", "tap Sim");
+                app.Do("type Usuário maria", "type Senha 4321", "tap Entrar", "network off");
                 app.Restart();
-                var screen = app.Do("tap Example Item", "tap Desconectar", "tap Sim", "type Senha 9999", "tap Entrar");
+                var screen = app.Do("tap Example Item", "tap Desconectar", "tap Sim", "type Usuário joao", "type Senha 9999", "tap Entrar");
                 Assert.Contains("Dados de acesso inválidos.", screen);
-                screen = app.Do("type Senha 1234", "tap Entrar");
+                // A wrong password does not make joao the last login, whose password the next start fills in.
+                app.Restart();
+                Assert.Contains("Olá, maria", app.Screen);
+                screen = app.Do("tap Example Item", "tap Desconectar", "tap Sim", "type Usuário joao", "type Senha 1234", "tap Entrar");
                 Assert.Contains("Olá, joao", screen);
                 Assert.Contains("Inspeção de segurança - Bloco A", screen);
             }
@@ -108,7 +112,10 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains(LoginPage, screen);
                 Assert.Contains("Usuário sem permissão para usar o aplicativo Minhas Inspeções.", app.Do("type Usuário carlos", "type Senha 5555", "tap Entrar"));
                 Assert.Contains(LoginPage, app.Do("tap OK"));
-                Assert.Contains("Formato de e-mail inválido.", app.Do("tap Esqueci minha senha", "type E-mail joao@x"));
+                // A long name before the @ is checked at once on every change.
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                Assert.Contains("Formato de e-mail inválido.", app.Do("tap Esqueci minha senha", "type E-mail joaopedrodasilvasantosneto90@x"));
+                Assert.InRange(watch.Elapsed.TotalSeconds, 0, 3);
             }
         }
     }
