@@ -32,8 +32,7 @@ namespace CyroTro.Custom
             BindableProperty.Create("TextSearch", typeof(string), typeof(SOLRITRACustomSearchEntry), string.Empty, BindingMode.TwoWay);
 
         public static readonly BindableProperty IsEnabledAllProperty =
-            BindableProperty.Create("IsEnabledAll", typeof(bool), typeof(SOLRITRACustomSearchEntry), true, BindingMode.TwoWay,
-                propertyChanged: (bindable, oldValue, newValue) => ((SOLRITRACustomSearchEntry)bindable).IsEnabledAll = (bool)newValue);
+            BindableProperty.Create("IsEnabledAll", typeof(bool), typeof(SOLRITRACustomSearchEntry), true, BindingMode.TwoWay);
 
         /// <summary>
         /// Raised with a null sender and null args.
@@ -250,7 +249,8 @@ namespace CyroTro.Custom
         }
 
         /// <summary>
-        /// The icon swap happens in this setter; a change arriving through a binding runs it too.
+        /// The icon swap happens only in this setter; a change arriving through a binding keeps the
+        /// current icon.
         /// </summary>
         public bool IsEnabledAll
         {
