@@ -79,7 +79,7 @@ namespace CyroTro.Qualidade
             };
 
             // Se há requisição para busca vazia
-            if (!string.IsNullOrEmpty(text) || text != "%" || text != "%%")
+            if (!string.IsNullOrEmpty(text) && text != "%" && text != "%%")
             {
                 // IdField 1 searches by title and IdField 0 by formId. Each value is set together
                 // with its field name, so the API gets matching pairs. Any other IdField leaves

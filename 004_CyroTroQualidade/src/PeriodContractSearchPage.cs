@@ -127,8 +127,8 @@ namespace CyroTro.Qualidade
             if (!string.IsNullOrEmpty(text) && text != "%" && text != "%%")
             {
                 // Doubling single quotes keeps the text inside the quoted OData literal. For
-                // example, O'Neil is sent as O''Neil.
-                text = text.Replace("'", "''");
+                // example, O'Neil is sent as O''Neil. It is then URL-encoded so that &, # or + stay in it.
+                text = Uri.EscapeDataString(text.Replace("'", "''"));
 
                 // IdField 0 matches the contract number, and IdField 1 matches either the client
                 // code or the client name. Any other value adds no text filter, so only the base

@@ -74,8 +74,8 @@ namespace CyroTro.Qualidade
                 string field = searchText.IdField == 0 ? "projectCode" : "description";
 
                 // Single quotes are doubled to stay inside the OData literal. For example, "St.
-                // John's" becomes "St. John''s".
-                filters += $" and contains({field},'{text.Replace("'", "''")}')";
+                // John's" becomes "St. John''s". The text is URL-encoded so that &, # or + stay in it.
+                filters += $" and contains({field},'{Uri.EscapeDataString(text.Replace("'", "''"))}')";
             }
 
             SOLRITRAApiListagem<Project> newItens = await SyncServiceAPI.GetProjects(filters, pageIndex);

@@ -77,8 +77,8 @@ namespace CyroTro.Qualidade
                 var field = searchText.IdField == 0 ? "taskCode" : "name";
                 // No $filter exists until text is given, so it is opened here with "&$filter="
                 // rather than joined with " and ". Quotes are doubled to stay inside the literal;
-                // for example, a'b becomes a''b.
-                filterAPI += $"&$filter=contains({field},'{text.Replace("'", "''")}')";
+                // for example, a'b becomes a''b. The text is URL-encoded so that &, # or + stay in it.
+                filterAPI += $"&$filter=contains({field},'{Uri.EscapeDataString(text.Replace("'", "''"))}')";
             }
 
             SOLRITRAApiListagem<TaskModel> newItens = await SyncServiceAPI.GetTasks(filterAPI, pageIndex);

@@ -29,9 +29,8 @@ namespace CyroTro.Qualidade
         /// </summary>
         public TranslateExtension()
         {
-            // On other platforms ci stays null and GetString uses the current UI culture. The
-            // error message below then dereferences ci.Name and throws NullReferenceException
-            // instead.
+            // On other platforms ci stays null and GetString uses the current UI culture, which
+            // the error message below then names.
             if(Device.RuntimePlatform == Device.iOS || Device.RuntimePlatform == Device.Android)
                 ci = new System.Globalization.CultureInfo("pt-BR");
         }
@@ -59,7 +58,7 @@ namespace CyroTro.Qualidade
             {
                 throw new ArgumentException(
                     string.Format("A chave '{0}' não foi encontrada nos recursos '{1}' da cultura '{2}'.",
-                        Text, ResourceId, ci.Name), "Text");
+                        Text, ResourceId, (ci ?? CultureInfo.CurrentUICulture).Name), "Text");
             }
 
             return translation;

@@ -129,6 +129,7 @@ namespace CyroTro.Qualidade.Models
                 _hasImageSign = value;
                 OnPropertyChanged();
                 OnPropertyChanged(nameof(QuestaoRespondida));
+                OnPropertyChanged(nameof(BorderColorQuestionCompact));
                 AtualizaPercentualConcluido();
             }
         }

@@ -116,9 +116,8 @@ namespace CyroTro.Qualidade.Models
         {
             await SalvarRespostaQuestao();
 
-            // The check is >= 0, so from index 0 the index still drops to -1; GetQuestaoAtual then
-            // returns null and RespostaItem becomes null.
-            if (this.indiceQuestaoAtual >= 0)
+            // From the first question (index 0) there is no previous one, so it stays there.
+            if (this.indiceQuestaoAtual > 0)
             {
                 this.indiceQuestaoAtual = this.indiceQuestaoAtual - 1;
             }

@@ -90,13 +90,14 @@ namespace CyroTro.Qualidade.Services
             if (!string.IsNullOrEmpty(paramsApiObj.Description))
             {
                 // Single quotes are doubled because this is how an OData string literal escapes
-                // them, so "O'Brien" is sent as 'O''Brien'.
-                retParam += ((retParam.Contains("$filter") ? " and " : (string.IsNullOrEmpty(retParam) ? string.Empty : "&") + "$filter=") + $"contains({paramsApiObj.FieldFindText},'{paramsApiObj.Description.Replace("'", "''")}')");
+                // them, so "O'Brien" is sent as 'O''Brien'. The text is URL-encoded so that &, # or +
+                // stay in it.
+                retParam += ((retParam.Contains("$filter") ? " and " : (string.IsNullOrEmpty(retParam) ? string.Empty : "&") + "$filter=") + $"contains({paramsApiObj.FieldFindText},'{Uri.EscapeDataString(paramsApiObj.Description.Replace("'", "''"))}')");
             }
 
             if (!string.IsNullOrEmpty(paramsApiObj.Code))
             {
-                retParam += ((retParam.Contains("$filter") ? " and " : (string.IsNullOrEmpty(retParam) ? string.Empty : "&") + "$filter=") + $"contains({paramsApiObj.FieldFindCode},'{paramsApiObj.Code.Replace("'", "''")}')");
+                retParam += ((retParam.Contains("$filter") ? " and " : (string.IsNullOrEmpty(retParam) ? string.Empty : "&") + "$filter=") + $"contains({paramsApiObj.FieldFindCode},'{Uri.EscapeDataString(paramsApiObj.Code.Replace("'", "''"))}')");
             }
 
             //FILTROS DE DATA INICIO E FIM PARA O RECMODIFIEDON
@@ -163,9 +164,9 @@ namespace CyroTro.Qualidade.Services
 
         /// <summary>
         /// Duplicate ids are removed first. The ids are then joined into comma-separated groups,
-        /// and each group becomes a "field in (...)" clause in the shared $filter. MAX_LIST_FILTER
-        /// limits how many ids go into one group. A null or empty list returns currentParams
-        /// unchanged.
+        /// and each group becomes a "field in (...)" clause; the clauses are ORed in one clause of
+        /// the shared $filter. MAX_LIST_FILTER limits how many ids go into one group. A null or
+        /// empty list returns currentParams unchanged.
         /// </summary>
         private string GetSyncParamsByList(string field, string currentParams, List<int> listId)
         {
@@ -185,11 +186,11 @@ namespace CyroTro.Qualidade.Services
                     else
                     {
                         listP.Add(pFilter);
-                        pFilter = string.Empty;
-                        cont = 0;
+                        pFilter = iListId.ToString();
+                        cont = 1;
                     }
 
-                    if (cont == listId.Count)
+                    if (iListId == listId[listId.Count - 1])
                     {
                         listP.Add(pFilter);
                     }
@@ -199,10 +200,8 @@ namespace CyroTro.Qualidade.Services
             string retParam = currentParams;
             if (listP.Count > 0)
             {
-                foreach (string lP in listP)
-                {
-                    retParam += ((retParam.Contains("$filter") ? " and " : (string.IsNullOrEmpty(retParam) ? string.Empty : "&") + "$filter=") + $"{field} in ({lP}) ");
-                }
+                // The groups are ORed in one parenthesised clause, so an id in any group matches.
+                retParam += ((retParam.Contains("$filter") ? " and " : (string.IsNullOrEmpty(retParam) ? string.Empty : "&") + "$filter=") + "(" + string.Join(" or ", listP.Select(lP => $"{field} in ({lP})")) + ") ");
             }
             return retParam;
         }

@@ -351,7 +351,7 @@ namespace CyroTro.Qualidade.Services
                                 answerDeleted = true;
                                 // A refresh is requested only when this success clears an earlier
                                 // failure log.
-                                refreshLog = logExist != null;
+                                refreshLog = refreshLog || logExist != null;
                                 await logSyncRepo.DeleteByIdReference(respostaFinalizada.id, currentUser);
                             }
                             catch (SOLRITRACustomInspectionAlreadyCompletedApiException exCustom)
@@ -692,9 +692,9 @@ namespace CyroTro.Qualidade.Services
                                 if (itemAnswer.imageId > 0 && !string.IsNullOrEmpty(itemAnswer.answerText))
                                 {
                                     var fileNameImage = System.IO.Path.GetFileName(itemAnswer.answerText);
-                                    // The server file name is replaced by a timestamped name; two
-                                    // images in the same second would get the same path.
-                                    fileNameImage = System.IO.Path.Combine(mainDir, string.Format("IMG_{0}{1}", DateTime.Now.ToString("yyMMddHHmmss"), ".png"));
+                                    // The server file name is replaced by a timestamped name with
+                                    // the image id, so images in the same second get their own path.
+                                    fileNameImage = System.IO.Path.Combine(mainDir, string.Format("IMG_{0}_{1}{2}", DateTime.Now.ToString("yyMMddHHmmss"), itemAnswer.imageId, ".png"));
                                     await apiDownloadService.DowloadImagem(itemAnswer.imageId, fileNameImage);
                                     itemAnswer.answerText = fileNameImage;
                                     itemAnswer.HasImageSign = true;

@@ -75,10 +75,12 @@ namespace CyroTro.Qualidade.ViewModel
             }
             set
             {
+                // The handler leaves the previous item first, so an item notifies this view model
+                // once, and only while it is the current one.
+                if (this._RespostaItem != null)
+                    this._RespostaItem.PropertyChanged -= RespostaItem_PropertyChanged;
                 this._RespostaItem = value;
 
-                // The handler is added on every assignment and never removed from the previous
-                // item, so an old item keeps notifying this view model.
                 if (this._RespostaItem != null)
                 {
                     this._RespostaItem.PropertyChanged += RespostaItem_PropertyChanged;

@@ -9,8 +9,8 @@ namespace CyroTro.Qualidade.Views.InList
     public partial class RMSQQuestComboBoxCompact : ContentView
     {
         /// <summary>
-        /// Latches the one-time combo setup below so later property changes do not reset the shown
-        /// answer or reload attachments.
+        /// Latches the combo setup below once per BindingContext so later property changes do not
+        /// reset the shown answer or reload attachments.
         /// </summary>
         bool HasSetCombo;
         public RMSQQuestComboBoxCompact()
@@ -21,6 +21,8 @@ namespace CyroTro.Qualidade.Views.InList
         protected override void OnPropertyChanged(string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
+            if (propertyName == "BindingContext")
+                HasSetCombo = false;
             if (BindingContext != null)
             {
                 var viewModel = ((RMSQQuestComboBoxViewModel)BindingContext);

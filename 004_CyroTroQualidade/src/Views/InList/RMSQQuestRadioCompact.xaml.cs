@@ -39,9 +39,10 @@ namespace CyroTro.Qualidade.Views.InList
             if (propertyName == "BindingContext" && BindingContext != null)
             {
                 GetOptions();
+                HasSetRadio = false;
                 ((RMSQQuestRadioViewModel)BindingContext).UpdateControles();
             }
-            // The saved answer is pushed to the radio buttons only once per view instance, and
+            // The saved answer is pushed to the radio buttons only once per BindingContext, and
             // only after options exist and a BindingContext is set.
             if (radioGroupOptions != null && radioGroupOptions.Children != null && radioGroupOptions.Children.Count > 0 && !HasSetRadio && BindingContext != null)
             {
@@ -96,7 +97,7 @@ namespace CyroTro.Qualidade.Views.InList
             this.pancakePanel.ForceLayout();
         }
 
-        public virtual void OnItemSelected(object sender)
+        public virtual async void OnItemSelected(object sender)
         {
             // The counter is reset whenever the group's selection changes, so count > 1 means the
             // same option was tapped again after being selected.
@@ -110,10 +111,10 @@ namespace CyroTro.Qualidade.Views.InList
                 && radioGroupOptions.Children.Contains<object>(sender))
             {
                 option.IsChecked = false;
-                // This clears the answer in memory only; unlike a selection change, nothing is
-                // saved here.
+                // Unchecking raises no selection change, so the cleared answer is saved here.
                 viewModel.RespostaItem.answerInteger = null;
                 count = 0;
+                await viewModel.SaveRespostaItemCompact();
             }
         }
     }

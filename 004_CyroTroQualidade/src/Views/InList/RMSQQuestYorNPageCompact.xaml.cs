@@ -19,8 +19,8 @@ namespace CyroTro.Qualidade.Views.InList
         public Command ItemSelected { get; }
 
         /// <summary>
-        /// -1 means no choice has been tapped yet. This is not set from the loaded answer, so the
-        /// first tap on a preloaded choice saves it again instead of clearing it.
+        /// -1 means no choice has been tapped yet on this BindingContext. This is not set from the
+        /// loaded answer, so the first tap on a preloaded choice saves it again instead of clearing it.
         /// </summary>
         private int vlCurrent = -1;
 
@@ -41,6 +41,7 @@ namespace CyroTro.Qualidade.Views.InList
                 if (BindingContext != null)
                 {
                     var vm = (RMSQBaseQuestViewModel)BindingContext;
+                    vlCurrent = -1;
 
                     vm.LoadAttachFiles();
                     vm.UpdateControles();
@@ -49,15 +50,9 @@ namespace CyroTro.Qualidade.Views.InList
                     rdbSim.ClickCommand = ItemSelected;
                     rdbNao.ClickCommand = ItemSelected;
 
-                    // A null answer leaves both buttons as they are.
-                    if (vm.RespostaItem.answerInteger != null)
-                    {
-                        if (vm.RespostaItem.answerInteger == 1)
-                            rdbSim.IsChecked = true;
-
-                        else if (vm.RespostaItem.answerInteger == 0)
-                            rdbNao.IsChecked = true;
-                    }
+                    // Both buttons follow the answer, so a null answer leaves both unchecked.
+                    rdbSim.IsChecked = vm.RespostaItem.answerInteger == 1;
+                    rdbNao.IsChecked = vm.RespostaItem.answerInteger == 0;
                 }
 
             }

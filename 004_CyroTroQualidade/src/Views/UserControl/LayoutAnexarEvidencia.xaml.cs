@@ -27,7 +27,7 @@ namespace CyroTro.Qualidade.Views.UserControl
                 pcvPanel.Margin = new Thickness(10, 0, 10, 0);
                 // Compact mode swaps the absolutely positioned asterisk for the inline one.
                 lblAsterisco.IsVisible = false;
-                lblAsteriscoCompact.IsVisible = ((ViewModel.RMSQBaseQuestViewModel)BindingContext).QuestaoAtual.observationMandatory;
+                lblAsteriscoCompact.IsVisible = ((ViewModel.RMSQBaseQuestViewModel)BindingContext).QuestaoAtual.evidenceImageMandatory;
                 IsSetCoordinates = true;
             }
         }
