@@ -45,6 +45,28 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
+        public void SyncStoresTheFormsOfMoreThanOneHundredTwentyOneAnswers()
+        {
+            using (var server = new ApiServer())
+            {
+                for (var id = 1000; id < 1130; id++)
+                {
+                    var form = server.Store["forms"].First().DeepClone().AsObject();
+                    form["formId"] = id;
+                    server.Store["forms"].Add(form);
+                    var row = Answer(server, 101).DeepClone().AsObject();
+                    (row["answerId"], row["formId"]) = (id, id);
+                    server.Store["formanswers"].Add(row);
+                }
+                using (var app = new AppHarness(server))
+                {
+                    app.Do(LogIn);
+                    Assert.Equal(130, Task.Run(() => new FormRepository().GetAllItems(f => f.formId >= 1000).CountAsync()).Result);
+                }
+            }
+        }
+
+        [Fact]
         public void HomeShowsTheFirstNotStartedCardWhenNoneIsInProgressOneFinishedOnThePortalLeavesAndNoneShowsNoInspectionsText()
         {
             using (var server = new ApiServer())

@@ -53,6 +53,11 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.DoesNotContain("Medição", Lines(screen));
                 Assert.Contains("Selecione apenas tarefas de serviço.", app.Do("type Tarefa Administração"));
                 Assert.DoesNotContain("Administração", app.Do("tap OK"));
+                // A text with & is searched as it is, not split into other query parameters.
+                var task = server.Store["activity-tasks"].First().DeepClone().AsObject();
+                (task["taskId"], task["taskCode"], task["name"]) = (103, "T-04", "Portas & janelas");
+                server.Store["activity-tasks"].Add(task);
+                Assert.Contains("T-04 - Portas & janelas", app.Do("type Tarefa Portas & janelas"));
 
                 // A measurement form asks for a contract period instead.
                 screen = app.Do("type Formulário 2");

@@ -72,10 +72,19 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains("Nova inspeção", screen);
                 Assert.Contains("Inspeção do telhado", screen);
 
-                // An answered one that the portal finished opens read-only from the server.
+                // An answered one that the portal finished opens read-only from the server, each of
+                // its images in a file of its own.
+                lock (server.Store)
+                {
+                    var item = server.Store["formanswersitem"].Last(i => (int)i["imageId"] == 2).DeepClone();
+                    (item["questionId"], item["answerItemId"], item["imageId"]) = (4, 1007, 1);
+                    server.Store["formanswersitem"].Add(item);
+                }
                 app.Do(Push("joao", 2, 3, 105, "Limpeza respondida"));
                 screen = app.Do(new[] { "tap Aviso para joao" }.Concat(AppHarness.LogIn).ToArray());
                 Assert.Contains("O local está limpo e organizado?", screen);
+                using (var db = new SQLite.SQLiteConnection(System.IO.Path.Combine(app.DataFolder, "DataBase.db3")))
+                    Assert.Equal(2, db.ExecuteScalar<int>("select count(distinct answerText) from FormRespostaItem where answerId = 105 and imageId > 0"));
             }
         }
 

@@ -86,6 +86,9 @@ namespace MinhaQualidade.Tests.Jobs
             app.Do("date datePicker 2026-05-01", "tap Próximo");
             Assert.Equal(new DateTime(2026, 5, 1), Saved(app, 2).answerDate);
             Assert.Contains("Date (*): 2026-05-01", app.Do("back"));
+            // Back from the first question leaves the inspection at that question.
+            app.Do("back");
+            Assert.Equal((0, 1), (App.GetContexto().indiceQuestaoAtual, App.GetContexto().RespostaItem?.questionId));
         }
 
         [Fact]
@@ -110,6 +113,18 @@ namespace MinhaQualidade.Tests.Jobs
             Assert.Null(Vm(app).RespostaItem.answerInteger);
             app.Do("tap Ausente");
             Assert.Equal(6, Vm(app).RespostaItem.answerInteger);
+        }
+
+        [Fact]
+        public void InTheListARadioClearedByASecondTapIsSaved()
+        {
+            using var server = new ApiServer();
+            using var app = new AppHarness(server);
+            OpenAt(app, 1);
+            app.Do("tap icon_list", "tap Parcial");
+            Assert.Equal(5, Saved(app, 5).answerInteger);
+            app.Do("tap Parcial");
+            Assert.Null(Saved(app, 5).answerInteger);
         }
 
         [Fact]
