@@ -87,7 +87,7 @@ namespace MinhaQualidade.Tests.Jobs
             Assert.Equal(new DateTime(2026, 5, 1), Saved(app, 2).answerDate);
             Assert.Contains("Date (*): 2026-05-01", app.Do("back"));
             // Back from the first question leaves the inspection at that question.
-            app.Do("back");
+            app.Do("back", "back");
             Assert.Equal((0, 1), (App.GetContexto().indiceQuestaoAtual, App.GetContexto().RespostaItem?.questionId));
         }
 
