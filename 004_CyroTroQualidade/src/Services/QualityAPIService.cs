@@ -164,8 +164,8 @@ namespace CyroTro.Qualidade.Services
 
         /// <summary>
         /// Duplicate ids are removed first. The ids are then joined into comma-separated groups,
-        /// and each group becomes a "field in (...)" clause; the clauses are ORed in one clause of
-        /// the shared $filter. MAX_LIST_FILTER limits how many ids go into one group. A null or
+        /// and each group becomes a "field in (...)" clause; several are ORed in one clause of the
+        /// shared $filter. MAX_LIST_FILTER limits how many ids go into one group. A null or
         /// empty list returns currentParams unchanged.
         /// </summary>
         private string GetSyncParamsByList(string field, string currentParams, List<int> listId)
@@ -200,8 +200,9 @@ namespace CyroTro.Qualidade.Services
             string retParam = currentParams;
             if (listP.Count > 0)
             {
-                // The groups are ORed in one parenthesised clause, so an id in any group matches.
-                retParam += ((retParam.Contains("$filter") ? " and " : (string.IsNullOrEmpty(retParam) ? string.Empty : "&") + "$filter=") + "(" + string.Join(" or ", listP.Select(lP => $"{field} in ({lP})")) + ") ");
+                // Several groups are ORed in one parenthesised clause, so an id in any group matches.
+                string inList = string.Join(" or ", listP.Select(lP => $"{field} in ({lP})"));
+                retParam += ((retParam.Contains("$filter") ? " and " : (string.IsNullOrEmpty(retParam) ? string.Empty : "&") + "$filter=") + (listP.Count > 1 ? $"({inList}) " : $"{inList} "));
             }
             return retParam;
         }

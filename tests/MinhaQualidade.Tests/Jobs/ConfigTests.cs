@@ -76,7 +76,7 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains("Serviço Alvernaria de Elevação - MANAUS - 2a Inspeção", home);
                 var list = app.Do("tap Serviço Alvernaria de Elevação - MANAUS - 1a Inspeção", "tap Iniciar inspeção", "tap icon_list");
                 // One control per question type: date, yes/no, text, QR, bar code, radio, combo, decimal.
-                foreach (var control in new[] { "Date (*)", "(o) Sim", "Editor (Digite aqui o texto)", "[icon_qr_code_white]", "[icon_bar_code_white]", "( ) EQUIPE 1", "Selecione um item", "Entry (Digite o valor aqui...)" })
+                foreach (var control in new[] { "Date (*)", "( ) Sim", "Editor (Digite aqui o texto)", "[icon_qr_code_white]", "[icon_bar_code_white]", "( ) EQUIPE 1", "Selecione um item", "Entry (Digite o valor aqui...)" })
                     Assert.Contains(control, list);
                 Assert.Equal(16, list.Split('\n').Count(l => l.StartsWith("• ")));
             }
