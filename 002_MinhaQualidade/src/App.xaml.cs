@@ -31,6 +31,9 @@ namespace MinhaQualidade
 
         public static HomePage homePage { get; set; }
 
+        // True while the automatic sync timer runs; it ends at its first tick after a logout.
+        bool sincronismoAgendado;
+
         public App(IDictionary<string, string> dataNotify)
         {
             // The culture is set before InitializeComponent so that resources loaded while the
@@ -73,7 +76,7 @@ namespace MinhaQualidade
                 DateTime data30diasAtras = DateTime.Now.AddDays(-30);
                 // The filter and the delete loop share one try block, so if a single delete fails,
                 // the rows after it stay until the next start.
-                var listLog = await repository.GetAllItems(p=> ( p.dataLog < data7diasAtras && ( p.logType != TipoLogSincronismo.AnswerType || p.logType != TipoLogSincronismo.Alert ) ) || ( p.dataLog < data30diasAtras && p.logType == TipoLogSincronismo.Alert ) ).ToListAsync();
+                var listLog = await repository.GetAllItems(p=> ( p.dataLog < data7diasAtras && ( p.logType != TipoLogSincronismo.AnswerType && p.logType != TipoLogSincronismo.Alert ) ) || ( p.dataLog < data30diasAtras && p.logType == TipoLogSincronismo.Alert ) ).ToListAsync();
 
                 // Rows are deleted one at a time, so a failure part way through leaves the earlier
                 // deletions in place.
@@ -200,8 +203,12 @@ namespace MinhaQualidade
                 return false;
             }
 
-            // Inicia o timer de sincronismo automático
-            Device.StartTimer(TimeSpan.FromSeconds(App.IntervaloTempoSincronismo), OnSincronismoAutomatico);
+            // Inicia o timer de sincronismo automático, se ainda não estiver rodando
+            if (!sincronismoAgendado)
+            {
+                sincronismoAgendado = true;
+                Device.StartTimer(TimeSpan.FromSeconds(App.IntervaloTempoSincronismo), () => (sincronismoAgendado = !string.IsNullOrEmpty(GetContexto().User)) && OnSincronismoAutomatico());
+            }
 
             // apos autenticado faz sincronismo automático
             UserParam userParam = await new Repository.UserParamsRepository().GetFirst(p => p.userCode == login);
@@ -544,12 +551,12 @@ namespace MinhaQualidade
 
                 // Type 1 means a new inspection and type 2 an updated one. Any other type is a
                 // plain notice: it is logged as Alerta and never opens an inspection.
-                if (notifyModel.notificationType == 1)
+                if (notifyModel?.notificationType == 1)
                 {
                     statusLog = StatusLogSincronismo.NovaInspecao;
                     logType = TipoLogSincronismo.AnswerType;
                 }
-                else if (notifyModel.notificationType == 2)
+                else if (notifyModel?.notificationType == 2)
                 {
                     statusLog = StatusLogSincronismo.InspecaoRespondida;
                     logType = TipoLogSincronismo.AnswerType;

@@ -44,6 +44,10 @@ namespace MinhaQualidade.ViewModels
                     await App.GetApp().ContinuarInspecao(this.formResposta);
                 }
             }
+            catch (Exception ex)
+            {
+                await Shell.Current.DisplayAlert(Resources.MsgAtencao, ex.Message, Resources.OK);
+            }
             finally
             {
                 // The wait page is closed even if starting fails, and older HeaderDetailPage

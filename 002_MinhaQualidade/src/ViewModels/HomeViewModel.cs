@@ -256,12 +256,10 @@ namespace MinhaQualidade.ViewModels
 
         private void ToolbarMenuCommandClicked(object obj)
         {            
-            // Builds the popup on a worker thread and blocks on it; the push itself must run on
-            // the main thread.
-            var popup = Task.Run(() => new ToolbarMenu());
-            popup.Wait();
-            if (popup.Status == TaskStatus.RanToCompletion)
-                Device.BeginInvokeOnMainThread(async () => await Shell.Current.Navigation.PushPopupAsync(popup.Result));
+            // Builds the popup here, on the main thread that runs the command; the push is queued
+            // on it too.
+            var popup = new ToolbarMenu();
+            Device.BeginInvokeOnMainThread(async () => await Shell.Current.Navigation.PushPopupAsync(popup));
         }
 
         public async Task<IEnumerable<FormResposta>> GetFormRespostas()

@@ -178,6 +178,8 @@ namespace MinhaQualidade.ViewModels
 
             LookupTask.CompanyId = LookupPeriodContract.CompanyId = iCompanyId;
             LookupTask.ProjectId = LookupPeriodContract.ProjectId = iProjectId;
+            // A form chosen before the project unlocks its task or period lookup now.
+            LookupForm_OnAfterSearch(sender, e);
         }
         private void LookupForm_OnAfterSearch(object sender, EventArgs e)
         {
@@ -221,6 +223,8 @@ namespace MinhaQualidade.ViewModels
                 #endregion
             }
 
+            // A task or period left from another form no longer counts for the create button.
+            CreateCommand.ChangeCanExecute();
 
         }
 
@@ -233,7 +237,7 @@ namespace MinhaQualidade.ViewModels
             !string.IsNullOrEmpty(InspectionName) &&
             this.LookupProject.KeyId != null &&
             this.LookupForm.KeyId != null &&
-            ((this.LookupTask.KeyId != null) || (this.LookupPeriodContract.KeyId != null)) &&
+            ((_IsObjectTask && this.LookupTask.KeyId != null) || (_IsObjectPeriodoCnt && this.LookupPeriodContract.KeyId != null)) &&
             this.SchedulingDate != null;
 
         /// <summary>
@@ -286,8 +290,8 @@ namespace MinhaQualidade.ViewModels
                     FormResposta = await SyncServiceAPI.SendFormAnswerPost(CyroTro.SOLRITRAApplication.contexto.User, "M", CyroTro.SOLRITRAApplication.contexto.IdAplicativo, FormResposta);
                     #endregion
 
-                    // Only one category record is sent; if neither flag is set, no record is sent,
-                    // CreateSuccess is never called and the wait page stays open.
+                    // Only one category record is sent; the create button needs one of the two
+                    // flags set with its lookup chosen.
                     if (_IsObjectTask)
                     {
                         #region FormCategoriaTarefa

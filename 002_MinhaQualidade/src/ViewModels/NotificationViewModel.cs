@@ -259,8 +259,11 @@ namespace MinhaQualidade.ViewModels
         {
             string currentUser = App.GetContexto().User;
             await SOLRITRAApplication.CreateWaitPage(Color.White, Resources.Buscando, Shell.Current.CurrentPage);
-            // Cleared before the awaits, so the list stays empty until loading finishes.
+            // Cleared before the awaits, so the list stays empty until loading finishes. The
+            // selection goes with the old items, which the reload replaces.
             ObservableCollectionLogs.Clear();
+            ItemsSelected.Clear();
+            UpdateControl();
             
             var formRespostaRepository = new FormRespostaRepository();
             var formRepository = new FormRepository();
@@ -340,8 +343,8 @@ namespace MinhaQualidade.ViewModels
         }
 
         /// <summary>
-        /// Deletes every selected log, then clears the selection and reloads. Exceptions are
-        /// swallowed, and the tab bar is refreshed only if at least one delete succeeded.
+        /// Deletes every selected log, then clears the selection and reloads. A failure is shown
+        /// to the user, and the tab bar is refreshed only if at least one delete succeeded.
         /// </summary>
         protected async System.Threading.Tasks.Task RemoveLogotificationSelected()
         {
@@ -364,6 +367,7 @@ namespace MinhaQualidade.ViewModels
             }
             catch (Exception e)
             {
+                await Shell.Current.DisplayAlert(Resources.MsgAtencao, e.Message, Resources.OK);
             }
             finally
             {
@@ -399,6 +403,7 @@ namespace MinhaQualidade.ViewModels
             }
             catch (Exception e)
             {
+                await Shell.Current.DisplayAlert(Resources.MsgAtencao, e.Message, Resources.OK);
             }
             finally
             {

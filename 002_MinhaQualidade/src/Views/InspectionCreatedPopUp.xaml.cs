@@ -47,6 +47,10 @@ namespace MinhaQualidade.Views
                     await Shell.Current.Navigation.PushAsync(new HeaderDetailPage(forms, true));
                 }
             }
+            catch (Exception ex)
+            {
+                await Shell.Current.DisplayAlert(Resx.Resources.MsgAtencao, ex.Message, Resx.Resources.OK);
+            }
             finally
             {
                 // Runs even when the sync or lookup throws, so the wait page from the start never

@@ -79,21 +79,20 @@ namespace MinhaQualidade.Views
                 IsToggled = false;
             }
 
-            // Hiding looks up each answered question's current index before any removal, so
-            // indices still line up with the slot map as long as nothing was hidden before.
+            // Hiding marks each answered question in the slot it had in the starting list, so
+            // questions hidden earlier keep their own slots.
             if (IsToggled.Value)
             {
                 var LisAux = vm.ObservableCollectionQuestions.Where(s => s.RespostaItem.QuestaoRespondida).ToList();
 
                 foreach (var item in LisAux)
                 {
-                    var index = vm.ObservableCollectionQuestions.IndexOf(item);
+                    var index = ListQuestionsAuxiliar.FirstOrDefault(s => s.Value.Item1 == item).Key;
                     if (ListQuestionsAuxiliar.ContainsKey(index))
                         ListQuestionsAuxiliar[index] = new Tuple<RMSQBaseQuestViewModel, bool>(item, true);
                 }
 
-                // Removal runs as a second pass so the first loop's IndexOf calls see the
-                // unmodified list.
+                // Removal runs as a second pass, after every slot is marked.
                 foreach (var item in LisAux)
                 {
                     vm.ObservableCollectionQuestions.Remove(item);

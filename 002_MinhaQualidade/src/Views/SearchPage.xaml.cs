@@ -171,8 +171,8 @@ namespace MinhaQualidade.Views
         void SetStatusPlaceholder()
         {
             GetViewModel().StatusText = Resx.Resources.Selecione;
-            // This clears the enum on the existing StatusSelected object, which must not be null.
-            GetViewModel().StatusSelected.Enum = null;
+            // A new empty status, so the list entry chosen before keeps its enum.
+            GetViewModel().StatusSelected = new Status();
             LblStatus.TextColor = Xamarin.Forms.Color.FromHex("#9da7a9");
         }
 

@@ -16,9 +16,9 @@ namespace MinhaQualidade.Views.PerguntasPage
                 VerticalOptions = LayoutOptions.Center,
             };
 
-            // The label is created without bindings or text, so the cell shows nothing until
-            // something sets it.
+            // The label shows the question of the item's view model.
             var view1 = new Label();
+            view1.SetBinding(Label.TextProperty, "QuestaoAtual.question");
 
             var view1StackLayout = new StackLayout
             {
