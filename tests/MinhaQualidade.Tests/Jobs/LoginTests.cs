@@ -1,6 +1,8 @@
 using CyroTro.Models;
+using CyroTro.Qualidade.Repository;
 using CyroTro.Repository;
 using CyroTro.Services;
+using System.Linq;
 using MinhaQualidade.Repository;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
@@ -12,6 +14,8 @@ namespace MinhaQualidade.Tests.Jobs
         const string LoginPage = "Esqueci minha senha";
 
         static int Local<T>(DatabaseSQLite<T> repo) where T : class, IRMSBaseModel, new() => repo.GetAllItems().CountAsync().Result;
+
+        static int Syncs(string user) => new LogSincronismoRepository().GetAllItems(l => l.usuario == user).CountAsync().Result;
 
         [Fact]
         public void LogInOnlineOpensHomeWithTheUsersInspections()
@@ -77,6 +81,25 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains(LoginPage, app.Do("tap Example Item", "tap Desconectar", "tap Sim"));
                 app.Do("back");
                 Assert.True(HeadlessPlatform.IsClosed);
+            }
+        }
+
+        [Fact]
+        public void AfterLogOutTheTimerSyncsNoMoreAndLoggingInAgainSyncsOnceAMinute()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do(AppHarness.LogIn);
+                var loggedOut = Syncs("");
+                app.Do("tap Example Item", "tap Desconectar", "tap Sim", "wait 61");
+                Assert.Equal(loggedOut, Syncs(""));
+                app.Do(AppHarness.LogIn);
+                // Out and in again within the minute: still one timer, syncing for the user.
+                app.Do(new[] { "tap Example Item", "tap Desconectar", "tap Sim" }.Concat(AppHarness.LogIn).ToArray());
+                var before = Syncs("joao");
+                app.Do("wait 61");
+                Assert.Equal(before + 1, Syncs("joao"));
             }
         }
 

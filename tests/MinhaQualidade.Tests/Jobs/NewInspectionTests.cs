@@ -73,6 +73,33 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
+        public void AFormChosenBeforeTheProjectAsksForItsTaskAFormOfNoSuchCategoryTurnsCreateOffAndAFailedStartIsShown()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                var form = server.Store["forms"].First().DeepClone().AsObject();
+                form["formId"] = 4;
+                form["title"] = "Movimentação de materiais";
+                form["categoryId"] = 3;
+                server.Store["forms"].Add(form);
+                app.Do(LogIn);
+                var screen = app.Do("tap icon_plus_circle", "type Título Vistoria nova", "type Formulário Segurança", "type Projeto Aurora", "type Tarefa Fundação", "date Data " + DueDate);
+                Assert.Contains("[Criar]", Lines(screen));
+                // The task left from the first form does not count for a form that takes no task.
+                Assert.Contains("[Criar] (disabled)", app.Do("type Formulário Movimentação"));
+
+                // Starting the created one fails on the server: the user is told and the popup closes.
+                app.Do("type Formulário Segurança", "tap Criar");
+                lock (server.Store)
+                    server.Store.Bearer.Clear();
+                screen = app.Do("tap Iniciar inspeção");
+                Assert.Contains("== Atenção ==", screen);
+                Assert.Contains("Nova inspeção", app.Do("tap OK"));
+            }
+        }
+
+        [Fact]
         public void ALookupsIconOpensItsSearchWhoseVerMaisBringsTheNextPage()
         {
             using (var server = new ApiServer())
