@@ -50,7 +50,11 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.DoesNotContain("O serviço foi executado conforme o projeto?", screen);
                 Assert.DoesNotContain("Leia o QR code da etiqueta do contrato", screen);
                 Assert.Contains("Resultado da medição", screen);
+                // Answered while the switch is on, it hides too and the earlier hidden ones keep their places.
+                Assert.DoesNotContain("Documentos conferidos", app.Do("tap Nota fiscal"));
                 screen = app.Do("tap switchOnlyNotOK");
+                Assert.Contains("Documentos conferidos", screen);
+                Assert.Contains("Quantidade medida (m²)", screen);
                 Assert.Contains("O serviço foi executado conforme o projeto?", screen);
                 Assert.Contains("Leia o QR code da etiqueta do contrato", screen);
             }

@@ -115,7 +115,7 @@ namespace MinhaQualidade.Tests.Jobs
             }
         }
 
-        static System.Collections.Generic.IEnumerable<Element> Descendants(Element e) =>
+        internal static System.Collections.Generic.IEnumerable<Element> Descendants(Element e) =>
             new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Descendants));
 
         [Fact]

@@ -1,6 +1,10 @@
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using CyroTro.Qualidade.Enums;
+using CyroTro.Qualidade.Models;
+using CyroTro.Qualidade.Repository;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 
@@ -33,6 +37,8 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains("1 notificações não lidas", screen);
                 Assert.Contains("[icon_notification* (1)]", screen);
 
+                // A refresh reloads the items and drops the selection: the tab bar is back.
+                Assert.Contains("[icon_notification* (1)]", app.Do("tap Selecione Limpeza do canteiro - Semana 10", "tap pull to refresh"));
                 screen = app.Do("tap Selecione Limpeza do canteiro - Semana 10", "tap Marcar como lida");
                 Assert.Contains("0 notificações não lidas", screen);
                 Assert.Contains("[icon_notification*]", screen);
@@ -44,6 +50,21 @@ namespace MinhaQualidade.Tests.Jobs
                 screen = app.Do("tap Reenviar");
                 Assert.DoesNotContain("Erro ao enviar", screen);
                 Assert.Equal(2, (int)row["statusId"]);
+            }
+        }
+
+        [Fact]
+        public void OnStartNoticesOlderThanAWeekStayAndAlertsGoAfterAMonth()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                var logs = new LogSincronismoRepository();
+                foreach (var (type, days) in new[] { (TipoLogSincronismo.NoneType, 10), (TipoLogSincronismo.AnswerType, 10), (TipoLogSincronismo.Alert, 10), (TipoLogSincronismo.Alert, 40) })
+                    Task.Run(() => logs.InsertAsync(new LogSincronismoModel { usuario = "joao", keyReference = "old", logType = type, dataLog = DateTime.Now.AddDays(-days) })).Wait();
+                app.Restart();
+                var left = Task.Run(() => new LogSincronismoRepository().GetAllItems(l => l.keyReference == "old").ToListAsync()).Result;
+                Assert.Equal(new[] { TipoLogSincronismo.AnswerType, TipoLogSincronismo.Alert }, left.Select(l => l.logType).OrderBy(t => t));
             }
         }
 

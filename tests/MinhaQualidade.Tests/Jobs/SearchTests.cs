@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
+using MinhaQualidade.ViewModels;
+using Xamarin.Forms;
 using Xunit;
 using static MinhaQualidade.Tests.AppHarness;
 
@@ -23,6 +25,14 @@ namespace MinhaQualidade.Tests.Jobs
             }
         }
 
+        // The status list's first row is blank: it takes the chosen status off.
+        static void TapBlankStatus(AppHarness app)
+        {
+            var list = HomeTests.Descendants(app.Page).OfType<ListView>().First(l => l.ItemsSource is System.Collections.Generic.IEnumerable<Status>);
+            var row = (View)((ContentView)((ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[0]).View).Content;
+            row.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(row);
+        }
+
         [Fact]
         public void SearchByInspectionDateAndStatusFindsTheLocalAndTheServerAnswersAndOpensOne()
         {
@@ -31,8 +41,14 @@ namespace MinhaQualidade.Tests.Jobs
             {
                 app.Do(LogIn);
                 AddOnServer(server, 900, "Vistoria da fachada", "2026-08-01T00:00:00");
-                var screen = Lines(app.Do("tap icon_search", "tap Agendamento", "date Data inicial 2026-07-01", "date Data final 2026-09-30",
-                    "tap icon_arrow_down.png", "tap Não iniciado", "tap Buscar", "wait 2"));
+                AddOnServer(server, 901, "Vistoria do telhado", "2026-08-02T00:00:00");
+                lock (server.Store)
+                    server.Store["formanswers"].Last()["statusId"] = 1;
+                app.Do("tap icon_search", "tap Agendamento", "date Data inicial 2026-07-01", "date Data final 2026-09-30",
+                    "tap icon_arrow_down.png", "tap Não iniciado", "tap icon_arrow_down.png");
+                // The blank status leaves the one chosen before as it was.
+                TapBlankStatus(app);
+                var screen = Lines(app.Do("tap icon_arrow_down.png", "tap Não iniciado", "tap Buscar", "wait 2"));
                 var found = screen.Where(l => l.StartsWith("• ")).ToArray();
                 // The server's one carries the cloud mark.
                 Assert.Equal(new[] { "• Medição de janeiro - Contrato C-100", "• Limpeza do canteiro - Semana 10", "• (image icon_cloud)" }.OrderBy(d => d), found.OrderBy(d => d));
