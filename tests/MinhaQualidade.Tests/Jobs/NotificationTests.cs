@@ -101,6 +101,23 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
+        public void StartingANewInspectionOpenedOfflineFromItsNoticeShowsWhyItFailed()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do(AppHarness.LogIn);
+                app.Do(Push("joao", 1, 1, 300, "Inspeção do telhado"), "network off", "tap icon_notification");
+                Assert.Contains("Detalhes da inspeção", app.Do("tap Inspeção do telhado"));
+                // Its details come from the server, which refuses them.
+                lock (server.Store)
+                    server.Store.Bearer.Clear();
+                Assert.Contains("== Atenção ==", app.Do("tap Iniciar inspeção"));
+                Assert.Contains("Detalhes da inspeção", app.Do("tap OK"));
+            }
+        }
+
+        [Fact]
         public void APushIsShownOnlyToItsUserAndOpeningAnotherUsersLogsOut()
         {
             using (var server = new ApiServer())
