@@ -177,6 +177,10 @@ namespace MinhaQualidade.ViewModels
                         // throws for any item not loaded through it.
                         await App.GetApp().GoToInspectionBySync(((FormResposta) ((LogSincronismoModel) obj).ObjetoLog).formId,((FormResposta) ((LogSincronismoModel) obj).ObjetoLog).answerId);
                     }
+                    catch (Exception e)
+                    {
+                        await Shell.Current.DisplayAlert(Resources.MsgAtencao, e.Message, Resources.OK);
+                    }
                     finally
                     {
                         SOLRITRAApplication.DestroiWaitPage(Shell.Current.CurrentPage);

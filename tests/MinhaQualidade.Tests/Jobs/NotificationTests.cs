@@ -101,14 +101,18 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
-        public void StartingANewInspectionOpenedOfflineFromItsNoticeShowsWhyItFailed()
+        public void OpeningOrStartingANewInspectionFromItsNoticeShowsWhyItFailed()
         {
             using (var server = new ApiServer())
             using (var app = new AppHarness(server))
             {
                 app.Do(AppHarness.LogIn);
-                app.Do(Push("joao", 1, 1, 300, "Inspeção do telhado"), "network off", "tap icon_notification");
-                Assert.Contains("Detalhes da inspeção", app.Do("tap Inspeção do telhado"));
+                app.Do(Push("joao", 1, 1, 300, "Inspeção do telhado"), "tap icon_notification");
+                // Online, opening it syncs first; the server refuses.
+                lock (server.Store)
+                    server.Store.Bearer.Clear();
+                Assert.Contains("== Atenção ==", app.Do("tap Inspeção do telhado"));
+                Assert.Contains("Detalhes da inspeção", app.Do("tap OK", "network off", "tap Inspeção do telhado"));
                 // Its details come from the server, which refuses them.
                 lock (server.Store)
                     server.Store.Bearer.Clear();
