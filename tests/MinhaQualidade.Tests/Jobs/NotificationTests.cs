@@ -1,6 +1,10 @@
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using CyroTro.Qualidade.Enums;
+using CyroTro.Qualidade.Models;
+using CyroTro.Qualidade.Repository;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 
@@ -33,6 +37,8 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains("1 notificações não lidas", screen);
                 Assert.Contains("[icon_notification* (1)]", screen);
 
+                // A refresh reloads the items and drops the selection: the tab bar is back.
+                Assert.Contains("[icon_notification* (1)]", app.Do("tap Selecione Limpeza do canteiro - Semana 10", "tap pull to refresh"));
                 screen = app.Do("tap Selecione Limpeza do canteiro - Semana 10", "tap Marcar como lida");
                 Assert.Contains("0 notificações não lidas", screen);
                 Assert.Contains("[icon_notification*]", screen);
@@ -44,6 +50,21 @@ namespace MinhaQualidade.Tests.Jobs
                 screen = app.Do("tap Reenviar");
                 Assert.DoesNotContain("Erro ao enviar", screen);
                 Assert.Equal(2, (int)row["statusId"]);
+            }
+        }
+
+        [Fact]
+        public void OnStartNoticesOlderThanAWeekStayAndAlertsGoAfterAMonth()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                var logs = new LogSincronismoRepository();
+                foreach (var (type, days) in new[] { (TipoLogSincronismo.NoneType, 10), (TipoLogSincronismo.AnswerType, 10), (TipoLogSincronismo.Alert, 10), (TipoLogSincronismo.Alert, 40) })
+                    Task.Run(() => logs.InsertAsync(new LogSincronismoModel { usuario = "joao", keyReference = "old", logType = type, dataLog = DateTime.Now.AddDays(-days) })).Wait();
+                app.Restart();
+                var left = Task.Run(() => new LogSincronismoRepository().GetAllItems(l => l.keyReference == "old").ToListAsync()).Result;
+                Assert.Equal(new[] { TipoLogSincronismo.AnswerType, TipoLogSincronismo.Alert }, left.Select(l => l.logType).OrderBy(t => t));
             }
         }
 
@@ -85,6 +106,27 @@ namespace MinhaQualidade.Tests.Jobs
                 Assert.Contains("O local está limpo e organizado?", screen);
                 using (var db = new SQLite.SQLiteConnection(System.IO.Path.Combine(app.DataFolder, "DataBase.db3")))
                     Assert.Equal(2, db.ExecuteScalar<int>("select count(distinct answerText) from FormRespostaItem where answerId = 105 and imageId > 0"));
+            }
+        }
+
+        [Fact]
+        public void OpeningOrStartingANewInspectionFromItsNoticeShowsWhyItFailed()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                app.Do(AppHarness.LogIn);
+                app.Do(Push("joao", 1, 1, 300, "Inspeção do telhado"), "tap icon_notification");
+                // Online, opening it syncs first; the server refuses.
+                lock (server.Store)
+                    server.Store.Bearer.Clear();
+                Assert.Contains("== Atenção ==", app.Do("tap Inspeção do telhado"));
+                Assert.Contains("Detalhes da inspeção", app.Do("tap OK", "network off", "tap Inspeção do telhado"));
+                // Its details come from the server, which refuses them.
+                lock (server.Store)
+                    server.Store.Bearer.Clear();
+                Assert.Contains("== Atenção ==", app.Do("tap Iniciar inspeção"));
+                Assert.Contains("Detalhes da inspeção", app.Do("tap OK"));
             }
         }
 
