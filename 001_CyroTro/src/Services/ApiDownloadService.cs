@@ -36,11 +36,15 @@ namespace CyroTro.Services
             ConfigLib config = SOLRITRAApplication.GetConfigLib();
             var autenticacaoBasica = GetAutenticacaoBasica(config);
 
-            HttpClient httpClient = new HttpClient();
-            httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", autenticacaoBasica);
-            Uri uriDownfile = new Uri(new Uri(new Uri(config.UrlServidor), API_DOWNLOAD_ARQUIVO), idArquivo.ToString());
-            var response = await httpClient.GetAsync(uriDownfile.AbsoluteUri);
-            await CreateFile(filename, response);
+            using (HttpClient httpClient = new HttpClient())
+            {
+                httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", autenticacaoBasica);
+                Uri uriDownfile = new Uri(new Uri(new Uri(config.UrlServidor), API_DOWNLOAD_ARQUIVO), idArquivo.ToString());
+                using (var response = await httpClient.GetAsync(uriDownfile.AbsoluteUri))
+                {
+                    await CreateFile(filename, response);
+                }
+            }
         }
 
         public async Task DowloadImagem(int idImagem, string filename)
@@ -49,11 +53,15 @@ namespace CyroTro.Services
             ConfigLib config = SOLRITRAApplication.GetConfigLib();
             var autenticacaoBasica = GetAutenticacaoBasica(config);
 
-            HttpClient httpClient = new HttpClient();
-            httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", autenticacaoBasica);
-            Uri uriDownfile = new Uri(new Uri(new Uri(config.UrlServidor), API_DOWNLOAD_IMAGEM), idImagem.ToString());
-            var response = await httpClient.GetAsync(uriDownfile.AbsoluteUri);
-            await CreateFile(filename, response);
+            using (HttpClient httpClient = new HttpClient())
+            {
+                httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", autenticacaoBasica);
+                Uri uriDownfile = new Uri(new Uri(new Uri(config.UrlServidor), API_DOWNLOAD_IMAGEM), idImagem.ToString());
+                using (var response = await httpClient.GetAsync(uriDownfile.AbsoluteUri))
+                {
+                    await CreateFile(filename, response);
+                }
+            }
         }
 
         private static async Task CreateFile(string filename, HttpResponseMessage httpResponseMessage)

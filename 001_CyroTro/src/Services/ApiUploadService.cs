@@ -88,6 +88,8 @@ namespace CyroTro.Services
                                 Uri uri2 = new Uri(new Uri(config.UrlServidor), new Uri(API_UPLOAD+ string.Format("?guid={0}&count={1}", resultMessage.guid, bytesRead), UriKind.Relative));
                                 ByteArrayContent byteArrayContent = new ByteArrayContent(buffer);
                                 var response2 = await httpClient.PostAsync(uri2.AbsoluteUri, byteArrayContent);
+                                // A chunk the server refused cancels the upload below and fails the call.
+                                response2.EnsureSuccessStatusCode();
                                 Array.Resize(ref buffer, BufferSize);
 
                             }
@@ -106,6 +108,11 @@ namespace CyroTro.Services
 
                     Uri uri3 = new Uri(new Uri(config.UrlServidor), new Uri(API_END_UPLOAD + string.Format("?guid={0}&canceled=false&filesize={1}", resultMessage.guid, sizeArray[count]), UriKind.Relative));
                     var response3 = await httpClient.GetAsync(uri3.AbsoluteUri);
+                }
+                else
+                {
+                    // A file the server would not begin fails the whole call, so none is left out unnoticed.
+                    response.EnsureSuccessStatusCode();
                 }
             }
             return result;

@@ -230,28 +230,38 @@ namespace CyroTro.Services
                     httpClient.DefaultRequestHeaders.Add("Authorization", _token.GetAuthorizationToken);
                 }
 
-                var result = await httpClient.GetAsync(_URLPesquisa);
-                if (result.IsSuccessStatusCode)
+                using (var result = await httpClient.GetAsync(_URLPesquisa))
                 {
-                    return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(result.Content.ReadAsStringAsync().Result);
-                }
-                else if (result.StatusCode == HttpStatusCode.Unauthorized || result.StatusCode == HttpStatusCode.NotFound)
-                {
-                    var model = Newtonsoft.Json.JsonConvert.DeserializeObject<ApiErrorResponseModel>(await result.Content.ReadAsStringAsync());
-                    string error = string.Empty;
-                    if (model != null &&
-                        !string.IsNullOrEmpty(model.Message))
+                    if (result.IsSuccessStatusCode)
                     {
-                        error = model.Message;
+                        return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(result.Content.ReadAsStringAsync().Result);
                     }
-                    await SetTokenCache(true);
-                    throw new Exception(error);
-                }
-                // GetMensagemErro throws for almost every error body, so default is returned only
-                // for a custom code that has no exception of its own.
-                await GetMensagemErro(result);
+                    else if (result.StatusCode == HttpStatusCode.Unauthorized || result.StatusCode == HttpStatusCode.NotFound)
+                    {
+                        ApiErrorResponseModel model = null;
+                        try
+                        {
+                            model = Newtonsoft.Json.JsonConvert.DeserializeObject<ApiErrorResponseModel>(await result.Content.ReadAsStringAsync());
+                        }
+                        catch (Newtonsoft.Json.JsonException)
+                        {
+                            // A body that is not JSON leaves the message empty; the token is still reset.
+                        }
+                        string error = string.Empty;
+                        if (model != null &&
+                            !string.IsNullOrEmpty(model.Message))
+                        {
+                            error = model.Message;
+                        }
+                        await SetTokenCache(true);
+                        throw new Exception(error);
+                    }
+                    // GetMensagemErro throws for almost every error body, so default is returned only
+                    // for a custom code that has no exception of its own.
+                    await GetMensagemErro(result);
 
-                return default;
+                    return default;
+                }
             }
 
         }
@@ -435,8 +445,7 @@ namespace CyroTro.Services
 
         /// <summary>
         /// Always throws except for a listed custom code without its own exception type. A body
-        /// that is not JSON gives the reason phrase. An empty body deserializes to null, and
-        /// model.Code then throws NullReferenceException.
+        /// that is not JSON, or an empty one, gives the reason phrase.
         /// </summary>
         private async Task GetMensagemErro(HttpResponseMessage response)
         {
@@ -449,6 +458,10 @@ namespace CyroTro.Services
             catch (Exception)
             {
                 //Quando a api der uma mensagem a responsta não será do tipo json
+                throw new Exception(response.ReasonPhrase);
+            }
+            if (model == null)
+            {
                 throw new Exception(response.ReasonPhrase);
             }
 
@@ -470,8 +483,8 @@ namespace CyroTro.Services
         }
 
         /// <summary>
-        /// Keys and values are joined without URL encoding, and a URL that already has a query
-        /// still gets another "?". For example, {a:1, b:2} gives "URL?a=1&amp;b=2".
+        /// Keys and values are URL-encoded, and a URL that already has a query gets "&amp;" instead
+        /// of another "?". For example, {a:1, b:2} gives "URL?a=1&amp;b=2".
         /// </summary>
         private string AddQueryStringToUrl(string URL, Dictionary<string, string> queryStringParams)
         {
@@ -485,13 +498,13 @@ namespace CyroTro.Services
             foreach (KeyValuePair<string, string> param in queryStringParams)
             {
                 //Incluir & no final para facilitar o split
-                strQueryString.Append(param.Key + "=" + param.Value + "&");
+                strQueryString.Append(Uri.EscapeDataString(param.Key) + "=" + Uri.EscapeDataString(param.Value ?? string.Empty) + "&");
             }
 
             string paramQuery = strQueryString.ToString();
 
             // Drops the trailing "&" left by the loop.
-            return result + "?" + paramQuery.Substring(0, paramQuery.Length - 1);
+            return result + (result.Contains("?") ? "&" : "?") + paramQuery.Substring(0, paramQuery.Length - 1);
         }
 
     }

@@ -135,8 +135,12 @@ namespace CyroTro.Utils
         private async Task GetFileAudio()
         {
             SOLRITRAAudioRecorderPage page = new SOLRITRAAudioRecorderPage();
+            var closed = new TaskCompletionSource<bool>();
             page.OnFileSelected += PageAudio_OnFileSelected;
+            // Returns once the recorder page has closed, so the recording is saved by then.
+            page.Disappearing += (s, e) => closed.TrySetResult(true);
             await Xamarin.Forms.Shell.Current.Navigation.PushAsync(page as Xamarin.Forms.Page);
+            await closed.Task;
         }
 
         private async Task PageAudio_OnFileSelected(object sender, FileResultEventArgs e)
@@ -160,13 +164,15 @@ namespace CyroTro.Utils
             var localFolder = Xamarin.Essentials.FileSystem.AppDataDirectory;
             var newFile = Path.Combine(localFolder, newfileName);
             using (var stream = await mediaFile.OpenReadAsync())
-            using (var newStream = File.OpenWrite(newFile))
             {
                 if (stream.Length > 100000000)
                 {
                     throw new Exception(Resources.ValidacaoTamanhoMaximoArquivoAnexo);
                 }
-                await stream.CopyToAsync(newStream);
+                using (var newStream = File.OpenWrite(newFile))
+                {
+                    await stream.CopyToAsync(newStream);
+                }
             }
 
             if (typeId == (int)AttachActionEnum.Audio)

@@ -74,13 +74,15 @@ namespace CyroTro.ViewModels
         /// <summary>
         /// Each handler below follows the same order: store the file, then close the popup with
         /// refresh. An exception at either step skips the close and is shown to the user as an
-        /// alert instead.
+        /// alert instead. Audio closes the popup first, since the recorder page opens beneath it,
+        /// and refreshes once that page has closed.
         /// </summary>
         public virtual async void OnAudioRecordTapped()
         {
             try
             {
                 SOLRITRAMediaPicker solritra = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
+                await ClosePopupPage("SOLRITRAAttachPopupPage", false);
                 await solritra.PickAudioAsync();
                 await ClosePopupPage("SOLRITRAAttachPopupPage", true);
 

@@ -379,7 +379,8 @@ namespace CyroTro.ViewModels
             }
         }
         /// <summary>
-        /// Record toggle. Exceptions, including permission failures, are swallowed.
+        /// Record toggle. Exceptions, including permission failures, are swallowed and the screen
+        /// returns to its initial state.
         /// </summary>
         protected async Task GravarAudio()
         {
@@ -396,6 +397,7 @@ namespace CyroTro.ViewModels
             }
             catch (Exception)
             {
+                IniciarGravacao();
             }
         }
     }

@@ -134,6 +134,42 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
+        public void AnUploadTheServerRefusesFailsTheSendWithItsStatus()
+        {
+            using (var server = new ApiServer())
+            using (var app = new AppHarness(server))
+            {
+                var photo = Path.Combine(app.DataFolder, "..", System.Guid.NewGuid() + ".jpg");
+                File.WriteAllBytes(photo, new byte[5_000_000]);
+                app.Do(AppHarness.LogIn);
+                app.Do("network off", "tap Limpeza do canteiro - Semana 10", "tap Iniciar inspeção", "tap Anexar", "tap icon_picture_blue", "file " + photo,
+                       "tap Sim", "tap Próximo", "tap Próximo", "tap Próximo", "tap Finalizar", "tap OK");
+
+                // The file server no longer takes joao's password: the upload does not begin.
+                lock (server.Store)
+                    server.Store.Account("userName", "joao")["password"] = "9999";
+                app.Do("network on", "wait 61");
+                Assert.Contains("401 (Unauthorized)", Log(StatusLogSincronismo.ErroEnviar).mensagemErro);
+
+                // The server loses each upload while its chunks arrive.
+                lock (server.Store)
+                    server.Store.Account("userName", "joao")["password"] = "1234";
+                var sent = false;
+                var loser = System.Threading.Tasks.Task.Run(() =>
+                {
+                    for (; !sent; System.Threading.Thread.Sleep(1))
+                        lock (server.Store)
+                            server.Store.Uploads.Clear();
+                });
+                app.Do("wait 61");
+                sent = true;
+                loser.Wait();
+                Assert.Contains("404 (Not Found)", Log(StatusLogSincronismo.ErroEnviar).mensagemErro);
+                Assert.Equal(2, Log(StatusLogSincronismo.ErroEnviar).tryCount);
+            }
+        }
+
+        [Fact]
         public void AFailedSendIsLoggedAndRetriedAndOneFinishedElsewhereIsRemovedAsAnsweredThere()
         {
             using (var server = new ApiServer())

@@ -216,6 +216,18 @@ namespace MinhaQualidade.Tests.Jobs
         }
 
         [Fact]
+        public void AudioRecordedFromTheCompactListIsAmongItsEvidence()
+        {
+            using var server = new ApiServer();
+            using var app = new AppHarness(server);
+            app.Do(AppHarness.LogIn);
+            // The recorder opens beneath the question's evidence popup, which is closed to reach it.
+            app.Do("tap Medição de janeiro - Contrato C-100", "tap Iniciar inspeção", "tap icon_attach_blue", "tap Anexar", "tap icon_microphone_blue",
+                   "tap OK", "tap imageRecord", "wait 2", "tap imageStop", "tap OK");
+            Assert.Contains("[icon_microphone_blue]", app.Do("tap icon_attach_blue"));
+        }
+
+        [Fact]
         public void MandatoryObservationKeepsNextDisabledUntilGiven()
         {
             using var server = new ApiServer();
