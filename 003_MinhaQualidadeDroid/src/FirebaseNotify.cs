@@ -17,7 +17,7 @@ namespace MinhaQualidade.Droid
         public static void CreateNotificationChannel(Activity act, string channelId, string chanelName)
         {
             // Notification channels exist only from API 26; older versions need no channel.
-            if ((int)Android.OS.Build.VERSION.SdkInt < 26)
+            if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.O)
             {
                 return;
             }

@@ -74,7 +74,7 @@ namespace MinhaQualidade.Droid
             // Messages without "obj" and "Nick" are never shown to anyone.
             if (data != null && data.ContainsKey("obj") && data.ContainsKey("Nick"))
             {
-                var nick = data["Nick"].ToString();
+                var nick = data["Nick"];
                 var contextuser = App.GetContexto();
                 if (contextuser != null && !string.IsNullOrEmpty(contextuser.User))
                 {
