@@ -17,7 +17,7 @@ namespace MinhaQualidade.Droid
     {
         protected override void OnLoadApplication()
         {
-            TransparentStatusBar();
+            BlackStatusBar();
             LoadApplication(CreateApplication());
         }
 
@@ -40,7 +40,7 @@ namespace MinhaQualidade.Droid
             FirebaseMessaging.Instance.SubscribeToTopic("all");
         }
 
-        private void TransparentStatusBar()
+        private void BlackStatusBar()
         {
             Window.SetStatusBarColor(Android.Graphics.Color.Black);
         }

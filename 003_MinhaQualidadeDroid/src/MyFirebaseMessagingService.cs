@@ -13,9 +13,9 @@ namespace MinhaQualidade.Droid
     [Service(Exported = false)]
     public class MyFirebaseMessagingService : Firebase.Messaging.FirebaseMessagingService
     {
-        public override void OnNewToken(string p0)
+        public override void OnNewToken(string token)
         {
-            base.OnNewToken(p0);
+            base.OnNewToken(token);
         }
 
         public override void OnMessageReceived(Firebase.Messaging.RemoteMessage message)
