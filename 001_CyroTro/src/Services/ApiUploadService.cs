@@ -85,11 +85,11 @@ namespace CyroTro.Services
                                     Array.Resize(ref buffer, bytesRead);
                                 }
 
-                                Uri uri2 = new Uri(new Uri(config.UrlServidor), new Uri(API_UPLOAD+ string.Format("?guid={0}&count={1}", resultMessage.guid, bytesRead), UriKind.Relative));
+                                Uri chunkUri = new Uri(new Uri(config.UrlServidor), new Uri(API_UPLOAD+ string.Format("?guid={0}&count={1}", resultMessage.guid, bytesRead), UriKind.Relative));
                                 ByteArrayContent byteArrayContent = new ByteArrayContent(buffer);
-                                var response2 = await httpClient.PostAsync(uri2.AbsoluteUri, byteArrayContent);
+                                var chunkResponse = await httpClient.PostAsync(chunkUri.AbsoluteUri, byteArrayContent);
                                 // A chunk the server refused cancels the upload below and fails the call.
-                                response2.EnsureSuccessStatusCode();
+                                chunkResponse.EnsureSuccessStatusCode();
                                 Array.Resize(ref buffer, BufferSize);
 
                             }
@@ -101,13 +101,13 @@ namespace CyroTro.Services
                     catch
                     {
                         // Cancel the upload and other attached resources
-                        Uri uri2Cancel = new Uri(new Uri(config.UrlServidor), new Uri("/api/construction-projects/v1/fileserver/end-upload?guid=" + resultMessage.guid + "&canceled=true&filesize=0", UriKind.Relative));
-                        var responseCancel = await httpClient.GetAsync(uri2Cancel.AbsoluteUri);
+                        Uri cancelUri = new Uri(new Uri(config.UrlServidor), new Uri("/api/construction-projects/v1/fileserver/end-upload?guid=" + resultMessage.guid + "&canceled=true&filesize=0", UriKind.Relative));
+                        var responseCancel = await httpClient.GetAsync(cancelUri.AbsoluteUri);
                         throw;
                     }
 
-                    Uri uri3 = new Uri(new Uri(config.UrlServidor), new Uri(API_END_UPLOAD + string.Format("?guid={0}&canceled=false&filesize={1}", resultMessage.guid, sizeArray[count]), UriKind.Relative));
-                    var response3 = await httpClient.GetAsync(uri3.AbsoluteUri);
+                    Uri endUri = new Uri(new Uri(config.UrlServidor), new Uri(API_END_UPLOAD + string.Format("?guid={0}&canceled=false&filesize={1}", resultMessage.guid, sizeArray[count]), UriKind.Relative));
+                    var response3 = await httpClient.GetAsync(endUri.AbsoluteUri);
                 }
                 else
                 {
