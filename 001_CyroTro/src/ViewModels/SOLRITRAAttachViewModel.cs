@@ -81,9 +81,9 @@ namespace CyroTro.ViewModels
         {
             try
             {
-                SOLRITRAMediaPicker solritra = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
+                SOLRITRAMediaPicker mediaPicker = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
                 await ClosePopupPage("SOLRITRAAttachPopupPage", false);
-                await solritra.PickAudioAsync();
+                await mediaPicker.PickAudioAsync();
                 await ClosePopupPage("SOLRITRAAttachPopupPage", true);
 
             }
@@ -98,8 +98,8 @@ namespace CyroTro.ViewModels
         {
             try
             {
-                SOLRITRAMediaPicker solritra = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
-                await solritra.PickPhotoAsync();
+                SOLRITRAMediaPicker mediaPicker = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
+                await mediaPicker.PickPhotoAsync();
                 await ClosePopupPage("SOLRITRAAttachPopupPage", true);
 
             }
@@ -113,8 +113,8 @@ namespace CyroTro.ViewModels
         {
             try
             {
-                SOLRITRAMediaPicker solritra = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
-                await solritra.PickVideoAsync();
+                SOLRITRAMediaPicker mediaPicker = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
+                await mediaPicker.PickVideoAsync();
                 await ClosePopupPage("SOLRITRAAttachPopupPage", true);
             }
             catch (Exception ex)
@@ -126,8 +126,8 @@ namespace CyroTro.ViewModels
         {
             try
             {
-                SOLRITRAMediaPicker solritra = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
-                await solritra.CapturePhotoAsync();
+                SOLRITRAMediaPicker mediaPicker = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
+                await mediaPicker.CapturePhotoAsync();
                 await ClosePopupPage("SOLRITRAAttachPopupPage", true);
 
             }
@@ -141,8 +141,8 @@ namespace CyroTro.ViewModels
         {
             try
             {
-                SOLRITRAMediaPicker solritra = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
-                await solritra.CaptureVideoAsync();
+                SOLRITRAMediaPicker mediaPicker = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
+                await mediaPicker.CaptureVideoAsync();
                 await ClosePopupPage("SOLRITRAAttachPopupPage", true);
             }
             catch (Exception ex)
@@ -155,8 +155,8 @@ namespace CyroTro.ViewModels
         {
             try
             {
-                SOLRITRAMediaPicker solritra = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
-                await solritra.PickFileAsync();
+                SOLRITRAMediaPicker mediaPicker = new SOLRITRAMediaPicker(this.IdReferenceKey, this.UserCode);
+                await mediaPicker.PickFileAsync();
                 await ClosePopupPage("SOLRITRAAttachPopupPage", true);
             }
             catch (Exception ex)
@@ -182,8 +182,8 @@ namespace CyroTro.ViewModels
         {
             try
             {
-                SOLRITRAMediaPicker solritra = new SOLRITRAMediaPicker();
-                await solritra.DeleteFileAsync((AttachFileModel)obj);
+                SOLRITRAMediaPicker mediaPicker = new SOLRITRAMediaPicker();
+                await mediaPicker.DeleteFileAsync((AttachFileModel)obj);
                 await ClosePopupPage("SOLRITRADeleteAttachPopupPage", true);
                 this.isAttachDeleted = true;
             }
@@ -196,14 +196,14 @@ namespace CyroTro.ViewModels
         /// Refresh is raised before destroying the popup, so handlers run while the popup is still
         /// open. Failures here are shown as an alert and not rethrown.
         /// </summary>
-        private async Task ClosePopupPage(string ppPage, bool refresh)
+        private async Task ClosePopupPage(string popupPageName, bool refresh)
         {
             try
             {
                 if (refresh && OnAferAttachCustom != null)
                     OnAferAttachCustom();
 
-                await SOLRITRAApplication.DestroyPopupPage(ppPage);
+                await SOLRITRAApplication.DestroyPopupPage(popupPageName);
             }
             catch (Exception ex)
             {
