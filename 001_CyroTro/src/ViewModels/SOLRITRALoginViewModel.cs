@@ -260,13 +260,13 @@ namespace CyroTro.ViewModels
 
             if (currentUser != null)
             {
-                var aux = false;
+                var credentialsMatch = false;
                 if (!string.IsNullOrEmpty(currentUser.encryptedPassword)
                     && !string.IsNullOrEmpty(currentUser.login)
                     && Criptografia.Decrypt(currentUser.encryptedPassword) == Senha
                     && currentUser.login == Login)
                 {
-                    aux = true;
+                    credentialsMatch = true;
 
                     // loginOffline is true, so the subclass can run its own offline checks on the
                     // stored user.
@@ -282,7 +282,7 @@ namespace CyroTro.ViewModels
 
                 // Any mismatch gives the invalid-data message. A login never stored gives the
                 // first-access message instead.
-                if (!aux)
+                if (!credentialsMatch)
                 {
                     MensagemErroLogin = Resources.MsgDadosAcessoInvalidos;
                     MensagemErroVisivel = true;

@@ -317,13 +317,13 @@ namespace CyroTro.ViewModels
             IWebApiService<ApiErrorResponseModel> service = new WebApiService<ApiErrorResponseModel>();
             try
             {
-                ChangePassModel _object = new ChangePassModel();
+                ChangePassModel changePass = new ChangePassModel();
                 // The token is sent in the lastPassword field.
-                _object.lastPassword = Token;
-                _object.newPassword = NewPass;
-                _object.confirmationPassword = RepeatNewPass;
+                changePass.lastPassword = Token;
+                changePass.newPassword = NewPass;
+                changePass.confirmationPassword = RepeatNewPass;
 
-                string jsonBody = JsonConvert.SerializeObject(_object);
+                string jsonBody = JsonConvert.SerializeObject(changePass);
 
                 var waitPage = await SOLRITRAApplication.CreateWaitPage(Color.White, Resources.Aguarde, SOLRITRAApplication.GetCurrentPage());
                 await service.PostAsync(config.UrlServidor + string.Format(SOLRITRAConsts.URL_CHANGE_PASS_TOKEN, Email), jsonBody);
