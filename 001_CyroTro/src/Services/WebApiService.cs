@@ -273,8 +273,8 @@ namespace CyroTro.Services
         /// </summary>
         private bool HasApi(out string msgErr)
         {
-            const string tokenEndpoint = "/api/swagger/";
-            string ApiTestURL = _configLib.UrlServidor + tokenEndpoint;
+            const string swaggerEndpoint = "/api/swagger/";
+            string ApiTestURL = _configLib.UrlServidor + swaggerEndpoint;
 
             return ServiceExists(ApiTestURL, out msgErr);
         }

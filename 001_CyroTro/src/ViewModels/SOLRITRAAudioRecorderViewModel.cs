@@ -307,13 +307,13 @@ namespace CyroTro.ViewModels
         /// </summary>
         private void IniciarTemporizadorReproducao()
         {
-            var inicioGravacao = DateTime.Now;
+            var inicioReproducao = DateTime.Now;
 
             Device.StartTimer(TimeSpan.FromMilliseconds(100), () =>
             {
                 Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                 {
-                    TempoGravacao = TimeSpan.FromSeconds((int)(DateTime.Now - inicioGravacao).TotalSeconds);
+                    TempoGravacao = TimeSpan.FromSeconds((int)(DateTime.Now - inicioReproducao).TotalSeconds);
                 });
                 return (IsBotaoPausarVisivel && TempoGravacao < recorder.TotalAudioTimeout);
             });

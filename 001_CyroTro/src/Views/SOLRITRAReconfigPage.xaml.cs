@@ -27,8 +27,8 @@ namespace CyroTro.Views
             Title = CyroTro.Resx.Resources.Configuracoes;
             BindingContext = new SOLRITRAReconfigViewModel();
 
-            var DependencyService = SOLRITRADependencyService.Get<IDeviceManager>();
-            lblId.Text = CyroTro.Resx.Resources.LabelIDApp + " " + DependencyService.GetUniqueId();
+            var deviceManager = SOLRITRADependencyService.Get<IDeviceManager>();
+            lblId.Text = CyroTro.Resx.Resources.LabelIDApp + " " + deviceManager.GetUniqueId();
         }
 
         protected override void OnAppearing()
