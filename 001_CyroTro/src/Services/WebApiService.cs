@@ -46,10 +46,10 @@ namespace CyroTro.Services
             _checkToken = checkToken;
         }
 
-        public WebApiService(bool checkToken, string _specificPass)
+        public WebApiService(bool checkToken, string specificEncryptPass)
         {
             _checkToken = checkToken;
-            _specificEncryptPass = _specificPass;
+            _specificEncryptPass = specificEncryptPass;
         }
         public WebApiService()
         {
@@ -342,8 +342,8 @@ namespace CyroTro.Services
                     httpClient.DefaultRequestHeaders.Clear();
                     httpClient.DefaultRequestHeaders.Add("Authorization", _token.GetAuthorizationToken);
                 }
-                var c = new StringContent(content, Encoding.UTF8, ApplicationJson);
-                using (var response = await httpClient.PostAsync(_URLPesquisa, c))
+                var body = new StringContent(content, Encoding.UTF8, ApplicationJson);
+                using (var response = await httpClient.PostAsync(_URLPesquisa, body))
                 {
                     if (response.IsSuccessStatusCode)
                     {
@@ -430,8 +430,8 @@ namespace CyroTro.Services
                     httpClient.DefaultRequestHeaders.Add("Authorization", _token.GetAuthorizationToken);
                 }
 
-                var c = new StringContent(content, Encoding.UTF8, ApplicationJson);
-                using (var response = await httpClient.PutAsync(_URLPesquisa, c))
+                var body = new StringContent(content, Encoding.UTF8, ApplicationJson);
+                using (var response = await httpClient.PutAsync(_URLPesquisa, body))
                 {
                     if (response.IsSuccessStatusCode)
                     {

@@ -130,7 +130,7 @@ namespace CyroTro.Views
 
             foreach (var itemField in listFields)
             {
-                var rbTemp = new Plugin.InputKit.Shared.Controls.RadioButton
+                var rbField = new Plugin.InputKit.Shared.Controls.RadioButton
                 {
                     AutomationId = string.Format("btn{0}", itemField.Key),
                     Value = itemField.Key,
@@ -143,7 +143,7 @@ namespace CyroTro.Views
                     Margin = 0
                 };
 
-                rbGvFields.Children.Add(rbTemp);
+                rbGvFields.Children.Add(rbField);
             }
 
             // The first field starts selected, so IdFieldSearch returns -1 only if listFields is
