@@ -102,12 +102,12 @@ namespace CyroTro.Services
                     {
                         // Cancel the upload and other attached resources
                         Uri cancelUri = new Uri(new Uri(config.UrlServidor), new Uri("/api/construction-projects/v1/fileserver/end-upload?guid=" + resultMessage.guid + "&canceled=true&filesize=0", UriKind.Relative));
-                        var responseCancel = await httpClient.GetAsync(cancelUri.AbsoluteUri);
+                        await httpClient.GetAsync(cancelUri.AbsoluteUri);
                         throw;
                     }
 
                     Uri endUri = new Uri(new Uri(config.UrlServidor), new Uri(API_END_UPLOAD + string.Format("?guid={0}&canceled=false&filesize={1}", resultMessage.guid, sizeArray[count]), UriKind.Relative));
-                    var response3 = await httpClient.GetAsync(endUri.AbsoluteUri);
+                    await httpClient.GetAsync(endUri.AbsoluteUri);
                 }
                 else
                 {

@@ -31,8 +31,7 @@ namespace CyroTro.Services
 
         public static string GetPlatformVersion()
         {
-            var deviceInfo = CrossDeviceInfo.Current;
-            return deviceInfo.Version;
+            return CrossDeviceInfo.Current.Version;
         }
 
         /// <summary>

@@ -9,15 +9,12 @@ namespace CyroTro.Utils
         {
             text = text.Replace(',', '.');
 
-            bool bSuccess;
             NumberStyles numberStyle = NumberStyles.Integer | NumberStyles.AllowDecimalPoint;
-            bSuccess = decimal.TryParse(
+            return decimal.TryParse(
                 text,
                 numberStyle,
                 NumberFormatInfo.InvariantInfo,
                 out value);
-
-            return bSuccess;
         }
 
         public static decimal Parse(string text)

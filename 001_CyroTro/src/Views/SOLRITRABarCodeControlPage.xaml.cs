@@ -33,12 +33,10 @@ namespace CyroTro.Views
         /// <returns>Lista de formatos possíveis</returns>
         protected override List<BarcodeFormat> GetPossibleFormats()
         {
-            List<BarcodeFormat> lstItens = new List<BarcodeFormat>() {BarcodeFormat.All_1D, BarcodeFormat.AZTEC, BarcodeFormat.CODABAR, BarcodeFormat.CODE_39,
+            return new List<BarcodeFormat>() {BarcodeFormat.All_1D, BarcodeFormat.AZTEC, BarcodeFormat.CODABAR, BarcodeFormat.CODE_39,
              BarcodeFormat.CODE_93, BarcodeFormat.CODE_128, BarcodeFormat.DATA_MATRIX, BarcodeFormat.EAN_8, BarcodeFormat.EAN_13, BarcodeFormat.ITF, BarcodeFormat.MAXICODE,
                  BarcodeFormat.PDF_417, BarcodeFormat.RSS_14, BarcodeFormat.RSS_EXPANDED, BarcodeFormat.UPC_A, BarcodeFormat.UPC_E, BarcodeFormat.All_1D,
                  BarcodeFormat.UPC_EAN_EXTENSION, BarcodeFormat.PLESSEY, BarcodeFormat.IMB};
-
-            return lstItens;
         }
 
         /// <summary>

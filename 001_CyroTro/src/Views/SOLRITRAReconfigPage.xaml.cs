@@ -97,8 +97,7 @@ namespace CyroTro.Views
             // then draws each module 20 pixels wide.
             QRCodeData qrCodeData = qrGenerator.CreateQrCode(URLQrCode, QRCodeGenerator.ECCLevel.L);
             PngByteQRCode qrCode = new PngByteQRCode(qrCodeData);
-            byte[] qrCodeImage = qrCode.GetGraphic(20);
-            return qrCodeImage;
+            return qrCode.GetGraphic(20);
         }
 
         private string ExportBitmapAsPNG(Bitmap bitmap)

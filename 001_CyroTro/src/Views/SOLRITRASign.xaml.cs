@@ -75,9 +75,7 @@ namespace CyroTro.Views
             }
             else
             {
-                string p_fileName = string.Empty;
-
-                OnSigned?.Invoke(this, p_fileName);
+                OnSigned?.Invoke(this, string.Empty);
             }            
         }
 
