@@ -139,7 +139,7 @@ namespace CyroTro.Utils
             page.OnFileSelected += PageAudio_OnFileSelected;
             // Returns once the recorder page has closed, so the recording is saved by then.
             page.Disappearing += (s, e) => closed.TrySetResult(true);
-            await Xamarin.Forms.Shell.Current.Navigation.PushAsync(page as Xamarin.Forms.Page);
+            await Xamarin.Forms.Shell.Current.Navigation.PushAsync(page);
             await closed.Task;
         }
 
