@@ -83,20 +83,20 @@ namespace CyroTro.Custom
                 BackgroundColor = Color.FromHex("#FFFFFF")
             };
 
-            var gridpb = new Grid
+            var gridSearch = new Grid
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Center
             };
 
-            gridpb.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            gridSearch.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             // Star widths of 0.9 and 0.1 give the entry 90% and the icon 10% of the frame width.
-            gridpb.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.9, GridUnitType.Star) });
-            gridpb.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.1, GridUnitType.Star) });
-            gridpb.Children.Add(entSearch, 0, 0);
-            gridpb.Children.Add(imgSearch, 1, 0);
+            gridSearch.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.9, GridUnitType.Star) });
+            gridSearch.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.1, GridUnitType.Star) });
+            gridSearch.Children.Add(entSearch, 0, 0);
+            gridSearch.Children.Add(imgSearch, 1, 0);
 
-            frmEnt.Content = gridpb;
+            frmEnt.Content = gridSearch;
 
             lblCaption = new Label();
             lblCaption.SetBinding(StyleProperty, new Binding("StyleLabel", BindingMode.TwoWay, null, null, null, this));

@@ -150,18 +150,18 @@ namespace CyroTro.Views
         }
         protected PointCollection GetListPoints(ZXing.Result result, Point screenConverter)
         {
-            PointCollection _points = new PointCollection();
+            PointCollection points = new PointCollection();
             var isHorizontal = gridExterna.Width > gridExterna.Height;
-            foreach (var pm in result.ResultPoints)
+            foreach (var resultPoint in result.ResultPoints)
             {
                 Point point = new Point();
-                // The point is mirrored against the frame size before scaling, e.g. pm.X 100 on a
+                // The point is mirrored against the frame size before scaling, e.g. resultPoint.X 100 on a
                 // 720-wide portrait frame gives (720-100)*X.
-                point.X = ((isHorizontal ? cameraResolution.Width : cameraResolution.Height) - pm.X) * screenConverter.X;
-                point.Y = ((isHorizontal ? cameraResolution.Height : cameraResolution.Width) - pm.Y) * screenConverter.Y;
-                _points.Add(point);
+                point.X = ((isHorizontal ? cameraResolution.Width : cameraResolution.Height) - resultPoint.X) * screenConverter.X;
+                point.Y = ((isHorizontal ? cameraResolution.Height : cameraResolution.Width) - resultPoint.Y) * screenConverter.Y;
+                points.Add(point);
             }
-            return _points;
+            return points;
         }
         /// <summary>
         /// Timer callback. Returning false stops the Device timer. It fires every 3 seconds while
