@@ -311,7 +311,7 @@ namespace CyroTro.Qualidade.Services
             // The sync identifiers go in the query string, and the item goes in the JSON body of
             // the POST.
             string url = $"{_PATH_API_CONSTRUCTION}formanswersitemnoimage" + (string.IsNullOrEmpty(parametrosPadroes) ? string.Empty : ("?" + parametrosPadroes));
-            string content = SOLRITRAJsonConvert.SerializeObject((object)formRespostaItem);
+            string content = SOLRITRAJsonConvert.SerializeObject(formRespostaItem);
 
             return await (new WebApiService<FormRespostaItem>(true)).PostAsync(url, content);
         }
@@ -322,7 +322,7 @@ namespace CyroTro.Qualidade.Services
             string parametrosPadroes = GetSyncParamsInternal(userCodeSync, systemCode, appId);
 
             string url = $"{_PATH_API_CONSTRUCTION}formanswersitemattachmentnodata" + (string.IsNullOrEmpty(parametrosPadroes) ? string.Empty : ("?" + parametrosPadroes));
-            string content = SOLRITRAJsonConvert.SerializeObject((object)attItem);
+            string content = SOLRITRAJsonConvert.SerializeObject(attItem);
 
             await (new WebApiService<FormRespostaItem>(true)).PostAsync(url, content);
         }
@@ -332,7 +332,7 @@ namespace CyroTro.Qualidade.Services
             // PUT updates an existing answer by its id, so formResposta.id must already be the
             // server's id. New answers go through SendFormAnswerPost instead.
             string url = $"{_PATH_API_CONSTRUCTION}formanswers/{formResposta.id}";
-            string content = SOLRITRAJsonConvert.SerializeObject((object)formResposta);
+            string content = SOLRITRAJsonConvert.SerializeObject(formResposta);
 
             var retVazio = await new WebApiService<FormResposta>(true)
                                 .PutAsync(url, content);
@@ -344,7 +344,7 @@ namespace CyroTro.Qualidade.Services
         {
             // POST creates a new answer. The returned object holds the server's version of it.
             string url = $"{_PATH_API_CONSTRUCTION}formanswers";
-            string content = SOLRITRAJsonConvert.SerializeObject((object)formResposta);
+            string content = SOLRITRAJsonConvert.SerializeObject(formResposta);
 
             return await new WebApiService<FormResposta>(true)
                             .PostAsync(url, content);
@@ -354,7 +354,7 @@ namespace CyroTro.Qualidade.Services
         public async Task<FormCategoriaTarefaModel> SendFormCategoriaTarefaPost(string userCodeSync, string systemCode, int appId, FormCategoriaTarefaModel formCategoriaTarefaModel)
         {
             string url = $"{_PATH_API_CONSTRUCTION}categorytasks";
-            string content = SOLRITRAJsonConvert.SerializeObject((object)formCategoriaTarefaModel);
+            string content = SOLRITRAJsonConvert.SerializeObject(formCategoriaTarefaModel);
 
             return await new WebApiService<FormCategoriaTarefaModel>(true)
                             .PostAsync(url, content);
@@ -363,7 +363,7 @@ namespace CyroTro.Qualidade.Services
         public async Task<FormCategoriaMedicaoModel> SendFormCategoriaMedicaoPost(string userCodeSync, string systemCode, int appId, FormCategoriaMedicaoModel formCategoriaMedicaoModel)
         {
             string url = $"{_PATH_API_CONSTRUCTION}categorymeasurements";
-            string content = SOLRITRAJsonConvert.SerializeObject((object)formCategoriaMedicaoModel);
+            string content = SOLRITRAJsonConvert.SerializeObject(formCategoriaMedicaoModel);
 
             return await new WebApiService<FormCategoriaMedicaoModel>(true)
                             .PostAsync(url, content);
@@ -411,7 +411,7 @@ namespace CyroTro.Qualidade.Services
         public async Task<StatusReturnProcess> ValidateInspection(FormConsistirInspecao consistirInspecao)
         {
             string url = $"{_PATH_API_CONSTRUCTION}inspection-form/form-validate-inspectionstatus";
-            string content = SOLRITRAJsonConvert.SerializeObject((object)consistirInspecao);
+            string content = SOLRITRAJsonConvert.SerializeObject(consistirInspecao);
 
             return await new WebApiService<StatusReturnProcess>(true)
                                             .PostAsync(url, content);

@@ -30,7 +30,7 @@ namespace CyroTro.Qualidade.Views
             picker.SelectedItem = viewModel.QuestaoAtual.listItens.Find(p => p.itemId == viewModel.RespostaItem?.answerInteger);
             // Runs after the preselection so a read-only answer still shows its saved item but
             // cannot be changed.
-            SOLRITRAViewUtilsClass.SetDisabledByCondition(slContainer, ((RMSQQuestComboBoxViewModel)BindingContext).Resposta.isReadOnly);
+            SOLRITRAViewUtilsClass.SetDisabledByCondition(slContainer, viewModel.Resposta.isReadOnly);
         }
 
         private void picker_SelectedIndexChanged(object sender, EventArgs e)

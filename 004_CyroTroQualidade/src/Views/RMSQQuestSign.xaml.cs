@@ -26,7 +26,7 @@ namespace CyroTro.Qualidade.Views
 
             // Runs on every appearance, not once in the constructor, so the lock follows the
             // answer's current isReadOnly flag. Depends on the ViewModel set in the constructor.
-            SOLRITRAViewUtilsClass.SetDisabledByCondition(slContainer, ((RMSQQuestSignViewModel)BindingContext).Resposta.isReadOnly);
+            SOLRITRAViewUtilsClass.SetDisabledByCondition(slContainer, viewModel.Resposta.isReadOnly);
         }
 
         protected override void OnDisappearing()

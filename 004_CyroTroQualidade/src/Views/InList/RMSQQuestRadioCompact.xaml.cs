@@ -83,7 +83,7 @@ namespace CyroTro.Qualidade.Views.InList
                     option.CircleColor = Color.FromHex("#0C9ABE");
                     option.Color = Color.FromHex("#0C9ABE");
                     option.TextColor = Color.FromHex("#4a5c60");
-                    option.TextFontSize = (double)14;
+                    option.TextFontSize = 14;
                     option.ClickCommand = ItemSelected;
                     option.IsEnabled = !viewModel.QuestionIsReadOnly;
                     var o1 = option;
