@@ -58,12 +58,7 @@ namespace CyroTro.Qualidade.Repository
         {
 
 
-            List<FormRespostaStatus> global = listStatus;
-
-            FormRespostaStatus result =
-                global.Find(p => p.statusId == status);
-
-            return result;
+            return listStatus.Find(p => p.statusId == status);
         }
         #endregion
 

@@ -334,10 +334,8 @@ namespace CyroTro.Qualidade.Services
             string url = $"{_PATH_API_CONSTRUCTION}formanswers/{formResposta.id}";
             string content = SOLRITRAJsonConvert.SerializeObject(formResposta);
 
-            var retVazio = await new WebApiService<FormResposta>(true)
+            return await new WebApiService<FormResposta>(true)
                                 .PutAsync(url, content);
-
-            return retVazio;
         }
 
         public async Task<FormResposta> SendFormAnswerPost(string userCodeSync, string systemCode, int appId, FormResposta formResposta)

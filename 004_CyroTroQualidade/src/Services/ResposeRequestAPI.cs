@@ -16,9 +16,7 @@ namespace CyroTro.Qualidade.Services
         {
             var service = new WebApiService<T>(true);
 
-            var response = await service.GetAsync(URL);
-
-            return response;
+            return await service.GetAsync(URL);
         }
     }
 }

@@ -87,8 +87,7 @@ namespace CyroTro.Qualidade.Views
         public virtual void OnItemSelected(object sender)
         {
             count++;
-            RadioButton rb = new RadioButton();
-            rb = (RadioButton)sender;
+            RadioButton rb = (RadioButton)sender;
             var model = (RMSQQuestRadioViewModel)BindingContext;
             // Clearing needs the same value tapped while it is the stored answer, and count above
             // 1. count is reset to 0 by radioGroupOptions_SelectedItemChanged, so a tap that

@@ -47,8 +47,7 @@ namespace MinhaQualidade.Repository
         /// </summary>
         public async Task DeleteById(int id)
         {
-            var appResp = await base.GetFirst(p => p.IdSqlite == id);
-            var resp = appResp;
+            var resp = await base.GetFirst(p => p.IdSqlite == id);
             if (resp != null)
             {
                 var currentUser = resp.userCode;

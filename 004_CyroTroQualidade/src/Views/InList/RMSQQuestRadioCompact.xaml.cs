@@ -86,11 +86,10 @@ namespace CyroTro.Qualidade.Views.InList
                     option.TextFontSize = 14;
                     option.ClickCommand = ItemSelected;
                     option.IsEnabled = !viewModel.QuestionIsReadOnly;
-                    var o1 = option;
                     // Each option passes itself as the command parameter, so OnItemSelected
                     // receives the tapped RadioButton.
-                    o1.CommandParameter = o1;
-                    radioGroupOptions.Children.Add(o1);
+                    option.CommandParameter = option;
+                    radioGroupOptions.Children.Add(option);
                 }
             }
             viewModel.LoadAttachFiles();
@@ -102,8 +101,7 @@ namespace CyroTro.Qualidade.Views.InList
             // The counter is reset whenever the group's selection changes, so count > 1 means the
             // same option was tapped again after being selected.
             count++;
-            var option = new Plugin.InputKit.Shared.Controls.RadioButton();
-            option = (Plugin.InputKit.Shared.Controls.RadioButton)sender;
+            var option = (Plugin.InputKit.Shared.Controls.RadioButton)sender;
             var viewModel = (RMSQQuestRadioViewModel)BindingContext;
             // Clearing happens only when the tapped option holds the saved answer, was tapped
             // twice since the last selection change, and still belongs to the current group.
