@@ -28,7 +28,6 @@ namespace CyroTro.Qualidade.Views
         /// </summary>
         private void entry_TextChanged(object sender, TextChangedEventArgs e)
         {
-            var contextoAtual = ((RMSQBaseQuestViewModel)BindingContext);            
         }
     }
 }

@@ -35,7 +35,6 @@ namespace CyroTro.Qualidade.Views
 
         private void picker_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var viewModel = (RMSQBaseQuestViewModel)BindingContext;
         }
 
         private void ArrowDown_Clicked(object sender, EventArgs e)

@@ -18,7 +18,6 @@ namespace CyroTro.Qualidade.Views
 
         private void DatePicker_OnNullableDateChanged(object sender, EventArgs e)
         {
-            var viewModel = (RMSQBaseQuestViewModel)BindingContext;
         }
 
         protected override void OnAppearing()
