@@ -84,10 +84,10 @@ namespace CyroTro.Qualidade
                 // IdField 1 searches by title and IdField 0 by formId. Each value is set together
                 // with its field name, so the API gets matching pairs. Any other IdField leaves
                 // all four empty.
-                paramsApi.Description = (searchText.IdField == 1) ? text : string.Empty;
-                paramsApi.FieldFindText = (searchText.IdField == 1) ? "title" : string.Empty;
-                paramsApi.Id = (searchText.IdField == 0) ? text : string.Empty;
-                paramsApi.FieldFindId = (searchText.IdField == 0) ? "formId" : string.Empty;
+                paramsApi.Description = (searchText.IdField == (int)Enums.CamposPesquisaFormLookupEnum.Titulo) ? text : string.Empty;
+                paramsApi.FieldFindText = (searchText.IdField == (int)Enums.CamposPesquisaFormLookupEnum.Titulo) ? "title" : string.Empty;
+                paramsApi.Id = (searchText.IdField == (int)Enums.CamposPesquisaFormLookupEnum.Identificador) ? text : string.Empty;
+                paramsApi.FieldFindId = (searchText.IdField == (int)Enums.CamposPesquisaFormLookupEnum.Identificador) ? "formId" : string.Empty;
             }
             #endregion
 

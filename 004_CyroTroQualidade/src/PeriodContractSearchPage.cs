@@ -133,9 +133,9 @@ namespace CyroTro.Qualidade
                 // IdField 0 matches the contract number, and IdField 1 matches either the client
                 // code or the client name. Any other value adds no text filter, so only the base
                 // query applies.
-                if (searchText.IdField == 0)
+                if (searchText.IdField == (int)Enums.CamposPesquisaPeriodContractLookupEnum.NumeroContrato)
                     filter += $" and contains(contractNumber,'{text}')";
-                else if (searchText.IdField == 1)
+                else if (searchText.IdField == (int)Enums.CamposPesquisaPeriodContractLookupEnum.CliFor)
                     filter += $" and (contains(clientCode,'{text}') or contains(clientName,'{text}'))";
             }
 

@@ -71,7 +71,7 @@ namespace CyroTro.Qualidade
             if (!string.IsNullOrEmpty(text) && text != "%" && text != "%%")
             {
                 // Only IdField 0 searches the code. Every other value searches the description.
-                string field = searchText.IdField == 0 ? "projectCode" : "description";
+                string field = searchText.IdField == (int)Enums.CamposPesquisaProjectLookupEnum.Codigo ? "projectCode" : "description";
 
                 // Single quotes are doubled to stay inside the OData literal. For example, "St.
                 // John's" becomes "St. John''s". The text is URL-encoded so that &, # or + stay in it.

@@ -74,7 +74,7 @@ namespace CyroTro.Qualidade
             if (!string.IsNullOrEmpty(text) && text != "%" && text != "%%")
             {
                 // Only IdField 0 searches the task code. Every other value searches the name.
-                var field = searchText.IdField == 0 ? "taskCode" : "name";
+                var field = searchText.IdField == (int)Enums.CamposPesquisaTaskLookupEnum.Codigo ? "taskCode" : "name";
                 // No $filter exists until text is given, so it is opened here with "&$filter="
                 // rather than joined with " and ". Quotes are doubled to stay inside the literal;
                 // for example, a'b becomes a''b. The text is URL-encoded so that &, # or + stay in it.

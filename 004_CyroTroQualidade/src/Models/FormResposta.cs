@@ -120,7 +120,7 @@ namespace CyroTro.Qualidade.Models
             {
                 // While statusId is 1, progress is held at 0.99 even when every item is answered.
                 // Example: 1.0 is stored as 0.99, shown as 99.
-                if (value > 0.99 && statusId == 1)
+                if (value > 0.99 && statusId == (int)FormRespostaStatusEnum.EmAndamento)
                 {
                     _percentualConcluido = 0.99;
                 }

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using CyroTro.Models;
+using CyroTro.Qualidade.Enums;
 using SQLite;
 using System;
 using System.Collections.ObjectModel;
@@ -154,12 +155,12 @@ namespace CyroTro.Qualidade.Models
 
             // formQuestao must be set before this point, because the code dereferences it without
             // a null check.
-            if (this.formQuestao.evidenceImage && this.formQuestao.evidenceImageMandatory && this.formQuestao.typeId != 9 && this.listAnexos.Count == 0)
+            if (this.formQuestao.evidenceImage && this.formQuestao.evidenceImageMandatory && this.formQuestao.typeId != (int)TipoControleEnum.Assinatura && this.listAnexos.Count == 0)
             {
                 return false;
             }
 
-            if (this.formQuestao.observation && this.formQuestao.observationMandatory && (this.formQuestao.typeId != 9) && string.IsNullOrEmpty(this.observation))
+            if (this.formQuestao.observation && this.formQuestao.observationMandatory && (this.formQuestao.typeId != (int)TipoControleEnum.Assinatura) && string.IsNullOrEmpty(this.observation))
             {
                 return false;
             }

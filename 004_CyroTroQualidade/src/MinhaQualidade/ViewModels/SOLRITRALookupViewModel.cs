@@ -261,8 +261,8 @@ namespace MinhaQualidade.ViewModels
         {
             _lookupProjectPage = null;
             var dictSearchType = new Dictionary<int, string>();
-            dictSearchType.Add(0, Enums.CamposPesquisaProjectLookupEnum.Codigo.Description());
-            dictSearchType.Add(1, Enums.CamposPesquisaProjectLookupEnum.Descricao.Description());
+            dictSearchType.Add((int)Enums.CamposPesquisaProjectLookupEnum.Codigo, Enums.CamposPesquisaProjectLookupEnum.Codigo.Description());
+            dictSearchType.Add((int)Enums.CamposPesquisaProjectLookupEnum.Descricao, Enums.CamposPesquisaProjectLookupEnum.Descricao.Description());
             _lookupProjectPage = new ProjectSearchPage(dictSearchType, CaptionFieldSearch);
         }
 
@@ -330,8 +330,8 @@ namespace MinhaQualidade.ViewModels
         {
             _lookupFormPage = null;
             var dictSearchType = new Dictionary<int, string>();
-            dictSearchType.Add(1, Enums.CamposPesquisaFormLookupEnum.Titulo.Description());
-            dictSearchType.Add(0, Enums.CamposPesquisaFormLookupEnum.Identificador.Description());
+            dictSearchType.Add((int)Enums.CamposPesquisaFormLookupEnum.Titulo, Enums.CamposPesquisaFormLookupEnum.Titulo.Description());
+            dictSearchType.Add((int)Enums.CamposPesquisaFormLookupEnum.Identificador, Enums.CamposPesquisaFormLookupEnum.Identificador.Description());
             _lookupFormPage = new FormSearchPage(dictSearchType, CaptionFieldSearch);
         }
 
@@ -391,8 +391,8 @@ namespace MinhaQualidade.ViewModels
         {
             _lookupTaskPage = null;
             var dictSearchType = new Dictionary<int, string>();
-            dictSearchType.Add(0, Enums.CamposPesquisaTaskLookupEnum.Codigo.Description());
-            dictSearchType.Add(1, Enums.CamposPesquisaTaskLookupEnum.Nome.Description());
+            dictSearchType.Add((int)Enums.CamposPesquisaTaskLookupEnum.Codigo, Enums.CamposPesquisaTaskLookupEnum.Codigo.Description());
+            dictSearchType.Add((int)Enums.CamposPesquisaTaskLookupEnum.Nome, Enums.CamposPesquisaTaskLookupEnum.Nome.Description());
             // The task search is limited to CompanyId and ProjectId, so set both before searching.
             _lookupTaskPage = new TaskSearchPage(dictSearchType, CaptionFieldSearch, CompanyId, ProjectId);
         }
@@ -467,8 +467,8 @@ namespace MinhaQualidade.ViewModels
         {
             _lookupPeriodContractPage = null;
             var dictSearchType = new Dictionary<int, string>();
-            dictSearchType.Add(1, Enums.CamposPesquisaPeriodContractLookupEnum.CliFor.Description());
-            dictSearchType.Add(0, Enums.CamposPesquisaPeriodContractLookupEnum.NumeroContrato.Description());
+            dictSearchType.Add((int)Enums.CamposPesquisaPeriodContractLookupEnum.CliFor, Enums.CamposPesquisaPeriodContractLookupEnum.CliFor.Description());
+            dictSearchType.Add((int)Enums.CamposPesquisaPeriodContractLookupEnum.NumeroContrato, Enums.CamposPesquisaPeriodContractLookupEnum.NumeroContrato.Description());
             // Like tasks, contract periods are limited to CompanyId and ProjectId.
             _lookupPeriodContractPage = new PeriodContractSearchPage(dictSearchType, CaptionFieldSearch, CompanyId, ProjectId);
         }
