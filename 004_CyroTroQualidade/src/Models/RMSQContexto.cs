@@ -64,17 +64,17 @@ namespace CyroTro.Qualidade.Models
             }
         }
 
-        private FormRespostaItem _formResposta;
+        private FormRespostaItem _respostaItem;
 
         public FormRespostaItem RespostaItem
         {
             get
             {
-                return _formResposta;
+                return _respostaItem;
             }
             set
             {
-                _formResposta = value;
+                _respostaItem = value;
 
                 this.OnPropertyChanged(nameof(RespostaItem));
             }

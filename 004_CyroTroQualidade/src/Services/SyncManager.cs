@@ -488,21 +488,21 @@ namespace CyroTro.Qualidade.Services
                     var useItem = true;
                     if (dateType != null)
                     {
-                        DateTime? validadeDate = null;
+                        DateTime? filterDate = null;
                         switch (dateType.Value)
                         {
                             case TipoDataInspecaoEnum.Criacao:
-                                validadeDate = formResposta.reccreatedon;
+                                filterDate = formResposta.reccreatedon;
                                 break;
                             case TipoDataInspecaoEnum.Agendamento:
-                                validadeDate = formResposta.dueDate;
+                                filterDate = formResposta.dueDate;
                                 break;
                         }
                         // The date range only filters when both ends are given and the chosen date
                         // is present; comparison is by day, with both ends included.
-                        if (validadeDate != null && initialDate != null && finalDate != null)
+                        if (filterDate != null && initialDate != null && finalDate != null)
                         {
-                            if (initialDate.Value.Date > validadeDate.Value.Date || finalDate.Value.Date < validadeDate.Value.Date)
+                            if (initialDate.Value.Date > filterDate.Value.Date || finalDate.Value.Date < filterDate.Value.Date)
                                 useItem = false;
                         }
                     }
@@ -584,14 +584,14 @@ namespace CyroTro.Qualidade.Services
                                 // Verifica se inspeção existe na lista, caso exista nao vai colocar novamente, pois vai ser sincronizada no proximo sync
                                 if (!listFormAnswerDB.Any(a => a.formId == formRespostaApi.formId && a.answerId == formRespostaApi.answerId))
                                 {
-                                    Form questaoByform = null;
+                                    Form formById = null;
                                     if (listForms != null && listForms.items.Any())
                                     {
-                                        questaoByform = listForms.items.FirstOrDefault(p => p.formId == formRespostaApi.formId);
+                                        formById = listForms.items.FirstOrDefault(p => p.formId == formRespostaApi.formId);
                                     }
 
-                                    if (questaoByform != null)
-                                        formRespostaApi.form = questaoByform;
+                                    if (formById != null)
+                                        formRespostaApi.form = formById;
 
                                     // Online-only answers are shown read-only when finished and
                                     // marked as cloud so opening them downloads the details.

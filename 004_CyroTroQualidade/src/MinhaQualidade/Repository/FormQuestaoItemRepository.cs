@@ -11,9 +11,9 @@ namespace MinhaQualidade.Repository
     {
         public async Task SaveList(IEnumerable<FormQuestaoItem> listModel)
         {
-            foreach (var form in listModel)
+            foreach (var item in listModel)
             {
-                await base.SaveAsync(form);
+                await base.SaveAsync(item);
             }
         }
 
@@ -23,12 +23,12 @@ namespace MinhaQualidade.Repository
         /// </summary>
         public async Task SaveInsertUpdate(IEnumerable<FormQuestaoItem> listModel)
         {
-            foreach (var form in listModel)
+            foreach (var item in listModel)
             {
-                var formExists = await base.GetAllItems(x => x.formId == form.formId && x.questionId == form.questionId && x.itemId == form.itemId).FirstOrDefaultAsync();
-                if (formExists != null)
+                var itemExists = await base.GetAllItems(x => x.formId == item.formId && x.questionId == item.questionId && x.itemId == item.itemId).FirstOrDefaultAsync();
+                if (itemExists != null)
                 {
-                    form.IdSqlite = formExists.IdSqlite;
+                    item.IdSqlite = itemExists.IdSqlite;
                 }
             }
             await SaveList(listModel);

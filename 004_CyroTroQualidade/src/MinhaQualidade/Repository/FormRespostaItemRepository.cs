@@ -14,9 +14,9 @@ namespace MinhaQualidade.Repository
     {
         public async Task SaveList(IEnumerable<FormRespostaItem> listModel)
         {
-            foreach (var form in listModel)
+            foreach (var item in listModel)
             {
-                await base.SaveAsync(form);
+                await base.SaveAsync(item);
             }
         }
 
@@ -26,12 +26,12 @@ namespace MinhaQualidade.Repository
         /// </summary>
         public async Task SaveInsertUpdate(IEnumerable<FormRespostaItem> listModel, string userCode)
         {
-            foreach (var form in listModel)
+            foreach (var item in listModel)
             {
-                var formExists = await base.GetFirst(x => x.formId == form.formId && x.answerId == form.answerId && x.questionId == form.questionId && x.recCreatedBy.ToLower() == userCode.ToLower() && x.answerItemId == form.answerItemId);
-                if (formExists != null)
+                var itemExists = await base.GetFirst(x => x.formId == item.formId && x.answerId == item.answerId && x.questionId == item.questionId && x.recCreatedBy.ToLower() == userCode.ToLower() && x.answerItemId == item.answerItemId);
+                if (itemExists != null)
                 {
-                    form.IdSqlite = formExists.IdSqlite;
+                    item.IdSqlite = itemExists.IdSqlite;
                 }
             }
             await SaveList(listModel);

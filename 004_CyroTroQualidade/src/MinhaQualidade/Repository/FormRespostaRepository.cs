@@ -11,9 +11,9 @@ namespace MinhaQualidade.Repository
     {
         public async Task SaveList(IEnumerable<FormResposta> listModel)
         {
-            foreach (var form in listModel)
+            foreach (var item in listModel)
             {
-                await base.SaveAsync(form);
+                await base.SaveAsync(item);
             }
         }
 
@@ -24,18 +24,18 @@ namespace MinhaQualidade.Repository
         /// </summary>
         public async Task SaveInsertUpdate(IEnumerable<FormResposta> listModel, string currentUser)
         {
-            foreach (var form in listModel)
+            foreach (var item in listModel)
             {
-                var formExists = await base.GetFirst(x => x.formId == form.formId && x.answerId == form.answerId && (x.userCode.ToLower() == currentUser.ToLower() || x.userCodeGroup.ToLower() == currentUser.ToLower()));
-                if (formExists != null)
+                var itemExists = await base.GetFirst(x => x.formId == item.formId && x.answerId == item.answerId && (x.userCode.ToLower() == currentUser.ToLower() || x.userCodeGroup.ToLower() == currentUser.ToLower()));
+                if (itemExists != null)
                 {
-                    form.IdSqlite = formExists.IdSqlite;
+                    item.IdSqlite = itemExists.IdSqlite;
                 }
-                if (string.IsNullOrEmpty(form.userCode) && string.IsNullOrEmpty(form.userCodeGroup))
+                if (string.IsNullOrEmpty(item.userCode) && string.IsNullOrEmpty(item.userCodeGroup))
                 {
-                    form.userCode = currentUser.ToLower();
+                    item.userCode = currentUser.ToLower();
                 }
-                form.isCloud = false;
+                item.isCloud = false;
             }
             await SaveList(listModel);
         }
