@@ -496,12 +496,12 @@ namespace CyroTro.Qualidade.ViewModel
             }
         }
 
-        public async void OnClosePopupPageCommand(object obj)
+        public async void OnClosePopupPageCommand(object popupPageName)
         {
             // The answer is saved before the popup closes, so edits made in the compact popup are
             // kept.
             await this.SaveRespostaItemCompact();
-            await SOLRITRAApplication.DestroyPopupPage(obj.ToString());
+            await SOLRITRAApplication.DestroyPopupPage(popupPageName.ToString());
         }
 
         public virtual async void OnVisualizarAnexo(AttachFileModel model)
