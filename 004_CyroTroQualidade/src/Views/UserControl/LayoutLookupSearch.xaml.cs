@@ -11,7 +11,7 @@ namespace CyroTro.Qualidade.Views.UserControl
     {
         #region Campos
 
-        private bool _showLookup;
+        private bool _lookupDoneOnUnfocus;
         private string _currentText;
         private SOLRITRALookupViewModel _model;
         #endregion
@@ -51,7 +51,7 @@ namespace CyroTro.Qualidade.Views.UserControl
 
         private async void EntSearch_Unfocused(object sender, FocusEventArgs e)
         {
-            this._showLookup = true;
+            this._lookupDoneOnUnfocus = true;
             await FindLookup();
         }
 
@@ -59,7 +59,7 @@ namespace CyroTro.Qualidade.Views.UserControl
         {
             // Leaving the entry to tap the icon raises Unfocused first, which already ran a lookup
             // and set this flag; skipping here avoids a second lookup for the same tap.
-            if (!_showLookup)
+            if (!_lookupDoneOnUnfocus)
             {
                 if (!await FindLookup())
                 {
@@ -69,7 +69,7 @@ namespace CyroTro.Qualidade.Views.UserControl
 
             // Cleared after every tap so the next icon tap without a prior unfocus runs the lookup
             // and falls back to the search page.
-            _showLookup = false;
+            _lookupDoneOnUnfocus = false;
         }
 
         public async Task<bool> FindLookup()
