@@ -30,12 +30,11 @@ namespace CyroTro.Qualidade.Views
             picker.SelectedItem = viewModel.QuestaoAtual.listItens.Find(p => p.itemId == viewModel.RespostaItem?.answerInteger);
             // Runs after the preselection so a read-only answer still shows its saved item but
             // cannot be changed.
-            SOLRITRAViewUtilsClass.SetDisabledByCondition(slContainer, ((RMSQQuestComboBoxViewModel)BindingContext).Resposta.isReadOnly);
+            SOLRITRAViewUtilsClass.SetDisabledByCondition(slContainer, viewModel.Resposta.isReadOnly);
         }
 
         private void picker_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var viewModel = (RMSQBaseQuestViewModel)BindingContext;
         }
 
         private void ArrowDown_Clicked(object sender, EventArgs e)
