@@ -4,11 +4,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using FC = CyroTro.Qualidade;
-using RM = CyroTro;
-using RML = CyroTro.Qualidade;
-using RMQ = CyroTro.Qualidade.Services;
-using VM = MinhaQualidade.ViewModels;
+using CyroTro;
+using CyroTro.Qualidade.Services;
+using MinhaQualidade.ViewModels;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Extensions;
 
@@ -20,9 +18,9 @@ namespace MinhaQualidade.Views
         private double previousScrollPosition;
 
 
-        public VM.HomeViewModel GetViewModel()
+        public HomeViewModel GetViewModel()
         {
-            return (VM.HomeViewModel)this.BindingContext;
+            return (HomeViewModel)this.BindingContext;
         }
 
         public HomePage()
@@ -33,7 +31,7 @@ namespace MinhaQualidade.Views
 
             App.homePage = this;
 
-            this.BindingContext = new VM.HomeViewModel();
+            this.BindingContext = new HomeViewModel();
             // GetViewModel casts BindingContext, so it must stay a HomeViewModel for this handler
             // and the other calls.
             GetViewModel().OnListagemCarregada += HomePage_OnListagemCarregada;
@@ -42,11 +40,11 @@ namespace MinhaQualidade.Views
         protected override void OnAppearing()
         {
             // Cleared before automatic sync starts, so sync already sees the flag as false.
-            FC.Services.SyncManager.IsUnderInspection = false;
+            SyncManager.IsUnderInspection = false;
             App.GetApp().OnSincronismoAutomatico();
             
             base.OnAppearing();
-            spanUsername.Text = RM.SOLRITRAApplication.contexto?.User;
+            spanUsername.Text = SOLRITRAApplication.contexto?.User;
             GetViewModel().RecarregaListagemCommand.Execute(null);
 
         }
@@ -102,7 +100,7 @@ namespace MinhaQualidade.Views
         /// </summary>
         protected override bool OnBackButtonPressed()
         {
-            RM.SOLRITRAApplication.GetApplication().Close();
+            SOLRITRAApplication.GetApplication().Close();
             return true;
         }
 
