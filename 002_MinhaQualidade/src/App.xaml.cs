@@ -333,7 +333,7 @@ namespace MinhaQualidade
 
                 // Status 2 is treated as finished on the server. The local answer is removed and
                 // the user goes back to Home instead of opening the form.
-                if (cloudForm.statusId == 2) // finalizado
+                if (cloudForm.statusId == (int)FormRespostaStatusEnum.Finalizado)
                 {
                     await syncManager.DeleteAnswerFinish(contexto.User, cloudForm, null);
                     await Shell.Current.DisplayAlert(Resx.Resources.MsgAtencao, Resx.Resources.MsgValidInspecaoJaFinalizada, Resx.Resources.OK);
@@ -551,12 +551,12 @@ namespace MinhaQualidade
 
                 // Type 1 means a new inspection and type 2 an updated one. Any other type is a
                 // plain notice: it is logged as Alerta and never opens an inspection.
-                if (notifyModel?.notificationType == 1)
+                if (notifyModel?.notificationType == (int)TipoNotificacaoAppEnum.NovaInspecao)
                 {
                     statusLog = StatusLogSincronismo.NovaInspecao;
                     logType = TipoLogSincronismo.AnswerType;
                 }
-                else if (notifyModel?.notificationType == 2)
+                else if (notifyModel?.notificationType == (int)TipoNotificacaoAppEnum.InspecaoRespondida)
                 {
                     statusLog = StatusLogSincronismo.InspecaoRespondida;
                     logType = TipoLogSincronismo.AnswerType;
@@ -641,7 +641,7 @@ namespace MinhaQualidade
                         isNewAnswer = (answerExist == null);
 
                         // Serviço pode ter finalizado pelo portal
-                        if (!isNewAnswer && answerExist != null && notifyModel.notificationType == 2 && answerExist.statusId == (int)FormRespostaStatusEnum.NaoIniciado)
+                        if (!isNewAnswer && answerExist != null && notifyModel.notificationType == (int)TipoNotificacaoAppEnum.InspecaoRespondida && answerExist.statusId == (int)FormRespostaStatusEnum.NaoIniciado)
                         {
                             await new SyncManager().DeleteAnswerFinish(codUser, answerExist, null);
 
@@ -691,13 +691,13 @@ namespace MinhaQualidade
                             // New inspections, and updates to answers already stored locally, are
                             // synced first and then looked up again. An update for an answer
                             // created just now opens from the cloud detail instead.
-                            if (notifyModel.notificationType == 1 || (notifyModel.notificationType == 2 && !isNewAnswer))
+                            if (notifyModel.notificationType == (int)TipoNotificacaoAppEnum.NovaInspecao || (notifyModel.notificationType == (int)TipoNotificacaoAppEnum.InspecaoRespondida && !isNewAnswer))
                             {
                                 await GoToInspectionBySync(notifyModel.formId, notifyModel.answerId);
                             }
                             else
                             {
-                                if (notifyModel.notificationType == 2 & isNewAnswer && answerExist != null)
+                                if (notifyModel.notificationType == (int)TipoNotificacaoAppEnum.InspecaoRespondida & isNewAnswer && answerExist != null)
                                 {
                                     await GoToInspectionByDetail(answerExist, true);
                                 }

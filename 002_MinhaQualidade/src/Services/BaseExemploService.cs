@@ -59,7 +59,7 @@ namespace MinhaQualidade.Services
 
                 // All questions, items and answers below point to this formId, so changing it here
                 // changes what they belong to.
-                var formAlvenaria = new Form { formId = 1, categoryId = 1, title = "Serviço Alvernaria de Elevação" };
+                var formAlvenaria = new Form { formId = 1, categoryId = (int)CategoriaFormEnum.Tarefa, title = "Serviço Alvernaria de Elevação" };
 
                 await formRepository.InsertAsync(formAlvenaria);
 
@@ -167,7 +167,7 @@ namespace MinhaQualidade.Services
                 localDescription = local,
                 userCode = "mestre",
                 dueDate = prazo,
-                statusId = 0,
+                statusId = (int)FormRespostaStatusEnum.NaoIniciado,
                 reccreatedby = "mestre",
                 reccreatedon = DateTime.Now,
                 answerDate = null

@@ -4,6 +4,7 @@ using MinhaQualidade.Resx;
 using MinhaQualidade.Views;
 using Plugin.InputKit.Shared.Controls;
 using CyroTro;
+using CyroTro.Qualidade.Enums;
 using CyroTro.Qualidade.Models;
 using CyroTro.Qualidade.Services;
 using CyroTro.Qualidade.ViewModel;
@@ -94,7 +95,7 @@ namespace MinhaQualidade.ViewModels
                     FormRespostaRepository formsRespostaRepository = new FormRespostaRepository();
                     // Marks the answer as finished, read-only and pending sync before saving, so
                     // it is queued for sync and can no longer be edited.
-                    Resposta.statusId = 2;
+                    Resposta.statusId = (int)FormRespostaStatusEnum.Finalizado;
                     Resposta.answerDate = DateTime.Now;
                     Resposta.recmodifiedon = DateTime.Now;
                     Resposta.isReadOnly = true;
