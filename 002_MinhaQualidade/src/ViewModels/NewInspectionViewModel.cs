@@ -287,7 +287,7 @@ namespace MinhaQualidade.ViewModels
                     FormResposta.userCode = SOLRITRAApplication.contexto.User;
                     // The answer is replaced by the server's reply, which supplies the answerId
                     // that the category record below links to.
-                    FormResposta = await SyncServiceAPI.SendFormAnswerPost(CyroTro.SOLRITRAApplication.contexto.User, "M", CyroTro.SOLRITRAApplication.contexto.IdAplicativo, FormResposta);
+                    FormResposta = await SyncServiceAPI.SendFormAnswerPost(CyroTro.SOLRITRAApplication.contexto.User, App.CodSistema, CyroTro.SOLRITRAApplication.contexto.IdAplicativo, FormResposta);
                     #endregion
 
                     // Only one category record is sent; the create button needs one of the two
@@ -301,7 +301,7 @@ namespace MinhaQualidade.ViewModels
                         FormTarefa.companyId = ((Project)LookupProject.LookupObject).companyId;
                         FormTarefa.projectId = ((Project)LookupProject.LookupObject).projectId;
                         FormTarefa.taskId = ((TaskModel)LookupTask.LookupObject).taskId;
-                        await SyncServiceAPI.SendFormCategoriaTarefaPost(CyroTro.SOLRITRAApplication.contexto.User, "M", CyroTro.SOLRITRAApplication.contexto.IdAplicativo, FormTarefa);
+                        await SyncServiceAPI.SendFormCategoriaTarefaPost(CyroTro.SOLRITRAApplication.contexto.User, App.CodSistema, CyroTro.SOLRITRAApplication.contexto.IdAplicativo, FormTarefa);
                         #endregion
 
                         CreateSuccess();
@@ -319,7 +319,7 @@ namespace MinhaQualidade.ViewModels
                         // period together.
                         FormMedicao.classification = ((PeriodContract)LookupPeriodContract.LookupObject).classification;
                         FormMedicao.measurePeriod = ((PeriodContract)LookupPeriodContract.LookupObject).period;
-                        await SyncServiceAPI.SendFormCategoriaMedicaoPost(CyroTro.SOLRITRAApplication.contexto.User, "M", CyroTro.SOLRITRAApplication.contexto.IdAplicativo, FormMedicao);
+                        await SyncServiceAPI.SendFormCategoriaMedicaoPost(CyroTro.SOLRITRAApplication.contexto.User, App.CodSistema, CyroTro.SOLRITRAApplication.contexto.IdAplicativo, FormMedicao);
                         #endregion
 
                         CreateSuccess();

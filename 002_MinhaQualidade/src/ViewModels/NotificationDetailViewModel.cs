@@ -80,7 +80,7 @@ namespace MinhaQualidade.ViewModels
 
                         // The returned status is not checked; OnAfterReesend fires whenever the
                         // send finishes without throwing.
-                        var status = await newService.SendCompletedInspections(App.GetContexto().User, "M", 1000, true, itemLog);
+                        var status = await newService.SendCompletedInspections(App.GetContexto().User, App.CodSistema, App.APP_ID_MINHAQUALIDADE, true, itemLog);
 
                         if(OnAfterReesend != null)
                         {

@@ -280,9 +280,9 @@ namespace MinhaQualidade.ViewModels
                         return;
                 }
 
-                // Asks for at most 1000 results. A null status, text or date is passed through as
+                // Passes the app id. A null status, text or date is passed through as
                 // given.
-                var listAnswerForm = await new SyncManager().GetInspectionsByFilter(SOLRITRAApplication.contexto.User, "M", 1000, this.FreeSearchText,
+                var listAnswerForm = await new SyncManager().GetInspectionsByFilter(SOLRITRAApplication.contexto.User, App.CodSistema, App.APP_ID_MINHAQUALIDADE, this.FreeSearchText,
                     this.StatusSelected.Enum, this.InitialDate, this.FinalDate, this.TipoDataInspecao.Enum);
 
                 // Clears and refills in place so that bindings to the same collection see the

@@ -36,7 +36,7 @@ namespace MinhaQualidade.Views
             {
                 var currentUser = App.GetContexto().User;
                 // Sync runs first so that the local lookup below can see the answer just created.
-                await new SyncManager().Sincronizar(currentUser, "M", 1000);
+                await new SyncManager().Sincronizar(currentUser, App.CodSistema, App.APP_ID_MINHAQUALIDADE);
 
                 // Matches the user against either the owner or the group code, ignoring case.
                 var forms = await new FormRespostaRepository().GetFirst(x => _formResposta.formId == x.formId && x.answerId == _formResposta.answerId && (x.userCode.ToLower() == currentUser.ToLower() || x.userCodeGroup.ToLower() == currentUser.ToLower()));
