@@ -545,7 +545,7 @@ namespace MinhaQualidade
         {
             if (data != null && data.ContainsKey("obj"))
             {
-                var notifyModel = NotifyInspectionModel.Deserialize(data["obj"].ToString());
+                var notifyModel = NotifyInspectionModel.Deserialize(data["obj"]);
                 var statusLog = StatusLogSincronismo.Alerta;
                 var logType = TipoLogSincronismo.Alert;
 
@@ -572,7 +572,7 @@ namespace MinhaQualidade
 
                     if (data.ContainsKey("Nick"))
                     {
-                        codUser = data["Nick"].ToString();
+                        codUser = data["Nick"];
                     }
 
                     string msgLog = string.Empty;
@@ -584,7 +584,7 @@ namespace MinhaQualidade
 
                         if (data.ContainsKey("Room"))
                         {
-                            msgLog = data["Room"].ToString();
+                            msgLog = data["Room"];
                         }
                     }
                     else
@@ -593,7 +593,7 @@ namespace MinhaQualidade
 
                         if (data.ContainsKey("body"))
                         {
-                            descriptionLog = data["body"].ToString();
+                            descriptionLog = data["body"];
                         }
 
                         goInspection = false;

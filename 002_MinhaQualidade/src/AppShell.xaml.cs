@@ -53,7 +53,7 @@ namespace MinhaQualidade
         {
             if(e.PropertyName == "CurrentItem")
             {
-                var item = (ShellItem)tabBar;
+                var item = tabBar;
             }
         }
 
@@ -66,7 +66,7 @@ namespace MinhaQualidade
 
             if (last == null)
             {
-                var item = (ShellItem)tabBar;
+                var item = tabBar;
 
                 // On a tab other than home, back switches to the home tab and returns true so the
                 // app is not closed; on home it falls through to the default handling.
@@ -89,7 +89,7 @@ namespace MinhaQualidade
             // true; Equals treats a null FromInitPage the same as false.
             if (last == null || (last is MinhaQualidade.Views.HeaderDetailPage && !Equals((last as MinhaQualidade.Views.HeaderDetailPage).FromInitPage, true)))
             {
-                var item = (ShellItem)tabBar;
+                var item = tabBar;
                 if (item.CurrentItem != tabInicio)
                 {
                     item.CurrentItem = tabInicio;

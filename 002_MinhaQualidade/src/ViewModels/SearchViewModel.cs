@@ -301,7 +301,7 @@ namespace MinhaQualidade.ViewModels
             {
                 // Any failure is shown as an alert with the exception message, and the list keeps
                 // its previous contents.
-                await ((Page)Shell.Current).DisplayAlert(Resources.MsgAtencao, ex.Message, Resources.OK);
+                await Shell.Current.DisplayAlert(Resources.MsgAtencao, ex.Message, Resources.OK);
             }
             finally
             {

@@ -41,7 +41,7 @@ namespace MinhaQualidade.ViewModels
             // Counts non-successful download and upload logs that are unread and belong to the
             // current user. The user name match ignores case. .Result blocks the caller until the
             // count arrives.
-            var qty = Convert.ToInt32(_logSyncRepo.GetAllItems(x => x.status != StatusLogSincronismo.Sucesso && x.usuario.ToLower() == currentUser.ToLower() && (x.logType == TipoLogSincronismo.AnswerType || x.logType == TipoLogSincronismo.Alert) && x.isRead == false).CountAsync().Result);
+            var qty = _logSyncRepo.GetAllItems(x => x.status != StatusLogSincronismo.Sucesso && x.usuario.ToLower() == currentUser.ToLower() && (x.logType == TipoLogSincronismo.AnswerType || x.logType == TipoLogSincronismo.Alert) && x.isRead == false).CountAsync().Result;
 
             // Reset first so that a count of zero leaves the badge empty.
             BadgeNotification = "";
