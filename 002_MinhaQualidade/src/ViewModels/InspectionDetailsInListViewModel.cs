@@ -49,7 +49,7 @@ namespace MinhaQualidade.ViewModels
             
             // The context question index is temporarily pointed at each question while its view
             // model is created, then restored after each one.
-            var indiceTemp = App.GetContexto().indiceQuestaoAtual;
+            var indiceOriginal = App.GetContexto().indiceQuestaoAtual;
 
             var indice = 0;
 
@@ -105,7 +105,7 @@ namespace MinhaQualidade.ViewModels
                     ObservableCollectionQuestions.Add(formViewModel);
                     indice++;
                 }
-                App.GetContexto().indiceQuestaoAtual = indiceTemp;
+                App.GetContexto().indiceQuestaoAtual = indiceOriginal;
             }
         }
 

@@ -153,10 +153,10 @@ namespace MinhaQualidade.ViewModels
         }
         private async void LookupTask_OnValidateAfterSearch(object sender, CancelEventArgs e)
         {
-            var lookup = ((TaskModel)sender);
+            var tarefa = ((TaskModel)sender);
             // Only tasks whose service value is 1 are accepted; any other task is rejected and the
             // user is alerted.
-            if (lookup.service != 1)
+            if (tarefa.service != 1)
             {
                 e.Cancel = true;
                 await Shell.Current.DisplayAlert(Resources.MsgAtencao, Resources.MsgSelecioneApenasTrfServico, Resources.OK);
@@ -185,13 +185,13 @@ namespace MinhaQualidade.ViewModels
         {
             // The task and period lookups are only unlocked once both a project and a form are
             // chosen; otherwise they go back to their initial state and lose any selection.
-            var exemploBar = LookupProject.LookupObject != null && LookupForm.LookupObject != null;
+            var projetoEFormularioEscolhidos = LookupProject.LookupObject != null && LookupForm.LookupObject != null;
             // Both flags are false when the form's category is neither task inspection nor
             // measurement, so neither lookup is enabled.
             _IsObjectTask = LookupForm.LookupObject != null && ((Form)LookupForm.LookupObject).categoryId == (int)CategoriaFormEnum.Tarefa;
             _IsObjectPeriodoCnt = LookupForm.LookupObject != null && ((Form)LookupForm.LookupObject).categoryId == (int)CategoriaFormEnum.Contrato;
 
-            if (exemploBar)
+            if (projetoEFormularioEscolhidos)
             {
                 #region Tarefa
                 LookupTask.IsEnabledLookup = _IsObjectTask;
@@ -325,10 +325,10 @@ namespace MinhaQualidade.ViewModels
                         CreateSuccess();
                     }
                 }
-                catch (Exception pinche)
+                catch (Exception ex)
                 {
                     SOLRITRAApplication.DestroiWaitPage(Shell.Current.CurrentPage);
-                    await Shell.Current.DisplayAlert(Resources.MsgAtencao, pinche.Message, Resources.OK);
+                    await Shell.Current.DisplayAlert(Resources.MsgAtencao, ex.Message, Resources.OK);
                 }
 
             }

@@ -29,9 +29,9 @@ namespace MinhaQualidade.ViewModels
 
         public LogSincronismoModel ObjectLog { get; }
 
-        public NotificationDetailViewModel(LogSincronismoModel obj) 
+        public NotificationDetailViewModel(LogSincronismoModel log) 
         {
-            this.ObjectLog = obj;
+            this.ObjectLog = log;
             // Sets the header on the shared log object itself, so the header stays changed on that
             // object after this view model is gone.
             if (this.ObjectLog.status == StatusLogSincronismo.InspecaoRespondida)
@@ -76,11 +76,11 @@ namespace MinhaQualidade.ViewModels
                         // on every path.
                         await this.CloseDetailPage();
 
-                        var newService = new SyncManager();
+                        var syncManager = new SyncManager();
 
                         // The returned status is not checked; OnAfterReesend fires whenever the
                         // send finishes without throwing.
-                        var status = await newService.SendCompletedInspections(App.GetContexto().User, App.CodSistema, App.APP_ID_MINHAQUALIDADE, true, itemLog);
+                        var status = await syncManager.SendCompletedInspections(App.GetContexto().User, App.CodSistema, App.APP_ID_MINHAQUALIDADE, true, itemLog);
 
                         if(OnAfterReesend != null)
                         {

@@ -208,14 +208,14 @@ namespace MinhaQualidade.ViewModels
         /// Toggles one item in or out of the selection. On removal, the card goes back to the read
         /// look (grey, no shadow) or the unread look (tinted, shadow 8).
         /// </summary>
-        protected void AddOrRemoveItemSelect(LogSincronismoModel obj)
+        protected void AddOrRemoveItemSelect(LogSincronismoModel log)
         {
-            if (!ItemsSelected.Contains(obj))
+            if (!ItemsSelected.Contains(log))
             {
-                ItemsSelected.Add(obj);
+                ItemsSelected.Add(log);
                 // The styling is applied to the list entry with the same IdSqlite, which may
                 // differ from the object passed in.
-                var lsm = ObservableCollectionLogs.FirstOrDefault(i => i.IdSqlite == obj.IdSqlite);
+                var lsm = ObservableCollectionLogs.FirstOrDefault(i => i.IdSqlite == log.IdSqlite);
                 
                 if (lsm != null)
                 {
@@ -226,8 +226,8 @@ namespace MinhaQualidade.ViewModels
             }
             else
             {
-                ItemsSelected.Remove(obj);
-                var lsm = ObservableCollectionLogs.FirstOrDefault(i => i.IdSqlite == obj.IdSqlite);
+                ItemsSelected.Remove(log);
+                var lsm = ObservableCollectionLogs.FirstOrDefault(i => i.IdSqlite == log.IdSqlite);
                 
                 if (lsm != null)
                 {

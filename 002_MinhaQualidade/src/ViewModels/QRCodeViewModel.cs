@@ -23,10 +23,10 @@ namespace MinhaQualidade.ViewModels
             {
                 var qrcode = JsonConvert.DeserializeObject<CyroTro.Models.QRCodeModel>(mensagem);
 
-                BaseExemploService be = new BaseExemploService();
+                BaseExemploService baseExemploService = new BaseExemploService();
                 // The example data is cleared before the config is saved. If anything fails,
                 // including bad JSON, the fail page is shown and the config is not saved.
-                await be.LimparBase();
+                await baseExemploService.LimparBase();
 
                 var config = SOLRITRAApplication.GetConfigLib();
                 config.UrlServidor = qrcode.UrlServidor;
