@@ -15,9 +15,9 @@ namespace MinhaQualidade.Views
         /// </summary>
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
         {
-            var respostaItem = (FormResposta)item;
+            var resposta = (FormResposta)item;
 
-            switch ((FormRespostaStatusEnum)respostaItem.statusId)
+            switch ((FormRespostaStatusEnum)resposta.statusId)
             {
                 case FormRespostaStatusEnum.NaoIniciado:
                     return DataTemplateNaoIniciado;

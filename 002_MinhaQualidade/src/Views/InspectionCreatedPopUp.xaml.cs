@@ -39,12 +39,12 @@ namespace MinhaQualidade.Views
                 await new SyncManager().Sincronizar(currentUser, App.CodSistema, App.APP_ID_MINHAQUALIDADE);
 
                 // Matches the user against either the owner or the group code, ignoring case.
-                var forms = await new FormRespostaRepository().GetFirst(x => _formResposta.formId == x.formId && x.answerId == _formResposta.answerId && (x.userCode.ToLower() == currentUser.ToLower() || x.userCodeGroup.ToLower() == currentUser.ToLower()));
+                var formResposta = await new FormRespostaRepository().GetFirst(x => _formResposta.formId == x.formId && x.answerId == _formResposta.answerId && (x.userCode.ToLower() == currentUser.ToLower() || x.userCodeGroup.ToLower() == currentUser.ToLower()));
 
                 // With no match, nothing opens and the popup just closes.
-                if (forms != null)
+                if (formResposta != null)
                 {
-                    await Shell.Current.Navigation.PushAsync(new HeaderDetailPage(forms, true));
+                    await Shell.Current.Navigation.PushAsync(new HeaderDetailPage(formResposta, true));
                 }
             }
             catch (Exception ex)

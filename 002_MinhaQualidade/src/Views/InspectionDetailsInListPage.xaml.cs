@@ -18,17 +18,17 @@ namespace MinhaQualidade.Views
         /// is the question and whether it is currently hidden by the filter.
         /// </summary>
         public InspectionDetailsInListViewModel vm;
-        Dictionary<int, Tuple<RMSQBaseQuestViewModel, bool>> ListQuestionsAuxiliar = null;
+        Dictionary<int, Tuple<RMSQBaseQuestViewModel, bool>> questionSlots = null;
         public InspectionDetailsInListPage(FormResposta formResposta, List<FormQuestao> listQuestoes)
         {
             InitializeComponent();
             vm = new InspectionDetailsInListViewModel(formResposta, listQuestoes);
             BindingContext = vm;
 
-            ListQuestionsAuxiliar = new Dictionary<int, Tuple<RMSQBaseQuestViewModel, bool>>();
+            questionSlots = new Dictionary<int, Tuple<RMSQBaseQuestViewModel, bool>>();
             foreach (var item in vm.ObservableCollectionQuestions)
             {
-                ListQuestionsAuxiliar.Add(vm.ObservableCollectionQuestions.IndexOf(item), new Tuple<RMSQBaseQuestViewModel, bool>(item, false));
+                questionSlots.Add(vm.ObservableCollectionQuestions.IndexOf(item), new Tuple<RMSQBaseQuestViewModel, bool>(item, false));
             }
         }
 
@@ -83,31 +83,31 @@ namespace MinhaQualidade.Views
             // questions hidden earlier keep their own slots.
             if (IsToggled.Value)
             {
-                var LisAux = vm.ObservableCollectionQuestions.Where(s => s.RespostaItem.QuestaoRespondida).ToList();
+                var questoesRespondidas = vm.ObservableCollectionQuestions.Where(s => s.RespostaItem.QuestaoRespondida).ToList();
 
-                foreach (var item in LisAux)
+                foreach (var item in questoesRespondidas)
                 {
-                    var index = ListQuestionsAuxiliar.FirstOrDefault(s => s.Value.Item1 == item).Key;
-                    if (ListQuestionsAuxiliar.ContainsKey(index))
-                        ListQuestionsAuxiliar[index] = new Tuple<RMSQBaseQuestViewModel, bool>(item, true);
+                    var index = questionSlots.FirstOrDefault(s => s.Value.Item1 == item).Key;
+                    if (questionSlots.ContainsKey(index))
+                        questionSlots[index] = new Tuple<RMSQBaseQuestViewModel, bool>(item, true);
                 }
 
                 // Removal runs as a second pass, after every slot is marked.
-                foreach (var item in LisAux)
+                foreach (var item in questoesRespondidas)
                 {
                     vm.ObservableCollectionQuestions.Remove(item);
                 }
             }
             else if (tipoFiltro != TipoFiltroInListEnum.None)
             {
-                foreach (var item in ListQuestionsAuxiliar)
+                foreach (var item in questionSlots)
                 {
                     if (item.Value.Item2)
                     {
                         // A hidden question goes back at its original index while it is not the
                         // last slot and the list is non-empty; otherwise it is appended at the
                         // end.
-                        if (item.Key + 1 < ListQuestionsAuxiliar.Count && vm.ObservableCollectionQuestions.Count > 0)
+                        if (item.Key + 1 < questionSlots.Count && vm.ObservableCollectionQuestions.Count > 0)
                             vm.ObservableCollectionQuestions.Insert(item.Key, item.Value.Item1);
                         else
                             vm.ObservableCollectionQuestions.Add(item.Value.Item1);
@@ -119,8 +119,8 @@ namespace MinhaQualidade.Views
                 foreach (var item in vm.ObservableCollectionQuestions)
                 {
                     var index = vm.ObservableCollectionQuestions.IndexOf(item);
-                    if (ListQuestionsAuxiliar.ContainsKey(index))
-                        ListQuestionsAuxiliar[index] = new Tuple<RMSQBaseQuestViewModel, bool>(item, false);
+                    if (questionSlots.ContainsKey(index))
+                        questionSlots[index] = new Tuple<RMSQBaseQuestViewModel, bool>(item, false);
                 }
             }
 

@@ -165,14 +165,14 @@ namespace MinhaQualidade.Views
             };
             Grid.SetRow(gridData, 4);
 
-            Image imageIcone2 = new Image
+            Image imageIconeData = new Image
             {
                 Margin = new Thickness(0),
                 HorizontalOptions = LayoutOptions.Center,
                 Source = "icon_calendar_white.png"
             };
-            Grid.SetColumn(imageIcone2, 0);
-            gridData.Children.Add(imageIcone2);
+            Grid.SetColumn(imageIconeData, 0);
+            gridData.Children.Add(imageIconeData);
 
             Label labelData = new Label
             {
@@ -188,7 +188,7 @@ namespace MinhaQualidade.Views
 
             FormattedString dataName = new FormattedString();
 
-            Span spanEnterprise = new Span
+            Span spanPrazo = new Span
             {
                 FontSize = 10,
                 TextColor = Color.White,
@@ -198,10 +198,10 @@ namespace MinhaQualidade.Views
             // The due date is rendered through a Span inside FormattedText; the Span, not the
             // label, carries the white bold styling because the label sets no TextColor.
             // Format "{0:dd, MMM, yyyy}" uses the current culture's month abbreviation.
-            spanEnterprise.SetBinding(Span.TextProperty,
+            spanPrazo.SetBinding(Span.TextProperty,
                                       new Binding("dueDate", stringFormat: "{0:dd, MMM, yyyy}"));
 
-            dataName.Spans.Add(spanEnterprise);
+            dataName.Spans.Add(spanPrazo);
 
             labelData.FormattedText = dataName;
 

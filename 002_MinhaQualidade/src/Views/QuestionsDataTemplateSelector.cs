@@ -29,8 +29,8 @@ namespace MinhaQualidade.Views
         {
             // Items must derive from RMSQBaseQuestViewModel; anything else throws an invalid cast
             // here.
-            var s = (RMSQBaseQuestViewModel)item;
-            switch (s.ControlType)
+            var questao = (RMSQBaseQuestViewModel)item;
+            switch (questao.ControlType)
             {
                 case TipoControleEnum.SimOuNao:
                     {

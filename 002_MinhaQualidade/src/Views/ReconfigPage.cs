@@ -12,10 +12,10 @@ namespace MinhaQualidade.Views
 
             var vm = new ReconfigViewModel();
 
-            var u = App.GetContexto().User;
+            var usuario = App.GetContexto().User;
             // Backup is offered only outside the sample base and when a user is logged in; null or
             // empty users are excluded.
-            vm.CanBackup = !isBaseExemplo && !string.IsNullOrEmpty(u);
+            vm.CanBackup = !isBaseExemplo && !string.IsNullOrEmpty(usuario);
             // Restore depends only on the server URL prefix, not on the user.
             vm.CanRestore = vm.URLServidor.StartsWith("http://restoremivisible");
 

@@ -17,19 +17,19 @@ namespace MinhaQualidade.Views.PerguntasPage
             };
 
             // The label shows the question of the item's view model.
-            var view1 = new Label();
-            view1.SetBinding(Label.TextProperty, "QuestaoAtual.question");
+            var questionLabel = new Label();
+            questionLabel.SetBinding(Label.TextProperty, "QuestaoAtual.question");
 
-            var view1StackLayout = new StackLayout
+            var questionStackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Vertical,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
                 Padding = new Thickness(7),
-                Children = { view1 }
+                Children = { questionLabel }
             };
 
-            globalGrid.Children.Add(view1StackLayout);
+            globalGrid.Children.Add(questionStackLayout);
 
             PancakeView pancakeViewBorder = new PancakeView
             {

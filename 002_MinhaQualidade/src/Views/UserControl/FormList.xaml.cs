@@ -40,21 +40,21 @@ namespace MinhaQualidade.Views.UserControl
 
             try
             {
-                FormResposta forms = (FormResposta)e.Item;
-                var respIsResp =  forms.isCloud;
+                FormResposta formResposta = (FormResposta)e.Item;
+                var isCloud =  formResposta.isCloud;
                 var currPage = this.GetParentPage(this.Parent);
 
-                if(respIsResp && currPage != null)
+                if(isCloud && currPage != null)
                     await SOLRITRAApplication.CreateWaitPage(Color.Black, MinhaQualidade.Resx.Resources.Buscando, currPage);
                 try
                 {
-                    await App.GetApp().GoToInspectionByDetail(forms, false);
+                    await App.GetApp().GoToInspectionByDetail(formResposta, false);
                 }
                 finally
                 {
                     // Mirrors the condition that created the wait page, so it is destroyed only
                     // when one was shown, even if navigation throws.
-                    if (respIsResp && currPage != null)
+                    if (isCloud && currPage != null)
                         SOLRITRAApplication.DestroiWaitPage(currPage);
                 }
 
