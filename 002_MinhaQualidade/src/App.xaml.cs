@@ -420,12 +420,12 @@ namespace MinhaQualidade
             }
 
             //Captura ultima questão sem resposta para iniciar + resposta
-            var indexPrimeiraQuestaoNRespondida = formResposta.listQuestoesRespostas.FirstOrDefault(x => !x.IsRespondido());
+            var primeiraRespostaNaoRespondida = formResposta.listQuestoesRespostas.FirstOrDefault(x => !x.IsRespondido());
             // When every item is answered, the index is set past the end of the list (Count + 1).
             // A null current question below then leads to FinishQuestPage in sequential mode.
-            var indexPrimeiraQuestaoNRespondidaTo = (indexPrimeiraQuestaoNRespondida == null) ?
+            var indexPrimeiraQuestaoNRespondidaTo = (primeiraRespostaNaoRespondida == null) ?
                 formResposta.listQuestoesRespostas.Count + 1 :
-                formResposta.listQuestoesRespostas.IndexOf(indexPrimeiraQuestaoNRespondida);
+                formResposta.listQuestoesRespostas.IndexOf(primeiraRespostaNaoRespondida);
             contexto.indiceQuestaoAtual = indexPrimeiraQuestaoNRespondidaTo;
             var ultimaQuestaoNaoRespondida = contexto.GetQuestaoAtual();
 

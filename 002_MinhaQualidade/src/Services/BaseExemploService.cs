@@ -157,9 +157,7 @@ namespace MinhaQualidade.Services
         /// </summary>
         private async Task CriaFormularioResposta(Form formAlvenaria, int answerId, string tilulo, string local, DateTime prazo)
         {
-            // The variable name does not limit this method to one city; it is used for every place
-            // passed in.
-            var formRespostaAlvenariaCampoGrande = new FormResposta
+            var formResposta = new FormResposta
             {
                 formId = formAlvenaria.formId,
                 answerId = answerId,
@@ -172,7 +170,7 @@ namespace MinhaQualidade.Services
                 reccreatedon = DateTime.Now,
                 answerDate = null
             };
-            await formRespostaRepository.InsertAsync(formRespostaAlvenariaCampoGrande);
+            await formRespostaRepository.InsertAsync(formResposta);
         }
 
         /// <summary>

@@ -130,7 +130,7 @@ namespace MinhaQualidade.ViewModels
             RefreshCommand = new Command(RefreshData);
             LongPressCommand = new Command(LongPressCommand_SelectionChanged);
             ShortPressCommand = new Command(ShortPressCommand_SelectionChanged);
-            DeleteNotificationCommand = new Command(async () => await RemoveLogotificationSelected());
+            DeleteNotificationCommand = new Command(async () => await RemoveLogNotificationSelected());
             CheckReadCommand = new Command(async () => await SetLogNotificationReadUnread(true));
             CheckUnreadCommand = new Command(async () => await SetLogNotificationReadUnread(false));
             SelectAllCommand = new Command(SetAllLogsSelected);
@@ -350,7 +350,7 @@ namespace MinhaQualidade.ViewModels
         /// Deletes every selected log, then clears the selection and reloads. A failure is shown
         /// to the user, and the tab bar is refreshed only if at least one delete succeeded.
         /// </summary>
-        protected async System.Threading.Tasks.Task RemoveLogotificationSelected()
+        protected async System.Threading.Tasks.Task RemoveLogNotificationSelected()
         {
             await SOLRITRAApplication.CreateWaitPage(Color.White, Resources.Aguarde, Shell.Current.CurrentPage);
             bool isDeletedItem = false;
