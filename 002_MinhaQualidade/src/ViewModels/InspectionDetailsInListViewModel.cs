@@ -134,8 +134,7 @@ namespace MinhaQualidade.ViewModels
         {
             // Null means no answer item blocks finishing; an empty answer list therefore allows
             // it.
-            var checkNotOk = FormRespostaCurrent.listQuestoesRespostas.FirstOrDefault(x => !x.CanItemFinish());
-            return checkNotOk == null;
+            return FormRespostaCurrent.listQuestoesRespostas.FirstOrDefault(x => !x.CanItemFinish()) == null;
         }
 
         private void OnAfterSetRespostaItemEvent(object sender, EventArgs e)

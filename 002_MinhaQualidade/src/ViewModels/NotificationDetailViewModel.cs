@@ -80,7 +80,7 @@ namespace MinhaQualidade.ViewModels
 
                         // The returned status is not checked; OnAfterReesend fires whenever the
                         // send finishes without throwing.
-                        var status = await syncManager.SendCompletedInspections(App.GetContexto().User, App.CodSistema, App.APP_ID_MINHAQUALIDADE, true, itemLog);
+                        await syncManager.SendCompletedInspections(App.GetContexto().User, App.CodSistema, App.APP_ID_MINHAQUALIDADE, true, itemLog);
 
                         if(OnAfterReesend != null)
                         {

@@ -333,15 +333,13 @@ namespace MinhaQualidade.ViewModels
                     }
                 case PeriodoEnum.SeteDias:
                     {
-                        var referenceDate = DateTime.Now.AddDays(-7);
-                        this.InitialDate = referenceDate;
+                        this.InitialDate = DateTime.Now.AddDays(-7);
                         this.FinalDate = DateTime.Now;
                         break;
                     }
                 case PeriodoEnum.TrintaDias:
                     {
-                        var referenceDate = DateTime.Now.AddDays(-30);
-                        this.InitialDate = referenceDate;
+                        this.InitialDate = DateTime.Now.AddDays(-30);
                         this.FinalDate = DateTime.Now;
                         break;
                     }
