@@ -27,7 +27,7 @@ namespace MinhaQualidade.ViewModels
 
 
         #region Variables
-        bool _HasConnection;
+        bool _IsOffline;
         string _FreeSearchText;
         string _StatusText = Resources.Selecione;
         Status _StatusSelected = new Status();
@@ -73,16 +73,16 @@ namespace MinhaQualidade.ViewModels
 
         #region Properties
 
-        public bool HasConnection
+        public bool IsOffline
         {
             get
             {
-                return _HasConnection;
+                return _IsOffline;
             }
             set
             {
-                _HasConnection = value;
-                OnPropertyChanged(nameof(HasConnection));
+                _IsOffline = value;
+                OnPropertyChanged(nameof(IsOffline));
             }
         }
 
@@ -237,11 +237,11 @@ namespace MinhaQualidade.ViewModels
             var hasInternetAccess = SOLRITRAConnectivity.ExisteConexaoInternet();
             if (hasInternetAccess == true)
             {
-                this.HasConnection = false;
+                this.IsOffline = false;
             }
             else
             {
-                HasConnection = true;
+                IsOffline = true;
             }
 
             return true;

@@ -22,7 +22,7 @@ namespace MinhaQualidade.Views
     {
         private ScrollView scrollView;
         private Label LabelSearch;
-        private StackLayout StackHasConnection;
+        private StackLayout StackOffline;
         private Image ImgOffline;
         private StackLayout StackFiltros;
         private Label LabelDescription;
@@ -198,7 +198,7 @@ namespace MinhaQualidade.Views
                 }
 
                 await SOLRITRAApplication.CreateWaitPage(Color.Black, Resx.Resources.Buscando, this);
-                model.HasConnection = false;
+                model.IsOffline = false;
                 BtnBuscar.IsVisible = false;
                 BtnNovaBusca.IsVisible = true;
                 StackFiltros.IsVisible = false;
@@ -376,13 +376,13 @@ namespace MinhaQualidade.Views
             };
             mainStack.Children.Add(LabelSearch);
 
-            StackHasConnection = new StackLayout
+            StackOffline = new StackLayout
             {
                 Margin = new Thickness(0),
                 Padding = new Thickness(0),
                 Spacing = 0
             };
-            StackHasConnection.SetBinding(VisualElement.IsVisibleProperty, "HasConnection");
+            StackOffline.SetBinding(VisualElement.IsVisibleProperty, "IsOffline");
 
             ImgOffline = new Image
             {
@@ -392,9 +392,9 @@ namespace MinhaQualidade.Views
                 BackgroundColor = Color.Transparent,
                 Source = "icon_off_line.png"
             };
-            StackHasConnection.Children.Add(ImgOffline);
+            StackOffline.Children.Add(ImgOffline);
 
-            StackHasConnection.Children.Add(new Label
+            StackOffline.Children.Add(new Label
             {
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -407,7 +407,7 @@ namespace MinhaQualidade.Views
                 FontSize = 14
             });
 
-            StackHasConnection.Children.Add(new Label
+            StackOffline.Children.Add(new Label
             {
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Start,
@@ -419,7 +419,7 @@ namespace MinhaQualidade.Views
                 FontFamily = regularFont,
                 FontSize = 14
             });
-            mainStack.Children.Add(StackHasConnection);
+            mainStack.Children.Add(StackOffline);
 
             StackFiltros = new StackLayout
             {
@@ -440,7 +440,7 @@ namespace MinhaQualidade.Views
                 FontSize = 14,
                 FontFamily = regularFont
             };
-            LabelDescription.SetBinding(VisualElement.IsVisibleProperty, new Binding("HasConnection", BindingMode.TwoWay, new SOLRITRAInverseBoolConverter()));
+            LabelDescription.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsOffline", BindingMode.TwoWay, new SOLRITRAInverseBoolConverter()));
             StackFiltros.Children.Add(LabelDescription);
 
             StackFiltros.Children.Add(new Label
