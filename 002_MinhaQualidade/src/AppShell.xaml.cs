@@ -100,11 +100,11 @@ namespace MinhaQualidade
         
         public void RefreshTabBar()
         {
-            // Assumes the BindingContext is still the ShellViewModel set in XAML; otherwise view
+            // Assumes the BindingContext is still the ShellViewModel set in XAML; otherwise viewModel
             // is null and the call throws.
-            var view = this.BindingContext as ShellViewModel;
+            var viewModel = this.BindingContext as ShellViewModel;
 
-            view.RefreshBadgeNotification();
+            viewModel.RefreshBadgeNotification();
         }
 
     }
