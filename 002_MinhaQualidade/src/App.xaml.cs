@@ -333,7 +333,7 @@ namespace MinhaQualidade
 
                 // Status 2 is treated as finished on the server. The local answer is removed and
                 // the user goes back to Home instead of opening the form.
-                if (cloudForm.statusId == 2) // finalizado
+                if (cloudForm.statusId == (int)FormRespostaStatusEnum.Finalizado)
                 {
                     await syncManager.DeleteAnswerFinish(contexto.User, cloudForm, null);
                     await Shell.Current.DisplayAlert(Resx.Resources.MsgAtencao, Resx.Resources.MsgValidInspecaoJaFinalizada, Resx.Resources.OK);
@@ -420,12 +420,12 @@ namespace MinhaQualidade
             }
 
             //Captura ultima questão sem resposta para iniciar + resposta
-            var indexPrimeiraQuestaoNRespondida = formResposta.listQuestoesRespostas.FirstOrDefault(x => !x.IsRespondido());
+            var primeiraRespostaNaoRespondida = formResposta.listQuestoesRespostas.FirstOrDefault(x => !x.IsRespondido());
             // When every item is answered, the index is set past the end of the list (Count + 1).
             // A null current question below then leads to FinishQuestPage in sequential mode.
-            var indexPrimeiraQuestaoNRespondidaTo = (indexPrimeiraQuestaoNRespondida == null) ?
+            var indexPrimeiraQuestaoNRespondidaTo = (primeiraRespostaNaoRespondida == null) ?
                 formResposta.listQuestoesRespostas.Count + 1 :
-                formResposta.listQuestoesRespostas.IndexOf(indexPrimeiraQuestaoNRespondida);
+                formResposta.listQuestoesRespostas.IndexOf(primeiraRespostaNaoRespondida);
             contexto.indiceQuestaoAtual = indexPrimeiraQuestaoNRespondidaTo;
             var ultimaQuestaoNaoRespondida = contexto.GetQuestaoAtual();
 
@@ -545,18 +545,18 @@ namespace MinhaQualidade
         {
             if (data != null && data.ContainsKey("obj"))
             {
-                var notifyModel = NotifyInspectionModel.Deserialize(data["obj"].ToString());
+                var notifyModel = NotifyInspectionModel.Deserialize(data["obj"]);
                 var statusLog = StatusLogSincronismo.Alerta;
                 var logType = TipoLogSincronismo.Alert;
 
                 // Type 1 means a new inspection and type 2 an updated one. Any other type is a
                 // plain notice: it is logged as Alerta and never opens an inspection.
-                if (notifyModel?.notificationType == 1)
+                if (notifyModel?.notificationType == (int)TipoNotificacaoAppEnum.NovaInspecao)
                 {
                     statusLog = StatusLogSincronismo.NovaInspecao;
                     logType = TipoLogSincronismo.AnswerType;
                 }
-                else if (notifyModel?.notificationType == 2)
+                else if (notifyModel?.notificationType == (int)TipoNotificacaoAppEnum.InspecaoRespondida)
                 {
                     statusLog = StatusLogSincronismo.InspecaoRespondida;
                     logType = TipoLogSincronismo.AnswerType;
@@ -572,7 +572,7 @@ namespace MinhaQualidade
 
                     if (data.ContainsKey("Nick"))
                     {
-                        codUser = data["Nick"].ToString();
+                        codUser = data["Nick"];
                     }
 
                     string msgLog = string.Empty;
@@ -584,7 +584,7 @@ namespace MinhaQualidade
 
                         if (data.ContainsKey("Room"))
                         {
-                            msgLog = data["Room"].ToString();
+                            msgLog = data["Room"];
                         }
                     }
                     else
@@ -593,7 +593,7 @@ namespace MinhaQualidade
 
                         if (data.ContainsKey("body"))
                         {
-                            descriptionLog = data["body"].ToString();
+                            descriptionLog = data["body"];
                         }
 
                         goInspection = false;
@@ -641,7 +641,7 @@ namespace MinhaQualidade
                         isNewAnswer = (answerExist == null);
 
                         // Serviço pode ter finalizado pelo portal
-                        if (!isNewAnswer && answerExist != null && notifyModel.notificationType == 2 && answerExist.statusId == (int)FormRespostaStatusEnum.NaoIniciado)
+                        if (!isNewAnswer && answerExist != null && notifyModel.notificationType == (int)TipoNotificacaoAppEnum.InspecaoRespondida && answerExist.statusId == (int)FormRespostaStatusEnum.NaoIniciado)
                         {
                             await new SyncManager().DeleteAnswerFinish(codUser, answerExist, null);
 
@@ -691,13 +691,13 @@ namespace MinhaQualidade
                             // New inspections, and updates to answers already stored locally, are
                             // synced first and then looked up again. An update for an answer
                             // created just now opens from the cloud detail instead.
-                            if (notifyModel.notificationType == 1 || (notifyModel.notificationType == 2 && !isNewAnswer))
+                            if (notifyModel.notificationType == (int)TipoNotificacaoAppEnum.NovaInspecao || (notifyModel.notificationType == (int)TipoNotificacaoAppEnum.InspecaoRespondida && !isNewAnswer))
                             {
                                 await GoToInspectionBySync(notifyModel.formId, notifyModel.answerId);
                             }
                             else
                             {
-                                if (notifyModel.notificationType == 2 & isNewAnswer && answerExist != null)
+                                if (notifyModel.notificationType == (int)TipoNotificacaoAppEnum.InspecaoRespondida & isNewAnswer && answerExist != null)
                                 {
                                     await GoToInspectionByDetail(answerExist, true);
                                 }

@@ -59,7 +59,7 @@ namespace MinhaQualidade.Services
 
                 // All questions, items and answers below point to this formId, so changing it here
                 // changes what they belong to.
-                var formAlvenaria = new Form { formId = 1, categoryId = 1, title = "Serviço Alvernaria de Elevação" };
+                var formAlvenaria = new Form { formId = 1, categoryId = (int)CategoriaFormEnum.Tarefa, title = "Serviço Alvernaria de Elevação" };
 
                 await formRepository.InsertAsync(formAlvenaria);
 
@@ -157,9 +157,7 @@ namespace MinhaQualidade.Services
         /// </summary>
         private async Task CriaFormularioResposta(Form formAlvenaria, int answerId, string tilulo, string local, DateTime prazo)
         {
-            // The variable name does not limit this method to one city; it is used for every place
-            // passed in.
-            var formRespostaAlvenariaCampoGrande = new FormResposta
+            var formResposta = new FormResposta
             {
                 formId = formAlvenaria.formId,
                 answerId = answerId,
@@ -167,12 +165,12 @@ namespace MinhaQualidade.Services
                 localDescription = local,
                 userCode = "mestre",
                 dueDate = prazo,
-                statusId = 0,
+                statusId = (int)FormRespostaStatusEnum.NaoIniciado,
                 reccreatedby = "mestre",
                 reccreatedon = DateTime.Now,
                 answerDate = null
             };
-            await formRespostaRepository.InsertAsync(formRespostaAlvenariaCampoGrande);
+            await formRespostaRepository.InsertAsync(formResposta);
         }
 
         /// <summary>

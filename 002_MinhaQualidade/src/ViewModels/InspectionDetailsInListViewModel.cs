@@ -49,7 +49,7 @@ namespace MinhaQualidade.ViewModels
             
             // The context question index is temporarily pointed at each question while its view
             // model is created, then restored after each one.
-            var indiceTemp = App.GetContexto().indiceQuestaoAtual;
+            var indiceOriginal = App.GetContexto().indiceQuestaoAtual;
 
             var indice = 0;
 
@@ -105,7 +105,7 @@ namespace MinhaQualidade.ViewModels
                     ObservableCollectionQuestions.Add(formViewModel);
                     indice++;
                 }
-                App.GetContexto().indiceQuestaoAtual = indiceTemp;
+                App.GetContexto().indiceQuestaoAtual = indiceOriginal;
             }
         }
 
@@ -134,8 +134,7 @@ namespace MinhaQualidade.ViewModels
         {
             // Null means no answer item blocks finishing; an empty answer list therefore allows
             // it.
-            var checkNotOk = FormRespostaCurrent.listQuestoesRespostas.FirstOrDefault(x => !x.CanItemFinish());
-            return checkNotOk == null;
+            return FormRespostaCurrent.listQuestoesRespostas.FirstOrDefault(x => !x.CanItemFinish()) == null;
         }
 
         private void OnAfterSetRespostaItemEvent(object sender, EventArgs e)

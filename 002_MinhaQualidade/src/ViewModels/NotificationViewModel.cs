@@ -130,7 +130,7 @@ namespace MinhaQualidade.ViewModels
             RefreshCommand = new Command(RefreshData);
             LongPressCommand = new Command(LongPressCommand_SelectionChanged);
             ShortPressCommand = new Command(ShortPressCommand_SelectionChanged);
-            DeleteNotificationCommand = new Command(async () => await RemoveLogotificationSelected());
+            DeleteNotificationCommand = new Command(async () => await RemoveLogNotificationSelected());
             CheckReadCommand = new Command(async () => await SetLogNotificationReadUnread(true));
             CheckUnreadCommand = new Command(async () => await SetLogNotificationReadUnread(false));
             SelectAllCommand = new Command(SetAllLogsSelected);
@@ -208,14 +208,14 @@ namespace MinhaQualidade.ViewModels
         /// Toggles one item in or out of the selection. On removal, the card goes back to the read
         /// look (grey, no shadow) or the unread look (tinted, shadow 8).
         /// </summary>
-        protected void AddOrRemoveItemSelect(LogSincronismoModel obj)
+        protected void AddOrRemoveItemSelect(LogSincronismoModel log)
         {
-            if (!ItemsSelected.Contains(obj))
+            if (!ItemsSelected.Contains(log))
             {
-                ItemsSelected.Add(obj);
+                ItemsSelected.Add(log);
                 // The styling is applied to the list entry with the same IdSqlite, which may
                 // differ from the object passed in.
-                var lsm = ObservableCollectionLogs.FirstOrDefault(i => i.IdSqlite == obj.IdSqlite);
+                var lsm = ObservableCollectionLogs.FirstOrDefault(i => i.IdSqlite == log.IdSqlite);
                 
                 if (lsm != null)
                 {
@@ -226,8 +226,8 @@ namespace MinhaQualidade.ViewModels
             }
             else
             {
-                ItemsSelected.Remove(obj);
-                var lsm = ObservableCollectionLogs.FirstOrDefault(i => i.IdSqlite == obj.IdSqlite);
+                ItemsSelected.Remove(log);
+                var lsm = ObservableCollectionLogs.FirstOrDefault(i => i.IdSqlite == log.IdSqlite);
                 
                 if (lsm != null)
                 {
@@ -350,7 +350,7 @@ namespace MinhaQualidade.ViewModels
         /// Deletes every selected log, then clears the selection and reloads. A failure is shown
         /// to the user, and the tab bar is refreshed only if at least one delete succeeded.
         /// </summary>
-        protected async System.Threading.Tasks.Task RemoveLogotificationSelected()
+        protected async System.Threading.Tasks.Task RemoveLogNotificationSelected()
         {
             await SOLRITRAApplication.CreateWaitPage(Color.White, Resources.Aguarde, Shell.Current.CurrentPage);
             bool isDeletedItem = false;

@@ -27,7 +27,7 @@ namespace MinhaQualidade.ViewModels
 
 
         #region Variables
-        bool _HasConnection;
+        bool _IsOffline;
         string _FreeSearchText;
         string _StatusText = Resources.Selecione;
         Status _StatusSelected = new Status();
@@ -73,16 +73,16 @@ namespace MinhaQualidade.ViewModels
 
         #region Properties
 
-        public bool HasConnection
+        public bool IsOffline
         {
             get
             {
-                return _HasConnection;
+                return _IsOffline;
             }
             set
             {
-                _HasConnection = value;
-                OnPropertyChanged(nameof(HasConnection));
+                _IsOffline = value;
+                OnPropertyChanged(nameof(IsOffline));
             }
         }
 
@@ -237,11 +237,11 @@ namespace MinhaQualidade.ViewModels
             var hasInternetAccess = SOLRITRAConnectivity.ExisteConexaoInternet();
             if (hasInternetAccess == true)
             {
-                this.HasConnection = false;
+                this.IsOffline = false;
             }
             else
             {
-                HasConnection = true;
+                IsOffline = true;
             }
 
             return true;
@@ -280,9 +280,9 @@ namespace MinhaQualidade.ViewModels
                         return;
                 }
 
-                // Asks for at most 1000 results. A null status, text or date is passed through as
+                // Passes the app id. A null status, text or date is passed through as
                 // given.
-                var listAnswerForm = await new SyncManager().GetInspectionsByFilter(SOLRITRAApplication.contexto.User, "M", 1000, this.FreeSearchText,
+                var listAnswerForm = await new SyncManager().GetInspectionsByFilter(SOLRITRAApplication.contexto.User, App.CodSistema, App.APP_ID_MINHAQUALIDADE, this.FreeSearchText,
                     this.StatusSelected.Enum, this.InitialDate, this.FinalDate, this.TipoDataInspecao.Enum);
 
                 // Clears and refills in place so that bindings to the same collection see the
@@ -301,7 +301,7 @@ namespace MinhaQualidade.ViewModels
             {
                 // Any failure is shown as an alert with the exception message, and the list keeps
                 // its previous contents.
-                await ((Page)Shell.Current).DisplayAlert(Resources.MsgAtencao, ex.Message, Resources.OK);
+                await Shell.Current.DisplayAlert(Resources.MsgAtencao, ex.Message, Resources.OK);
             }
             finally
             {
@@ -333,15 +333,13 @@ namespace MinhaQualidade.ViewModels
                     }
                 case PeriodoEnum.SeteDias:
                     {
-                        var referenceDate = DateTime.Now.AddDays(-7);
-                        this.InitialDate = referenceDate;
+                        this.InitialDate = DateTime.Now.AddDays(-7);
                         this.FinalDate = DateTime.Now;
                         break;
                     }
                 case PeriodoEnum.TrintaDias:
                     {
-                        var referenceDate = DateTime.Now.AddDays(-30);
-                        this.InitialDate = referenceDate;
+                        this.InitialDate = DateTime.Now.AddDays(-30);
                         this.FinalDate = DateTime.Now;
                         break;
                     }
